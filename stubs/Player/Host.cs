@@ -1,0 +1,170 @@
+// The host's part of the Unity player (stand-in): starts the game server stand-in on a free loopback port, points
+// the game at it, loads level 0 and runs the frame loop on the commands click, type, wait, dump and quit.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+namespace Player
+{
+    public class Host
+    {
+        public readonly GameServer.Server server;
+
+        /// <summary>The checkout: the folder that holds Game.sln.</summary>
+        public static string Root
+        {
+            get
+            {
+                string dir = AppContext.BaseDirectory;
+                while (dir != null && !File.Exists(Path.Combine(dir, "Game.sln"))) dir = Path.GetDirectoryName(dir);
+                return dir;
+            }
+        }
+
+        public Host(int seed = 1, string worldFile = null)
+        {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            server = new GameServer.Server(worldFile ?? GameServer.Server.DefaultWorld, seed);
+            server.Start(0);
+            UnityEngine.Random.seed = seed;
+            Application.streamingAssetsPath = Path.Combine(Root, "src", "Assets", "StreamingAssets");
+            Application.persistentDataPath = Directory.CreateTempSubdirectory("player").FullName;
+            PlayerPrefs.Reload();
+            Engine.levels.Clear();
+            Engine.levels.Add(Path.Combine(Root, "src", "Assets", "Scenes", "Level0.prefab"));
+        }
+
+        /// <summary>Loads level 0 and runs its first frame.</summary>
+        public void Start()
+        {
+            Engine.LoadLevelNow(0);
+            Engine.Frame();
+        }
+
+        public void Stop() { server.Stop(); }
+
+        /// <summary>Runs one command line and returns what it prints.</summary>
+        public string Execute(string line)
+        {
+            line = line.Trim();
+            int space = line.IndexOf(' ');
+            string verb = space < 0 ? line : line.Substring(0, space);
+            string rest = space < 0 ? "" : line.Substring(space + 1).Trim();
+            switch (verb)
+            {
+                case "click": return Click(rest);
+                case "type":
+                    int gap = rest.IndexOf(' ');
+                    return Type(gap < 0 ? rest : rest.Substring(0, gap), gap < 0 ? "" : rest.Substring(gap + 1));
+                case "wait": Wait(float.Parse(rest, CultureInfo.InvariantCulture)); return "";
+                case "dump": return Dump(rest);
+                case "quit": Engine.quitRequested = true; return "";
+                case "": return "";
+                default: return "unknown command: " + verb + "\n";
+            }
+        }
+
+        /// <summary>Runs frames for the given virtual seconds.</summary>
+        public void Wait(float seconds)
+        {
+            int frames = Math.Max(1, (int)Math.Round(seconds / Engine.FrameTime));
+            for (int i = 0; i < frames && !Engine.quitRequested; i++) Engine.Frame();
+        }
+
+        /// <summary>The object at a path from its root, as dump prints it.</summary>
+        public GameObject Find(string path)
+        {
+            int slash = path.IndexOf('/');
+            string rootName = slash < 0 ? path : path.Substring(0, slash);
+            foreach (GameObject root in Engine.Roots)
+            {
+                if (root.name != rootName) continue;
+                if (slash < 0) return root;
+                Transform t = root.transform.Find(path.Substring(slash + 1));
+                if (t != null) return t.gameObject;
+            }
+            return null;
+        }
+
+        /// <summary>NGUI's click: a disabled button takes none, a toggle flips, then UIEventListener.onClick.</summary>
+        public string Click(string path)
+        {
+            GameObject go = Find(path);
+            if (go == null || !go.activeInHierarchy) return "no active object " + path + "\n";
+            UIButton button = go.GetComponent<UIButton>();
+            if (button != null && !button.isEnabled) return "";
+            UIToggle toggle = go.GetComponent<UIToggle>();
+            if (toggle != null) toggle.value = !toggle.value;
+            UIEventListener listener = go.GetComponent<UIEventListener>();
+            if (listener != null && listener.onClick != null)
+            {
+                try { listener.onClick(go); } catch (Exception e) { Debug.LogException(e); }
+            }
+            Engine.Frame();
+            return "";
+        }
+
+        public string Type(string path, string text)
+        {
+            GameObject go = Find(path);
+            UIInput input = go == null ? null : go.GetComponent<UIInput>();
+            if (input == null) return "no input " + path + "\n";
+            input.value = text;
+            Engine.Frame();
+            return "";
+        }
+
+        /// <summary>Every active object with its label text, sprite name, toggle, slider or input value, and disabled buttons.</summary>
+        public string Dump(string path)
+        {
+            StringBuilder sb = new StringBuilder();
+            if (path.Length > 0)
+            {
+                GameObject go = Find(path);
+                if (go == null) return "no object " + path + "\n";
+                int slash = path.LastIndexOf('/');
+                Print(go, slash < 0 ? "" : path.Substring(0, slash + 1), sb);
+            }
+            else
+                foreach (GameObject root in Engine.Roots) Print(root, "", sb);
+            return sb.ToString();
+        }
+
+        static void Print(GameObject go, string prefix, StringBuilder sb)
+        {
+            if (!go.activeInHierarchy) return;
+            string path = prefix + go.name;
+            sb.Append(path);
+            UILabel label = go.GetComponent<UILabel>();
+            if (label != null) sb.Append(" text=\"").Append(label.text.Replace("\n", "\\n")).Append('"');
+            UISprite sprite = go.GetComponent<UISprite>();
+            if (sprite != null) sb.Append(" sprite=").Append(sprite.spriteName);
+            UIToggle toggle = go.GetComponent<UIToggle>();
+            if (toggle != null) sb.Append(" toggle=").Append(toggle.value ? "on" : "off");
+            UIProgressBar bar = go.GetComponent<UIProgressBar>();
+            if (bar != null) sb.Append(" value=").Append(bar.value.ToString("0.##", CultureInfo.InvariantCulture));
+            UIInput input = go.GetComponent<UIInput>();
+            if (input != null) sb.Append(" input=\"").Append(input.value).Append('"');
+            UIButton button = go.GetComponent<UIButton>();
+            if (button != null && !button.isEnabled) sb.Append(" disabled");
+            sb.Append('\n');
+            foreach (Transform child in go.transform) Print(child.gameObject, path + "/", sb);
+        }
+    }
+
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            Host host = new Host();
+            host.Start();
+            string line;
+            while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
+                Console.Write(host.Execute(line));
+            host.Stop();
+        }
+    }
+}
