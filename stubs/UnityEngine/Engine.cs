@@ -371,17 +371,26 @@ namespace UnityEngine
         #endregion
 
         #region Levels
-        /// <summary>Loads a level at the end of the current frame, as Application.LoadLevel does.</summary>
-        internal static void RequestLevel(int index) { levelToLoad = index; }
-
-        /// <summary>Destroys every object and builds the level from its prefab text.</summary>
-        public static void LoadLevelNow(int index)
+        /// <summary>Destroys every object and forgets every pending coroutine, Invoke and request.</summary>
+        public static void Clear()
         {
             foreach (GameObject root in roots.ToArray()) DestroyNow(root);
             destroys.Clear();
             coroutines.Clear();
             invocations.Clear();
             startQueue.Clear();
+            pending.Clear();
+            levelToLoad = -1;
+            quitRequested = false;
+        }
+
+        /// <summary>Loads a level at the end of the current frame, as Application.LoadLevel does.</summary>
+        internal static void RequestLevel(int index) { levelToLoad = index; }
+
+        /// <summary>Destroys every object and builds the level from its prefab text.</summary>
+        public static void LoadLevelNow(int index)
+        {
+            Clear();
             List<GameObject> built = Prefab.Build(System.IO.File.ReadAllText(levels[index]), false);
             foreach (GameObject root in built) Refresh(root);
         }

@@ -167,8 +167,8 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        internal float clipLength;
-        public float length { get { return clipLength; } }
+        /// <summary>A blank clip: no length.</summary>
+        public float length { get { return 0; } }
     }
 
     public class Texture : Object { }

@@ -90,7 +90,7 @@ public partial class HttpRequestModel : MonoBehaviour
                 info.attribute4 = int.Parse(xl.GetAttribute("attribute4"));
                 info.attribute5 = int.Parse(xl.GetAttribute("attribute5"));
                 info.attribute6 = int.Parse(xl.GetAttribute("attribute6"));
-                info.attribute6 = int.Parse(xl.GetAttribute("attribute7"));
+                info.attribute7 = int.Parse(xl.GetAttribute("attribute7"));
                 BaseData.dict_ConsumablesConf.Add(info.itemId, info);
             }
 
