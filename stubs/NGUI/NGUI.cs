@@ -61,6 +61,23 @@ public class UISlider : UIProgressBar { }
 public class UIToggle : UIWidgetContainer
 {
     public bool value;
+    void OnClick() { value = !value; }
+}
+
+/// <summary>On click, sends functionName to target (or to itself).</summary>
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+    void OnClick() { (target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver); }
+}
+
+/// <summary>On click, sets target active or inactive.</summary>
+public class UIButtonActivate : MonoBehaviour
+{
+    public GameObject target;
+    public bool state = true;
+    void OnClick() { if (target != null) target.SetActive(state); }
 }
 
 /// <summary>Lays its active children out in a row (sorted by name when `sorted`) once repositionNow is set.</summary>
@@ -119,6 +136,9 @@ public abstract class UITweener : MonoBehaviour
     public Style style;
     public float duration = 1;
     public float delay;
+    /// <summary>Receives callWhenFinished when a Once tween ends.</summary>
+    public GameObject eventReceiver;
+    public string callWhenFinished;
     float factor;
     float elapsed;
     bool forward = true;
@@ -141,7 +161,15 @@ public abstract class UITweener : MonoBehaviour
         factor += step;
         if (factor >= 1)
         {
-            if (style == Style.Once) { factor = 1; OnUpdate(forward ? 1 : 0); enabled = false; return; }
+            if (style == Style.Once)
+            {
+                factor = 1;
+                OnUpdate(forward ? 1 : 0);
+                enabled = false;
+                if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
+                    eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
+                return;
+            }
             factor -= 1;
             if (style == Style.PingPong) forward = !forward;
         }
@@ -173,6 +201,8 @@ public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
     public VoidDelegate onClick;
+
+    void OnClick() { if (onClick != null) onClick(gameObject); }
 
     public static UIEventListener Get(GameObject go)
     {

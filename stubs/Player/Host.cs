@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace Player
 {
-    public class Host
+    public class Host : IDisposable
     {
         public readonly GameServer.Server server;
 
@@ -32,6 +32,7 @@ namespace Player
             UnityEngine.Random.seed = seed;
             Application.streamingAssetsPath = Path.Combine(Root, "src", "Assets", "StreamingAssets");
             Application.persistentDataPath = Directory.CreateTempSubdirectory("player").FullName;
+            Globe.serverIP = server.Url;
             PlayerPrefs.Reload();
             Engine.levels.Clear();
             Engine.levels.Add(Path.Combine(Root, "src", "Assets", "Scenes", "Level0.prefab"));
@@ -45,6 +46,7 @@ namespace Player
         }
 
         public void Stop() { server.Stop(); }
+        public void Dispose() { Stop(); }
 
         /// <summary>Runs one command line and returns what it prints.</summary>
         public string Execute(string line)
@@ -89,20 +91,14 @@ namespace Player
             return null;
         }
 
-        /// <summary>NGUI's click: a disabled button takes none, a toggle flips, then UIEventListener.onClick.</summary>
+        /// <summary>NGUI's click: a disabled button takes none; otherwise OnClick goes to the object's components.</summary>
         public string Click(string path)
         {
             GameObject go = Find(path);
             if (go == null || !go.activeInHierarchy) return "no active object " + path + "\n";
             UIButton button = go.GetComponent<UIButton>();
             if (button != null && !button.isEnabled) return "";
-            UIToggle toggle = go.GetComponent<UIToggle>();
-            if (toggle != null) toggle.value = !toggle.value;
-            UIEventListener listener = go.GetComponent<UIEventListener>();
-            if (listener != null && listener.onClick != null)
-            {
-                try { listener.onClick(go); } catch (Exception e) { Debug.LogException(e); }
-            }
+            go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
             Engine.Frame();
             return "";
         }
@@ -150,6 +146,10 @@ namespace Player
             if (input != null) sb.Append(" input=\"").Append(input.value).Append('"');
             UIButton button = go.GetComponent<UIButton>();
             if (button != null && !button.isEnabled) sb.Append(" disabled");
+            AudioSource audio = go.GetComponent<AudioSource>();
+            if (audio != null)
+                sb.Append(" audio=").Append(audio.clip != null ? audio.clip.name : "none").Append(audio.isPlaying ? " playing" : "")
+                  .Append(" volume=").Append(audio.volume.ToString("0.##", CultureInfo.InvariantCulture));
             sb.Append('\n');
             foreach (Transform child in go.transform) Print(child.gameObject, path + "/", sb);
         }
@@ -157,8 +157,10 @@ namespace Player
 
     public static class Program
     {
+        /// <summary>The optional argument is the account the AnySDK stand-in signs in with.</summary>
         public static void Main(string[] args)
         {
+            if (args.Length > 0) anysdk.AnySDKUser.accountId = args[0];
             Host host = new Host();
             host.Start();
             string line;

@@ -328,6 +328,7 @@ namespace UnityEngine
                 if (c is Transform) continue;
                 Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
                 cc.owner = copy;
+                if (c is Behaviour) ((Behaviour)cc).isEnabled = ((Behaviour)c).isEnabled;
                 copy.components.Add(cc);
                 map[c] = cc;
             }

@@ -56,7 +56,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool isEnabled = true;
+        internal bool isEnabled = true;
         internal bool awoken, started, isOn;
 
         public bool enabled
@@ -99,6 +99,29 @@ namespace UnityEngine
 
         public Transform transform { get { return ownTransform; } }
         public GameObject gameObject { get { return this; } }
+
+        /// <summary>The first active object of that name in the scene.</summary>
+        public static GameObject Find(string name)
+        {
+            foreach (GameObject root in Engine.roots.ToArray())
+            {
+                GameObject found = FindActive(root, name);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        static GameObject FindActive(GameObject go, string name)
+        {
+            if (!go.activeInHierarchy) return null;
+            if (go.name == name) return go;
+            foreach (Transform child in go.transform.children)
+            {
+                GameObject found = FindActive(child.gameObject, name);
+                if (found != null) return found;
+            }
+            return null;
+        }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public bool activeSelf { get { return activeFlag; } }
         public bool activeInHierarchy

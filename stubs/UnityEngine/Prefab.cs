@@ -1,6 +1,7 @@
 // Stand-in for Unity's serialized prefabs and scenes: builds a GameObject tree from prefab text.
 // One line per object, two spaces of indent per level: `name Component Component.field=value ...`;
-// a leading `-` makes the object inactive. Unset object references are then bound by name (see Bind).
+// a leading `-` makes the object inactive. An object field given as `Component.field=name[,name...]` refers to the
+// objects of those names in the whole prefab; unset object references are then bound by name (see Bind).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,6 +19,7 @@ namespace UnityEngine
         {
             List<GameObject> built = new List<GameObject>();
             List<GameObject> stack = new List<GameObject>();
+            List<KeyValuePair<Component, string>> references = new List<KeyValuePair<Component, string>>();
             foreach (string raw in text.Replace("\r", "").Split('\n'))
             {
                 if (raw.Trim().Length == 0 || raw.TrimStart().StartsWith("#")) continue;
@@ -38,9 +40,13 @@ namespace UnityEngine
                     if (eq < 0) { AddComponent(go, parts[i]); continue; }
                     string[] member = parts[i].Substring(0, eq).Split('.');
                     Component target = go.GetComponent(TypeOf(member[0])) ?? AddComponent(go, member[0]);
-                    SetMember(target, member[1], parts[i].Substring(eq + 1));
+                    FieldInfo field = target.GetType().GetField(member[1]);
+                    if (field != null && (IsReference(field.FieldType) || ElementOf(field.FieldType) != null))
+                        references.Add(new KeyValuePair<Component, string>(target, member[1] + "=" + parts[i].Substring(eq + 1)));
+                    else SetMember(target, member[1], parts[i].Substring(eq + 1));
                 }
             }
+            foreach (KeyValuePair<Component, string> r in references) SetReference(r.Key, r.Value, built);
             foreach (GameObject root in built) Bind(root);
             foreach (GameObject root in built)
             {
@@ -131,18 +137,17 @@ namespace UnityEngine
             Type ft = f.FieldType;
             if (IsReference(ft))
             {
-                if ((object)f.GetValue(c) == null) f.SetValue(c, Lookup(c.gameObject, f.Name, ft));
+                if ((object)f.GetValue(c) == null) f.SetValue(c, Lookup(c.gameObject, f.Name, ft, false));
                 return;
             }
-            Type element = ft.IsArray ? ft.GetElementType()
-                : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
-            if (element == null || !IsReference(element)) return;
+            Type element = ElementOf(ft);
+            if (element == null) return;
             IList current = (IList)f.GetValue(c);
             if (current != null && current.Count > 0) return;
             List<object> found = new List<object>();
             for (int i = 0; ; i++)
             {
-                object o = Lookup(c.gameObject, f.Name + i, element);
+                object o = Lookup(c.gameObject, f.Name + i, element, false);
                 if (o == null) break;
                 found.Add(o);
             }
@@ -160,12 +165,48 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>`field=a,b`: the objects of those names in the whole prefab, in order.</summary>
+        static void SetReference(Component c, string assignment, List<GameObject> built)
+        {
+            int eq = assignment.IndexOf('=');
+            FieldInfo f = c.GetType().GetField(assignment.Substring(0, eq));
+            Type element = ElementOf(f.FieldType);
+            List<object> found = new List<object>();
+            foreach (string objName in assignment.Substring(eq + 1).Split(','))
+            {
+                GameObject root = c.gameObject;
+                while (root.transform.parent != null) root = root.transform.parent.gameObject;
+                object o = Lookup(root, objName, element ?? f.FieldType, true);
+                if (o == null) throw new ArgumentException("No object " + objName + " for " + c.GetType().Name + "." + f.Name);
+                found.Add(o);
+            }
+            if (element == null) { f.SetValue(c, found[0]); return; }
+            if (f.FieldType.IsArray)
+            {
+                Array a = Array.CreateInstance(element, found.Count);
+                for (int i = 0; i < found.Count; i++) a.SetValue(found[i], i);
+                f.SetValue(c, a);
+                return;
+            }
+            IList list = (IList)f.GetValue(c) ?? (IList)Activator.CreateInstance(f.FieldType);
+            foreach (object o in found) list.Add(o);
+            f.SetValue(c, list);
+        }
+
+        static Type ElementOf(Type ft)
+        {
+            Type element = ft.IsArray ? ft.GetElementType()
+                : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+            return element != null && IsReference(element) ? element : null;
+        }
+
         static bool IsReference(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
 
-        static object Lookup(GameObject root, string objName, Type type)
+        static object Lookup(GameObject root, string objName, Type type, bool withRoot)
         {
             Queue<GameObject> queue = new Queue<GameObject>();
-            foreach (Transform child in root.transform.children) queue.Enqueue(child.gameObject);
+            if (withRoot) queue.Enqueue(root);
+            else foreach (Transform child in root.transform.children) queue.Enqueue(child.gameObject);
             while (queue.Count > 0)
             {
                 GameObject go = queue.Dequeue();

@@ -34,8 +34,11 @@ public class iTween : MonoBehaviour
         Launch(target, Kind.Audio, Hash("volume", volume, "pitch", pitch, "time", time));
     }
 
+    /// <summary>A new tween stops the running one of the same kind on the same object.</summary>
     static void Launch(GameObject target, Kind kind, Hashtable args)
     {
+        foreach (iTween running in target.GetComponents<iTween>())
+            if (running.kind == kind) { running.enabled = false; Destroy(running); }
         iTween tw = target.AddComponent<iTween>();
         tw.kind = kind;
         tw.args = args;

@@ -20,6 +20,7 @@ namespace Game.Tests
                     else if (!f.IsLiteral && !f.FieldType.IsValueType && f.FieldType != typeof(string)) f.SetValue(null, null);
                 }
             MainPlayer.mainPlayer.Init();
+            Debug.errorCount = 0;
             Application.streamingAssetsPath = Path.Combine(Player.Host.Root, "src", "Assets", "StreamingAssets");
         }
 

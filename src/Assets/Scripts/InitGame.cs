@@ -60,6 +60,11 @@ public class MainPlayer {
 	/// </summary>
 	public string loginMark = string.Empty;
 	
+	/// <summary>
+	/// 登录公告
+	/// </summary>
+	public string noticeText = string.Empty;
+	
 	#region 角色基础
 	/// <summary>
 	/// 用户ID

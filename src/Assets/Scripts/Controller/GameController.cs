@@ -1,0 +1,68 @@
+using UnityEngine;
+using System.Collections.Generic;
+using anysdk;
+
+/// <summary>
+/// 游戏控制器 接收界面的请求，交给HttpRequestModel，再把结果通知界面 (按功能分多个文件)
+/// </summary>
+public partial class GameController : MonoBehaviour {
+
+	/// <summary>
+	/// 成功返回码
+	/// </summary>
+	private const string succeedCode = "f899139df5e1059396431415e770c6dd";
+
+	/// <summary>
+	/// 服务器返回码对应的提示
+	/// </summary>
+	private static Dictionary<string,string> errorTexts = new Dictionary<string, string>() {
+		{Globe.StringEncryption("101"),"该角色名已被使用"},
+		{Globe.StringEncryption("102"),"角色名不能为空"},
+		{Globe.StringEncryption("103"),"点券不足"},
+		{Globe.StringEncryption("104"),"登录已失效，请重新登录"},
+		{Globe.StringEncryption("105"),"金币不足"},
+		{Globe.StringEncryption("106"),"体力不足"},
+		{Globe.StringEncryption("107"),"次数不足"},
+	};
+
+	void Awake() {
+		Globe.gameCore = gameObject;
+		Globe.UICamera = GameObject.Find("UICamera");
+		Globe.LoadingPanel = Globe.UICamera.transform.Find("LoadingPanel").gameObject;
+		Globe.tipsPanel = Globe.UICamera.transform.Find("TipsPanel").gameObject;
+		Globe.BackGroundAudio = GameObject.Find("BackGroundAudio").GetComponent<AudioSource>();
+	}
+
+	void Start() {
+		Globe.SetLoadingPanelAtive();
+		AnySDKUser.getInstance().setListener(this,"UserExternalCall");
+		AnySDKUser.getInstance().login();
+	}
+
+	/// <summary>
+	/// 返回码的提示文字
+	/// </summary>
+	private string ErrorText(string code) {
+		if(errorTexts.ContainsKey(code)) {
+			return errorTexts[code];
+		}
+		return "操作失败，请稍后再试";
+	}
+
+	/// <summary>
+	/// 错误提示 (主界面或创建角色界面，都没有时直接显示提示界面)
+	/// </summary>
+	void ErrorOpereteController(string txt) {
+		if(Globe.MainPanel != null) {
+			Globe.MainPanel.SendMessage("ErrorOperete",txt);
+		}
+		else if(Globe.CreatCharPanel != null && Globe.CreatCharPanel.activeSelf) {
+			Globe.CreatCharPanel.SendMessage("ErrorOperete",txt);
+		}
+		else {
+			Globe.tipsPanel.transform.Find("Label").GetComponent<UILabel>().text = txt;
+			Globe.tipsPanel.SetActive(true);
+			Globe.SetLoadingPanelInAtive();
+		}
+	}
+}

@@ -1,0 +1,145 @@
+// Stand-in for the game's server: the start-up actions (login, character creation, heartbeat, coupon sync,
+// guide, function states, level tips, daily refresh, mystery shop).
+using System;
+using System.Collections.Specialized;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public partial class Server
+    {
+        /// <summary>Status codes are the md5 of a number, as the client compares them.</summary>
+        public static string Code(int number)
+        {
+            byte[] hash = System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(number.ToString()));
+            return Convert.ToHexString(hash).ToLowerInvariant();
+        }
+
+        public const int NameTaken = 101, NameEmpty = 102, NoCoupon = 103, BadSession = 104, NoGold = 105, NoPower = 106, NoCount = 107;
+
+        static readonly string[] DailyKeys = { "signed", "add_gold", "add_power", "diggings_count" };
+
+        partial void RegisterActions()
+        {
+            actions["login"] = Login;
+            actions["creatchar"] = CreatChar;
+            actions["checkPost"] = f => Session(f, CheckPost);
+            actions["getcoupon"] = f => Session(f, c => With(Reply(Ok), "char", new JsonObject { ["is_vip"] = (int)c["is_vip"], ["pit_rmb"] = (int)c["pit_rmb"], ["coupon"] = (int)c["coupon"] }));
+            actions["guide"] = f => Session(f, c => Set(c, "guide", int.Parse(f["guide"])));
+            actions["updatestats"] = f => Session(f, c =>
+            {
+                Set(c, "bag_stats", int.Parse(f["bag_stats"]));
+                Set(c, "pet", int.Parse(f["pet"]));
+                Set(c, "task1", int.Parse(f["task1"]));
+                return Set(c, "task2", int.Parse(f["task2"]));
+            });
+            actions["openLv"] = f => Session(f, c => Set(c, "open_lv", int.Parse(f["open_lv"])));
+            actions["functionrefresh"] = f => Session(f, FunctionRefresh);
+            actions["sparshop"] = f => Session(f, c => Set(c, "spar_appear", f["spar_appear"]));
+        }
+
+        /// <summary>The character of the request, when its session mark is the current one.</summary>
+        JsonObject Session(NameValueCollection f, Func<JsonObject, JsonObject> action)
+        {
+            JsonObject c = world["chars"][f["char_id"] ?? ""] as JsonObject;
+            if (c == null || (string)c["sku_number"] != f["sku_number"]) return Reply(Code(BadSession));
+            return action(c);
+        }
+
+        static JsonObject Set(JsonObject c, string key, JsonNode value)
+        {
+            c[key] = value;
+            return Reply(Ok);
+        }
+
+        static JsonObject With(JsonObject reply, string key, JsonNode value)
+        {
+            reply[key] = value;
+            return reply;
+        }
+
+        /// <summary>The character as the client reads it (char_id 0: none yet).</summary>
+        static JsonObject CharReply(JsonObject c)
+        {
+            JsonObject copy = (JsonObject)c.DeepClone();
+            copy.Remove("mail");
+            copy.Remove("sku_number");
+            return copy;
+        }
+
+        JsonObject Login(NameValueCollection f)
+        {
+            string account = f["user_id"] ?? "";
+            JsonObject accounts = (JsonObject)world["accounts"];
+            if (!accounts.ContainsKey(account)) accounts[account] = 0;
+            JsonObject reply = Reply(Ok);
+            reply["sku_number"] = random.Next(100000000, 999999999).ToString();
+            reply["notice"] = (string)world["notice"];
+            int charId = (int)accounts[account];
+            if (charId == 0)
+            {
+                world["pending_" + account] = (string)reply["sku_number"];
+                reply["char"] = new JsonObject { ["char_id"] = 0 };
+                return reply;
+            }
+            JsonObject c = (JsonObject)world["chars"][charId.ToString()];
+            c["sku_number"] = (string)reply["sku_number"];
+            reply["char"] = CharReply(c);
+            return reply;
+        }
+
+        JsonObject CreatChar(NameValueCollection f)
+        {
+            string account = f["user_id"] ?? "";
+            if ((string)world["pending_" + account] != f["sku_number"]) return Reply(Code(BadSession));
+            string name = (f["char_name"] ?? "").Trim();
+            if (name.Length == 0) return Reply(Code(NameEmpty));
+            foreach (var pair in (JsonObject)world["chars"])
+                if ((string)pair.Value["char_name"] == name) return Reply(Code(NameTaken));
+            int id = (int)world["next_char_id"];
+            world["next_char_id"] = id + 1;
+            JsonObject c = new JsonObject
+            {
+                ["char_id"] = id, ["char_name"] = name, ["job"] = int.Parse(f["job"]), ["sex"] = int.Parse(f["sex"]), ["lv"] = 1, ["exp"] = 0,
+                ["is_vip"] = 0, ["pit_rmb"] = 0, ["coupon"] = 100, ["gold"] = 10000, ["power"] = 60, ["tactical"] = 0, ["guide"] = 1, ["open_lv"] = 5,
+                ["first_pay"] = 0, ["spar_appear"] = "0", ["spar_can"] = "0", ["bag_stats"] = 0, ["pet"] = 0, ["task1"] = 0, ["task2"] = 0,
+                ["refresh_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), ["signed"] = 0, ["sign_count"] = 0, ["add_gold"] = 0, ["add_power"] = 0,
+                ["box_free"] = 5, ["reward_count"] = 5, ["diggings_count"] = 0, ["union_id"] = 0, ["coupon_changed"] = 0, ["plunder_news"] = 0,
+                ["mail"] = new JsonArray(), ["sku_number"] = f["sku_number"]
+            };
+            world["chars"][id.ToString()] = c;
+            world["accounts"][account] = id;
+            world.Remove("pending_" + account);
+            return With(Reply(Ok), "char", CharReply(c));
+        }
+
+        /// <summary>Heartbeat: union applications, unread mail, coupon change, plunder news and the scrolling notices.</summary>
+        JsonObject CheckPost(JsonObject c)
+        {
+            int unread = 0;
+            foreach (JsonNode mail in (JsonArray)c["mail"]) if ((int)mail["read"] == 0) unread = 1;
+            JsonObject reply = Reply(Ok);
+            reply["union_apply"] = world["union_apply_" + (int)c["union_id"]] != null ? 1 : 0;
+            reply["email"] = unread;
+            reply["coupon"] = (int)c["coupon_changed"];
+            reply["diggings"] = (int)c["plunder_news"];
+            JsonArray notices = new JsonArray();
+            JsonArray all = (JsonArray)world["scroll_notices"];
+            for (int i = c["notice_seen"] == null ? 0 : (int)c["notice_seen"]; i < all.Count; i++) notices.Add(all[i].DeepClone());
+            reply["notice"] = notices;
+            c["notice_seen"] = all.Count;
+            c["coupon_changed"] = 0;
+            return reply;
+        }
+
+        /// <summary>The daily reset of the counters.</summary>
+        JsonObject FunctionRefresh(JsonObject c)
+        {
+            foreach (string key in DailyKeys) c[key] = 0;
+            c["box_free"] = 5;
+            c["reward_count"] = 5;
+            c["refresh_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            return With(Reply(Ok), "char", CharReply(c));
+        }
+    }
+}
