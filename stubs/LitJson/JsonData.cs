@@ -35,9 +35,6 @@ namespace LitJson
             }
         }
 
-        public bool IsObject { get { return members != null; } }
-        public bool IsArray { get { return items != null; } }
-
         /// <summary>A member by name; a missing one throws KeyNotFoundException, as in LitJson.</summary>
         public JsonData this[string prop_name]
         {
@@ -53,16 +50,6 @@ namespace LitJson
         public JsonData this[int index] { get { return items != null ? items[index] : members[index].Value; } }
 
         public int Count { get { return items != null ? items.Count : members != null ? members.Count : 0; } }
-
-        public ICollection<string> Keys
-        {
-            get
-            {
-                List<string> keys = new List<string>();
-                foreach (KeyValuePair<string, JsonData> m in members) keys.Add(m.Key);
-                return keys;
-            }
-        }
 
         public override string ToString()
         {

@@ -144,7 +144,6 @@ public abstract class UITweener : MonoBehaviour
     bool forward = true;
 
     public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
     public void Play(bool forward)
     {
         this.forward = forward;

@@ -65,7 +65,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text;
-        public byte[] bytes { get { return Encoding.UTF8.GetBytes(text); } }
         public override string ToString() { return text; }
     }
 

@@ -32,7 +32,6 @@ namespace UnityEngine
     {
         public Vector3 eulerAngles;
         internal Quaternion(Vector3 euler) { eulerAngles = euler; }
-        public static Quaternion identity { get { return new Quaternion(Vector3.zero); } }
         public static Quaternion Euler(float x, float y, float z) { return new Quaternion(new Vector3(x, y, z)); }
     }
 

@@ -24,7 +24,6 @@ namespace anysdk
         public void setListener(MonoBehaviour gameObject, string functionName) { listener = gameObject; listenerFunction = functionName; }
         /// <summary>Answers the listener at once: code=0 and the account id.</summary>
         public void login() { listener.gameObject.SendMessage(listenerFunction, "code=0&msg=" + accountId); }
-        public string getUserID() { return accountId; }
         public bool isFunctionSupported(string functionName) { return false; }
         public void callFuncWithParam(string functionName, params AnySDKParam[] param) { }
         public void callFuncWithParam(string functionName, List<AnySDKParam> param) { }
