@@ -105,7 +105,7 @@ namespace GameServer
                 ["first_pay"] = 0, ["spar_appear"] = "0", ["spar_can"] = "0", ["bag_stats"] = 0, ["pet"] = 0, ["task1"] = 0, ["task2"] = 0,
                 ["refresh_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), ["signed"] = 0, ["sign_count"] = 0, ["add_gold"] = 0, ["add_power"] = 0,
                 ["box_free"] = 5, ["reward_count"] = 5, ["diggings_count"] = 0, ["union_id"] = 0, ["coupon_changed"] = 0, ["plunder_news"] = 0,
-                ["mail"] = new JsonArray(), ["sku_number"] = f["sku_number"]
+                ["mail"] = new JsonArray(), ["pets"] = new JsonObject(), ["formation"] = new JsonObject(), ["items"] = new JsonObject(), ["sku_number"] = f["sku_number"]
             };
             world["chars"][id.ToString()] = c;
             world["accounts"][account] = id;

@@ -28,9 +28,11 @@ namespace GameServer
             world = (JsonObject)JsonNode.Parse(File.ReadAllText(worldFile));
             random = new System.Random(seed);
             RegisterActions();
+            RegisterBattleActions();
         }
 
         partial void RegisterActions();
+        partial void RegisterBattleActions();
 
         public static string DefaultWorld { get { return Path.Combine(AppContext.BaseDirectory, "world.json"); } }
 

@@ -29,7 +29,7 @@ namespace Game.Tests
             {
                 string screen = host.Dump("");
                 Assert.Contains(Main + "MoneyPanel/headImageInfo/charName text=\"逍遥子\"", screen);
-                Assert.Contains(Main + "MoneyPanel/headImageInfo/charLv text=\"12\"", screen);
+                Assert.Contains(Main + "MoneyPanel/headImageInfo/charLv text=\"40\"", screen);
                 Assert.Contains(Main + "MoneyPanel/couponCountLabel text=\"520\"", screen);
                 Assert.Contains(Main + "MoneyPanel/goldCoinCountLabel text=\"88000\"", screen);
                 Assert.Contains("UICamera/NoticePanel/noticescrollview/noticetext text=\"欢迎来到酷宠争霸！", screen);
@@ -122,13 +122,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheGuidesFirstStepIsSavedOnTheServer()
+        public void ANewCharactersFirstFightPlaysThenTheStoryAndTheGuideGoOn()
         {
             using (Host host = Start("10003"))
             {
                 host.Type(Creat + "charName", "学徒");
                 host.Click(Creat + "creatCharOkButton");
-                host.Wait(1);
+                host.Wait(3);
+                string fight = host.Dump("UICamera/FightPanel(Clone)");
+                Assert.Contains("dummy2/PetCard(Clone)/T220050(Clone)", fight);
+                Assert.Contains("dummy9/PetCard(Clone)/petCardName text=\"[ffffff]树妖[-]\"", fight);
+
+                host.Wait(12);
+                Assert.DoesNotContain("FightPanel", host.Dump(""));
+                Assert.Contains("UICamera/ShowStoryOverPanel/Label text=\"为促进召唤系法术的发展", host.Dump(""));
+                host.Click("UICamera/ShowStoryOverPanel");
                 Assert.Contains("UICamera/GuidePanel(Clone)/Sprite", host.Dump(""));
 
                 host.Click("UICamera/GuidePanel(Clone)/Sprite");

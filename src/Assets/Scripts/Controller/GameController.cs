@@ -23,6 +23,7 @@ public partial class GameController : MonoBehaviour {
 		{Globe.StringEncryption("105"),"金币不足"},
 		{Globe.StringEncryption("106"),"体力不足"},
 		{Globe.StringEncryption("107"),"次数不足"},
+		{Globe.StringEncryption("108"),"刷新冷却中"},
 	};
 
 	void Awake() {

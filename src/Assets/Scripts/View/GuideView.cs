@@ -16,7 +16,7 @@ public class GuideView : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// 引导到目标按钮 (没有目标时显示剧情，点击继续)
+	/// 引导到目标按钮 (没有目标时显示剧情，点击继续)；第一步先播放剧情战斗
 	/// </summary>
 	public void NewPlayerGuide(Transform target,Transform parent,int step) {
 		gameObject.SetActive(true);
@@ -30,6 +30,9 @@ public class GuideView : MonoBehaviour {
 		}
 		else {
 			describeLabel.text = string.Empty;
+		}
+		if(step == 1) {
+			Globe.gameCore.SendMessage("ShowFightController");
 		}
 	}
 

@@ -62,9 +62,9 @@ public class GetBattleResult : MonoBehaviour
             ReduceEffectRoundCount(petCardLeft);
             ReduceEffectRoundCount(petCardRight);
 
-            if (allRound == 31)
+            if (allRound == 31 && leftCount != 0 && rightCount != 0)
             {
-                if (MainPlayer.mainPlayer.currentBattleType == _BaseData.battleType.Trial || MainPlayer.mainPlayer.currentBattleType == _BaseData.battleType.Reward)
+                if (MainPlayer.mainPlayer.currentBattleType == _BaseData.battleType.Trial || MainPlayer.mainPlayer.currentBattleType == _BaseData.battleType.Reward || MainPlayer.mainPlayer.currentBattleType == _BaseData.battleType.BlunderAttack)
                 {
                     MainPlayer.mainPlayer.isBattleWinOrFail = 0;
                     gameObject.SendMessage("WaitForBattleResultCompleteController");
@@ -72,6 +72,7 @@ public class GetBattleResult : MonoBehaviour
                 }
                 else if (MainPlayer.mainPlayer.currentBattleType == _BaseData.battleType.Adventure || MainPlayer.mainPlayer.currentBattleType == _BaseData.battleType.SectionTest)
                 {
+                    MainPlayer.mainPlayer.allBattleInfo[allAttackRound - 1].nodeIsOver = 1;
                     if (battleCount == 1)
                     {
                         petCardRight = MainPlayer.mainPlayer.heBattlePetCard_Group2.Clone() as PetCard[,];
@@ -244,7 +245,7 @@ public class GetBattleResult : MonoBehaviour
                                                         if (continuedEffectDebuff.CanDispel)
                                                         {
                                                             petCardLeft[a, c].addEffect.Remove(keyValue.Key);
-                                                            AddAttribute(petCardLeft[a, c], mwEffect);
+                                                            AddAttribute(petCardLeft[a, c], continuedEffectDebuff);
                                                         }
                                                     }
                                                 }
@@ -444,7 +445,7 @@ public class GetBattleResult : MonoBehaviour
                                                             if (continuedEffectBuff.CanDispel)
                                                             {
                                                                 petCardRight[a, c].addEffect.Remove(keyValue.Key);
-                                                                RemoveAttribute(petCardRight[a, c], effectTemplate);
+                                                                RemoveAttribute(petCardRight[a, c], continuedEffectBuff);
                                                             }
                                                         }
                                                     }
@@ -659,7 +660,7 @@ public class GetBattleResult : MonoBehaviour
                                                         if (continuedEffectDebuff.CanDispel)
                                                         {
                                                             petCardRight[a, c].addEffect.Remove(keyValue.Key);
-                                                            AddAttribute(petCardRight[a, c], mwEffect);
+                                                            AddAttribute(petCardRight[a, c], continuedEffectDebuff);
                                                         }
                                                     }
                                                 }
@@ -860,7 +861,7 @@ public class GetBattleResult : MonoBehaviour
                                                             if (continuedEffectBuff.CanDispel)
                                                             {
                                                                 petCardLeft[a, c].addEffect.Remove(keyValue.Key);
-                                                                RemoveAttribute(petCardLeft[a, c], effectTemplate);
+                                                                RemoveAttribute(petCardLeft[a, c], continuedEffectBuff);
                                                             }
                                                         }
                                                     }
