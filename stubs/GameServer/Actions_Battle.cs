@@ -10,9 +10,9 @@ namespace GameServer
 {
     public partial class Server
     {
-        public const int Cooling = 108;
-        /// <summary>battleType.Reward in the client's enum.</summary>
-        public const int RewardBattle = 4;
+        public const int Cooling = 108, NoTicket = 109, NotWon = 110, Opened = 111;
+        /// <summary>battleType in the client's enum.</summary>
+        public const int AdventureBattle = 0, RewardBattle = 4, SectionTestBattle = 5;
         public const int RewardSlots = 5, RewardRefreshSeconds = 1800, RewardColdPrice = 20;
 
         partial void RegisterBattleActions()
@@ -92,21 +92,27 @@ namespace GameServer
         {
             JsonObject copy = (JsonObject)pet.DeepClone();
             copy["id"] = int.Parse(id);
+            if (copy["st_hp"] == null) copy["st_hp"] = -1;
             return copy;
         }
 
         /// <summary>
-        /// Settles a fight: a bounty costs one of the day's count and must be one of the list not yet fought; a win marks
-        /// it fought and grants the gold the list shows, experience of ten per level of the bounty, and its drops.
+        /// Settles a fight. A bounty costs one of the day's count and must be one of the list not yet fought; a win marks
+        /// it fought and grants the gold the list shows, ten experience per level of the bounty, and its drops. An
+        /// adventure scene must be unlocked and takes its stamina; a win grants its gold, ten experience per stamina and
+        /// its drops, and unlocks the next scene. A section-test node must be the current one; the pets keep the HP they
+        /// end with; a win grants the node's gold and experience and moves the mark on.
         /// </summary>
         JsonObject Battle(NameValueCollection f, JsonObject c)
         {
             bool win = f["win"] == "1";
-            int gold = 0, exp = 0;
+            int type = int.Parse(f["battle_type"]), sceneId = int.Parse(f["scene_id"]);
+            int gold = 0, exp = 0, petExp = -1;
             JsonArray items = new JsonArray();
-            if (int.Parse(f["battle_type"]) == RewardBattle)
+            string[] ids = (f["pets"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries);
+            if (type == RewardBattle)
             {
-                int pos = int.Parse(f["pos"]), sceneId = int.Parse(f["scene_id"]);
+                int pos = int.Parse(f["pos"]);
                 string fought = (string)c["reward_fought"];
                 if ((int)c["reward_count"] <= 0 || fought == null || pos < 1 || pos > fought.Length || fought[pos - 1] != '0' || (int)c["reward_ids"][pos - 1] != sceneId)
                     return Reply(Code(NoCount));
@@ -120,25 +126,58 @@ namespace GameServer
                     items = Drop(c, Tables.Int(scene, "drop1"), Tables.Int(scene, "item_number"));
                 }
             }
+            else if (type == AdventureBattle)
+            {
+                XElement scene = Tables.Row("gxs_sceneinfo_adv", "scene_id", sceneId);
+                if (scene == null || AdventureOrder(sceneId) > AdventureOrder((int)Adventure(c)["adv_node"])) return Reply(Code(NotWon));
+                if ((int)c["power"] < Tables.Int(scene, "scene_act")) return Reply(Code(NoPower));
+                c["power"] = (int)c["power"] - Tables.Int(scene, "scene_act");
+                if (win)
+                {
+                    gold = Tables.Int(scene, "golden");
+                    exp = Tables.Int(scene, "scene_act") * 10;
+                    items = Drop(c, Tables.Int(scene, "drop1"), Tables.Int(scene, "item_number"));
+                    AdventureWon(c, sceneId);
+                }
+            }
+            else if (type == SectionTestBattle)
+            {
+                if (sceneId != (int)SectionTest(c)["st_mark"]) return Reply(Code(NotWon));
+                string[] hps = (f["hps"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries);
+                for (int i = 0; i < ids.Length; i++) c["pets"][ids[i]]["st_hp"] = Math.Max(0, int.Parse(hps[i]));
+                if (win)
+                {
+                    XElement scene = Tables.Row("gxs_sceneinfo_sectiontest", "scene_id", sceneId);
+                    gold = Tables.Int(scene, "golden");
+                    exp = Tables.Int(scene, "charexp");
+                    petExp = Tables.Int(scene, "petexp");
+                    c["st_mark"] = NextPoint(Tables.Row("gxs_sectiontest_mapinfo", "id", (int)c["st_map"]), "point", sceneId);
+                }
+            }
             c["gold"] = (int)c["gold"] + gold;
             AddExp(c, exp, "gxs_charexp_conf");
+            if (petExp < 0) petExp = exp;
             JsonArray pets = new JsonArray();
-            foreach (string id in (f["pets"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries))
+            foreach (string id in ids)
             {
                 JsonObject pet = (JsonObject)c["pets"][id];
                 JsonObject petReply = PetReply(id, pet);
-                AddExp(pet, exp, "gxs_petexp_conf");
+                AddExp(pet, petExp, "gxs_petexp_conf");
                 petReply["before_lv"] = petReply["lv"].DeepClone();
                 petReply["lv"] = (int)pet["lv"];
                 petReply["exp"] = (int)pet["exp"];
-                petReply["add_exp"] = exp;
+                petReply["add_exp"] = petExp;
                 pets.Add(petReply);
             }
-            JsonObject reply = Reply(Ok);
-            reply["account"] = new JsonObject { ["gold"] = gold, ["exp"] = exp, ["items"] = items };
-            reply["char"] = new JsonObject { ["lv"] = (int)c["lv"], ["exp"] = (int)c["exp"], ["gold"] = (int)c["gold"], ["coupon"] = (int)c["coupon"], ["power"] = (int)c["power"] };
+            JsonObject reply = With(Reply(Ok), "account", new JsonObject { ["gold"] = gold, ["exp"] = exp, ["items"] = items });
+            reply["char"] = MoneyReply(c);
             reply["pets"] = pets;
             return reply;
+        }
+
+        static JsonObject MoneyReply(JsonObject c)
+        {
+            return new JsonObject { ["lv"] = (int)c["lv"], ["exp"] = (int)c["exp"], ["gold"] = (int)c["gold"], ["coupon"] = (int)c["coupon"], ["power"] = (int)c["power"] };
         }
 
         /// <summary>Adds experience; each level takes the amount of the table's column no{level}.</summary>
@@ -170,6 +209,11 @@ namespace GameServer
                 int item = Tables.Int(row, "item" + i + "_id");
                 won[item] = (won.ContainsKey(item) ? won[item] : 0) + Tables.Int(row, "item" + i + "_number");
             }
+            return Grant(c, won);
+        }
+
+        static JsonArray Grant(JsonObject c, Dictionary<int, int> won)
+        {
             JsonArray answer = new JsonArray();
             JsonObject bag = (JsonObject)c["items"];
             foreach (KeyValuePair<int, int> w in won)
@@ -178,6 +222,14 @@ namespace GameServer
                 answer.Add(new JsonObject { ["id"] = w.Key, ["count"] = w.Value });
             }
             return answer;
+        }
+
+        /// <summary>The bag as the client reads it.</summary>
+        public static JsonArray ItemsReply(JsonObject c)
+        {
+            JsonArray items = new JsonArray();
+            foreach (var pair in (JsonObject)c["items"]) items.Add(new JsonObject { ["id"] = int.Parse(pair.Key), ["count"] = (int)pair.Value });
+            return items;
         }
     }
 }

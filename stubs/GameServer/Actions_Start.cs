@@ -64,6 +64,7 @@ namespace GameServer
             JsonObject copy = (JsonObject)c.DeepClone();
             copy.Remove("mail");
             copy.Remove("sku_number");
+            if (c["items"] != null) copy["items"] = ItemsReply(c);
             return copy;
         }
 
@@ -138,6 +139,9 @@ namespace GameServer
             foreach (string key in DailyKeys) c[key] = 0;
             c["box_free"] = 5;
             c["reward_count"] = 5;
+            c.Remove("st_mark");
+            c.Remove("st_box");
+            foreach (var pet in (JsonObject)c["pets"]) ((JsonObject)pet.Value).Remove("st_hp");
             c["refresh_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             return With(Reply(Ok), "char", CharReply(c));
         }

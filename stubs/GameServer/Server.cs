@@ -29,10 +29,12 @@ namespace GameServer
             random = new System.Random(seed);
             RegisterActions();
             RegisterBattleActions();
+            RegisterAdventureActions();
         }
 
         partial void RegisterActions();
         partial void RegisterBattleActions();
+        partial void RegisterAdventureActions();
 
         public static string DefaultWorld { get { return Path.Combine(AppContext.BaseDirectory, "world.json"); } }
 

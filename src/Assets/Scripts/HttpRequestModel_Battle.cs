@@ -29,8 +29,10 @@ public partial class HttpRequestModel : MonoBehaviour {
 				SetPetCard(json["pets"][i]);
 			}
 			MainPlayer.mainPlayer.petInEmBattle.Clear();
+			MainPlayer.mainPlayer.sectiontestPetInEmBattle.Clear();
 			for(int i = 0; i < json["formation"].Count; i++) {
 				MainPlayer.mainPlayer.petInEmBattle.Add(int.Parse(json["formation"][i]["id"].ToString()),int.Parse(json["formation"][i]["pos"].ToString()));
+				MainPlayer.mainPlayer.sectiontestPetInEmBattle.Add(int.Parse(json["formation"][i]["id"].ToString()),int.Parse(json["formation"][i]["pos"].ToString()));
 			}
 		}
 
@@ -40,7 +42,7 @@ public partial class HttpRequestModel : MonoBehaviour {
 
 	#region BattleResult
 	/// <summary>
-	/// 战斗结算 (胜负、悬赏对手、出战宠物)
+	/// 战斗结算 (胜负、场景、出战宠物和剩余生命)
 	/// </summary>
 	private void BattleResultModel() {
 
@@ -48,15 +50,27 @@ public partial class HttpRequestModel : MonoBehaviour {
 		form = new WWWForm();
 
 		string pets = string.Empty;
-		foreach(int petId in MainPlayer.mainPlayer.petInEmBattle.Keys) {
-			pets += petId + ",";
+		string hps = string.Empty;
+		foreach(PetCard card in MainPlayer.mainPlayer.myBattlePetCard) {
+			if(card != null) {
+				pets += card.id + ",";
+				hps += card.HP + ",";
+			}
+		}
+		int sceneId = MainPlayer.mainPlayer.rewardBattleHeId;
+		if(MainPlayer.mainPlayer.currentBattleType == battleType.Adventure) {
+			sceneId = MainPlayer.mainPlayer.currentSelectSceneId;
+		}
+		else if(MainPlayer.mainPlayer.currentBattleType == battleType.SectionTest) {
+			sceneId = MainPlayer.mainPlayer.sectionTestMark;
 		}
 		form.AddField("char_id",MainPlayer.mainPlayer.charID);
 		form.AddField("battle_type",(int)MainPlayer.mainPlayer.currentBattleType);
 		form.AddField("win",MainPlayer.mainPlayer.isBattleWinOrFail);
-		form.AddField("scene_id",MainPlayer.mainPlayer.rewardBattleHeId);
+		form.AddField("scene_id",sceneId);
 		form.AddField("pos",MainPlayer.mainPlayer.rewardBattlePos);
 		form.AddField("pets",pets);
+		form.AddField("hps",hps);
 		form.AddField("sku_number",MainPlayer.mainPlayer.loginMark);
 
 		Connect(serverUrl,form,BattleResultComplete);
@@ -70,22 +84,8 @@ public partial class HttpRequestModel : MonoBehaviour {
 			MainPlayer.mainPlayer.accountInfo = new AccountInfo();
 			MainPlayer.mainPlayer.accountInfo.goldAdd = int.Parse(json["account"]["gold"].ToString());
 			MainPlayer.mainPlayer.accountInfo.charAddExp = int.Parse(json["account"]["exp"].ToString());
-			for(int i = 0; i < json["account"]["items"].Count; i++) {
-				int itemId = int.Parse(json["account"]["items"][i]["id"].ToString());
-				int count = int.Parse(json["account"]["items"][i]["count"].ToString());
-				MainPlayer.mainPlayer.accountInfo.itemAndCount.Add(itemId,count);
-				if(MainPlayer.mainPlayer.allEquipID.ContainsKey(itemId)) {
-					MainPlayer.mainPlayer.allEquipID[itemId] += count;
-				}
-				else {
-					MainPlayer.mainPlayer.allEquipID.Add(itemId,count);
-				}
-			}
-			int level = int.Parse(json["char"]["lv"].ToString());
-			MainPlayer.mainPlayer.isLevelUp = level > MainPlayer.mainPlayer.charLevle;
-			MainPlayer.mainPlayer.charLevle = level;
-			MainPlayer.mainPlayer.charExp = int.Parse(json["char"]["exp"].ToString());
-			SetMoneyData(json["char"]);
+			AddItems(json["account"]["items"],MainPlayer.mainPlayer.accountInfo.itemAndCount);
+			SetCharLevel(json["char"]);
 			for(int i = 0; i < json["pets"].Count; i++) {
 				PetCard pet = SetPetCard(json["pets"][i]);
 				pet.beforeLevel = int.Parse(json["pets"][i]["before_lv"].ToString());
@@ -98,7 +98,7 @@ public partial class HttpRequestModel : MonoBehaviour {
 	#endregion
 
 	/// <summary>
-	/// 宠物数据 属性取自宠物配置，每升一级增加10%
+	/// 宠物数据 属性取自宠物配置，每升一级增加10%；生命为闯天关剩余的生命 (-1为满)
 	/// </summary>
 	private PetCard SetPetCard(JsonData petJson) {
 		PetCard conf = BaseData.dict_PetConfig[int.Parse(petJson["type"].ToString())];
@@ -116,7 +116,7 @@ public partial class HttpRequestModel : MonoBehaviour {
 		pet.skillList = new System.Collections.Generic.List<int>(conf.skillList);
 		float grow = 1 + (pet.levle - 1) * 0.1f;
 		pet.maxHP = (int)(conf.maxHP * grow);
-		pet.HP = pet.maxHP;
+		pet.HP = int.Parse(petJson["st_hp"].ToString()) < 0 ? pet.maxHP : int.Parse(petJson["st_hp"].ToString());
 		pet.initialMaxHp = pet.maxHP;
 		pet.physicalAttack = conf.physicalAttack * grow;
 		pet.physicalDef = conf.physicalDef * grow;
@@ -130,6 +130,34 @@ public partial class HttpRequestModel : MonoBehaviour {
 		pet.tactical = (int)(conf.tactical * grow);
 		MainPlayer.mainPlayer.allPetCard[pet.id] = pet;
 		return pet;
+	}
+
+	/// <summary>
+	/// 获得的道具 (同时加入背包)
+	/// </summary>
+	private void AddItems(JsonData itemsJson,System.Collections.Generic.Dictionary<int,int> items) {
+		for(int i = 0; i < itemsJson.Count; i++) {
+			int itemId = int.Parse(itemsJson[i]["id"].ToString());
+			int count = int.Parse(itemsJson[i]["count"].ToString());
+			items.Add(itemId,count);
+			if(MainPlayer.mainPlayer.allEquipID.ContainsKey(itemId)) {
+				MainPlayer.mainPlayer.allEquipID[itemId] += count;
+			}
+			else {
+				MainPlayer.mainPlayer.allEquipID.Add(itemId,count);
+			}
+		}
+	}
+
+	/// <summary>
+	/// 角色等级、经验和货币 (是否升级)
+	/// </summary>
+	private void SetCharLevel(JsonData charJson) {
+		int level = int.Parse(charJson["lv"].ToString());
+		MainPlayer.mainPlayer.isLevelUp = level > MainPlayer.mainPlayer.charLevle;
+		MainPlayer.mainPlayer.charLevle = level;
+		MainPlayer.mainPlayer.charExp = int.Parse(charJson["exp"].ToString());
+		SetMoneyData(charJson);
 	}
 
 	/// <summary>

@@ -94,6 +94,10 @@ public partial class HttpRequestModel : MonoBehaviour {
 		MainPlayer.mainPlayer.functionLastRefreshTime = DateTime.Parse(charJson["refresh_time"].ToString());
 		SetDailyData(charJson);
 		MainPlayer.mainPlayer.unionId = int.Parse(charJson["union_id"].ToString());
+		MainPlayer.mainPlayer.allEquipID.Clear();
+		for(int i = 0; i < charJson["items"].Count; i++) {
+			MainPlayer.mainPlayer.allEquipID.Add(int.Parse(charJson["items"][i]["id"].ToString()),int.Parse(charJson["items"][i]["count"].ToString()));
+		}
 	}
 
 	/// <summary>

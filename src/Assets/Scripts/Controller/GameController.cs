@@ -24,6 +24,9 @@ public partial class GameController : MonoBehaviour {
 		{Globe.StringEncryption("106"),"体力不足"},
 		{Globe.StringEncryption("107"),"次数不足"},
 		{Globe.StringEncryption("108"),"刷新冷却中"},
+		{Globe.StringEncryption("109"),"扫荡券不足"},
+		{Globe.StringEncryption("110"),"尚未通关"},
+		{Globe.StringEncryption("111"),"宝箱已经打开过了"},
 	};
 
 	void Awake() {

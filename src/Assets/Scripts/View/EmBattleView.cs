@@ -32,7 +32,7 @@ public class EmBattleView : MonoBehaviour {
 		for(int i = 0; i < petItemList.Count; i++) {
 			petItemList[i].gameObject.SetActive(false);
 		}
-		foreach(KeyValuePair<int,int> em_pet in MainPlayer.mainPlayer.petInEmBattle) {
+		foreach(KeyValuePair<int,int> em_pet in EmBattlePets()) {
 			PetCard pet = MainPlayer.mainPlayer.allPetCard[em_pet.Key];
 			petItemList[em_pet.Value].gameObject.SetActive(true);
 			petItemList[em_pet.Value].InitPetItem(pet.id,pet.name,pet.petIcon,pet.quality,pet.grade,true,true,pet.levle,pet.exp);
@@ -49,14 +49,47 @@ public class EmBattleView : MonoBehaviour {
 		ClearGrid(MainPlayer.mainPlayer.heBattlePetCard_Group1);
 		ClearGrid(MainPlayer.mainPlayer.heBattlePetCard_Group2);
 		ClearGrid(MainPlayer.mainPlayer.heBattlePetCard_Group3);
-		foreach(KeyValuePair<int,int> em_pet in MainPlayer.mainPlayer.petInEmBattle) {
-			PlaceCard(MainPlayer.mainPlayer.myBattlePetCard,BattleCard(MainPlayer.mainPlayer.allPetCard[em_pet.Key],em_pet.Value));
+		foreach(KeyValuePair<int,int> em_pet in EmBattlePets()) {
+			PetCard pet = MainPlayer.mainPlayer.allPetCard[em_pet.Key];
+			if(MainPlayer.mainPlayer.currentBattleType != battleType.SectionTest) {
+				PlaceCard(MainPlayer.mainPlayer.myBattlePetCard,BattleCard(pet,em_pet.Value));
+			}
+			else if(pet.HP > 0) {
+				PetCard card = BattleCard(pet,em_pet.Value);
+				card.HP = pet.HP;
+				PlaceCard(MainPlayer.mainPlayer.myBattlePetCard,card);
+			}
 		}
 		if(MainPlayer.mainPlayer.currentBattleType == battleType.Reward) {
 			SceneInfoConfig scene = BaseData.dict_SceneInfo_RewardConfig[MainPlayer.mainPlayer.rewardBattleHeId];
 			SetMonsterGroup(MainPlayer.mainPlayer.heBattlePetCard_Group1,scene.monster_group1,scene.monster_lv + MainPlayer.mainPlayer.charLevle);
 		}
+		else if(MainPlayer.mainPlayer.currentBattleType == battleType.Adventure) {
+			SetMonsterGroups(BaseData.dict_SceneInfo_AdventureConfig[MainPlayer.mainPlayer.currentSelectSceneId].monster_groups);
+		}
+		else if(MainPlayer.mainPlayer.currentBattleType == battleType.SectionTest) {
+			SetMonsterGroups(BaseData.dict_Sceneinfo_SectionTestConfig[MainPlayer.mainPlayer.sectionTestMark].monster_groups);
+		}
 		Globe.gameCore.SendMessage("WaitForBattleResult");
+	}
+
+	/// <summary>
+	/// 闯天关用自己的编队
+	/// </summary>
+	Dictionary<int,int> EmBattlePets() {
+		if(MainPlayer.mainPlayer.currentBattleType == battleType.SectionTest) {
+			return MainPlayer.mainPlayer.sectiontestPetInEmBattle;
+		}
+		return MainPlayer.mainPlayer.petInEmBattle;
+	}
+
+	/// <summary>
+	/// 三波怪物 (怪物用自己的等级)
+	/// </summary>
+	void SetMonsterGroups(List<int> groups) {
+		SetMonsterGroup(MainPlayer.mainPlayer.heBattlePetCard_Group1,groups[0],0);
+		SetMonsterGroup(MainPlayer.mainPlayer.heBattlePetCard_Group2,groups[1],0);
+		SetMonsterGroup(MainPlayer.mainPlayer.heBattlePetCard_Group3,groups[2],0);
 	}
 
 	/// <summary>
@@ -65,7 +98,7 @@ public class EmBattleView : MonoBehaviour {
 	void SetMonsterGroup(PetCard[,] grid,int groupId,int level) {
 		List<int> monsterIds = BaseData.dict_MonsterGroupConfig[groupId].monsterids;
 		for(int i = 0; i < monsterIds.Count; i++) {
-			PlaceCard(grid,MonsterCard(monsterIds[i],level,6 + i));
+			PlaceCard(grid,MonsterCard(monsterIds[i],level == 0 ? BaseData.dict_MonsterInfoConfig[monsterIds[i]].levle : level,6 + i));
 		}
 	}
 
