@@ -30,11 +30,13 @@ namespace GameServer
             RegisterActions();
             RegisterBattleActions();
             RegisterAdventureActions();
+            RegisterShopActions();
         }
 
         partial void RegisterActions();
         partial void RegisterBattleActions();
         partial void RegisterAdventureActions();
+        partial void RegisterShopActions();
 
         public static string DefaultWorld { get { return Path.Combine(AppContext.BaseDirectory, "world.json"); } }
 

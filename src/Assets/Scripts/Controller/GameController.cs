@@ -27,6 +27,10 @@ public partial class GameController : MonoBehaviour {
 		{Globe.StringEncryption("109"),"扫荡券不足"},
 		{Globe.StringEncryption("110"),"尚未通关"},
 		{Globe.StringEncryption("111"),"宝箱已经打开过了"},
+		{Globe.StringEncryption("112"),"兑换码无效或已使用"},
+		{Globe.StringEncryption("113"),"今日购买次数已用完"},
+		{Globe.StringEncryption("114"),"奖励已经领取过了"},
+		{Globe.StringEncryption("115"),"任务尚未完成"},
 	};
 
 	void Awake() {
