@@ -267,6 +267,10 @@ namespace _BaseData
 		public string introduce;
 		public string rewardIntroduce;
 		public int openLv;
+		/// <summary>
+		/// 已完成次数 (服务器下发)
+		/// </summary>
+		public int count;
 	}
 
 	/// <summary>

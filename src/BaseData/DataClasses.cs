@@ -181,6 +181,9 @@ namespace _BaseData
 	/// </summary>
 	public class EmailConf
 	{
+		public string emailName;
+		public string emailSendName;
+		public string emailSendTime;
 	}
 	#endregion
 }

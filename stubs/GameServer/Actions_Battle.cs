@@ -156,6 +156,9 @@ namespace GameServer
             }
             c["gold"] = (int)c["gold"] + gold;
             AddExp(c, exp, "gxs_charexp_conf");
+            if (win) Count(c, TaskWin, 1);
+            if (type == AdventureBattle) Count(c, TaskAdventure, 1);
+            if (type == RewardBattle) Count(c, TaskReward, 1);
             if (petExp < 0) petExp = exp;
             JsonArray pets = new JsonArray();
             foreach (string id in ids)
@@ -172,6 +175,7 @@ namespace GameServer
             JsonObject reply = With(Reply(Ok), "account", new JsonObject { ["gold"] = gold, ["exp"] = exp, ["items"] = items });
             reply["char"] = MoneyReply(c);
             reply["pets"] = pets;
+            reply["tasks"] = TasksReply(c);
             return reply;
         }
 

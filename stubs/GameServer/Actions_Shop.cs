@@ -13,7 +13,7 @@ namespace GameServer
         public const int BadCode = 112, NoCap = 113, Claimed = 114, NotReached = 115;
         public const int BoxOncePrice = 200, BoxTenPrice = 1800, BoxFreeSeconds = 600;
         /// <summary>Task condition types of gxs_task (taskType in the client) that count events.</summary>
-        public const int TaskLevel = 1, TaskPets = 3, TaskWin = 4, TaskAdventure = 5, TaskReward = 7, TaskBox = 8, TaskPay = 9, TaskBuyPower = 10;
+        public const int TaskLevel = 1, TaskPets = 3, TaskWin = 4, TaskAdventure = 5, TaskArena = 6, TaskReward = 7, TaskBox = 8, TaskPay = 9, TaskBuyPower = 10, TaskPlunder = 11;
 
         partial void RegisterShopActions()
         {
@@ -76,7 +76,7 @@ namespace GameServer
             Count(c, TaskBox, count);
             JsonObject reply = BoxReply(With(Reply(Ok), "drawn", drawn), c);
             reply["pets"] = pets;
-            reply["box_count"] = Progress(c, TaskBox);
+            reply["tasks"] = TasksReply(c);
             reply["char"] = MoneyReply(c);
             return reply;
         }
@@ -130,9 +130,7 @@ namespace GameServer
         JsonObject TaskSubmit(int taskId, JsonObject c)
         {
             XElement task = Tables.Row("gxs_task", "task_id", taskId);
-            if (c["tasks_done"] == null) c["tasks_done"] = new JsonArray();
-            foreach (JsonNode done in (JsonArray)c["tasks_done"])
-                if ((int)done == taskId) return Reply(Code(Claimed));
+            if (Done(c, "tasks_done", taskId)) return Reply(Code(Claimed));
             if (task == null || Progress(c, Tables.Int(task, "condition_type")) < Tables.Int(task, "condition_count")) return Reply(Code(NotReached));
             ((JsonArray)c["tasks_done"]).Add(taskId);
             c["coupon"] = (int)c["coupon"] + Tables.Int(task, "coupon");
@@ -144,6 +142,7 @@ namespace GameServer
                 if (Tables.Int(task, "item" + i) != 0) won[Tables.Int(task, "item" + i)] = Tables.Int(task, "itemcount" + i);
             JsonObject reply = With(Reply(Ok), "items", Grant(c, won));
             reply["char"] = MoneyReply(c);
+            reply["tasks"] = TasksReply(c);
             return reply;
         }
 

@@ -31,12 +31,14 @@ namespace GameServer
             RegisterBattleActions();
             RegisterAdventureActions();
             RegisterShopActions();
+            RegisterTaskActions();
         }
 
         partial void RegisterActions();
         partial void RegisterBattleActions();
         partial void RegisterAdventureActions();
         partial void RegisterShopActions();
+        partial void RegisterTaskActions();
 
         public static string DefaultWorld { get { return Path.Combine(AppContext.BaseDirectory, "world.json"); } }
 

@@ -91,6 +91,7 @@ public partial class HttpRequestModel : MonoBehaviour {
 				pet.beforeLevel = int.Parse(json["pets"][i]["before_lv"].ToString());
 				pet.addExp = int.Parse(json["pets"][i]["add_exp"].ToString());
 			}
+			SetTaskData(json["tasks"]);
 		}
 
 		gameObject.SendMessage("BattleResultCompleteController",json[0].ToString());
@@ -158,6 +159,24 @@ public partial class HttpRequestModel : MonoBehaviour {
 		MainPlayer.mainPlayer.charLevle = level;
 		MainPlayer.mainPlayer.charExp = int.Parse(charJson["exp"].ToString());
 		SetMoneyData(charJson);
+	}
+
+	/// <summary>
+	/// 任务进度和可领取的任务 (任务界面需要刷新)
+	/// </summary>
+	private void SetTaskData(JsonData tasks) {
+		MainPlayer.mainPlayer.battleWinCount = int.Parse(tasks["win"].ToString());
+		MainPlayer.mainPlayer.ventureTaskCount = int.Parse(tasks["venture"].ToString());
+		MainPlayer.mainPlayer.arenaTaskCount = int.Parse(tasks["arena"].ToString());
+		MainPlayer.mainPlayer.rewardTaskCount = int.Parse(tasks["reward"].ToString());
+		MainPlayer.mainPlayer.openBoxTaskCount = int.Parse(tasks["box"].ToString());
+		MainPlayer.mainPlayer.plunderTaskCount = int.Parse(tasks["plunder"].ToString());
+		MainPlayer.mainPlayer.petCount = int.Parse(tasks["pets"].ToString());
+		MainPlayer.mainPlayer.currentTaskNode.Clear();
+		for(int i = 0; i < tasks["open"].Count; i++) {
+			MainPlayer.mainPlayer.currentTaskNode.Add(int.Parse(tasks["open"][i].ToString()));
+		}
+		MainPlayer.mainPlayer.ifTaskViewNeedRefresh = true;
 	}
 
 	/// <summary>

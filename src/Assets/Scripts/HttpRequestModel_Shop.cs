@@ -72,7 +72,7 @@ public partial class HttpRequestModel : MonoBehaviour {
 			for(int i = 0; i < json["pets"].Count; i++) {
 				SetPetCard(json["pets"][i]);
 			}
-			MainPlayer.mainPlayer.openBoxTaskCount = int.Parse(json["box_count"].ToString());
+			SetTaskData(json["tasks"]);
 			SetBoxFree(json);
 			SetMoneyData(json["char"]);
 		}
@@ -140,6 +140,7 @@ public partial class HttpRequestModel : MonoBehaviour {
 		if(json[0].ToString() == "f899139df5e1059396431415e770c6dd") {
 			AddItems(json["items"],new Dictionary<int,int>());
 			SetCharLevel(json["char"]);
+			SetTaskData(json["tasks"]);
 		}
 
 		gameObject.SendMessage("TaskSubmitCompleteController",json[0].ToString());

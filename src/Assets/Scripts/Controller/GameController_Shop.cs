@@ -67,6 +67,9 @@ public partial class GameController : MonoBehaviour {
 			MainPlayer.mainPlayer.firstPayTask = true;
 			Globe.MainPanel.SendMessage("FirstPaySucceed");
 		}
+		else {
+			TaskOpenCompleteController(code);
+		}
 		if(MainPlayer.mainPlayer.isLevelUp) {
 			Globe.MainPanel.SendMessage("CharLevleUp");
 		}
