@@ -32,6 +32,7 @@ namespace GameServer
             RegisterAdventureActions();
             RegisterShopActions();
             RegisterTaskActions();
+            RegisterPetActions();
         }
 
         partial void RegisterActions();
@@ -39,6 +40,7 @@ namespace GameServer
         partial void RegisterAdventureActions();
         partial void RegisterShopActions();
         partial void RegisterTaskActions();
+        partial void RegisterPetActions();
 
         public static string DefaultWorld { get { return Path.Combine(AppContext.BaseDirectory, "world.json"); } }
 

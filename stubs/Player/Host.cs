@@ -76,19 +76,26 @@ namespace Player
             for (int i = 0; i < frames && !Engine.quitRequested; i++) Engine.Frame();
         }
 
-        /// <summary>The object at a path from its root, as dump prints it.</summary>
+        /// <summary>The object at a path from its root, as dump prints it (an active one before an inactive one of the same name).</summary>
         public GameObject Find(string path)
         {
-            int slash = path.IndexOf('/');
-            string rootName = slash < 0 ? path : path.Substring(0, slash);
-            foreach (GameObject root in Engine.Roots)
-            {
-                if (root.name != rootName) continue;
-                if (slash < 0) return root;
-                Transform t = root.transform.Find(path.Substring(slash + 1));
-                if (t != null) return t.gameObject;
-            }
-            return null;
+            GameObject found = null;
+            foreach (GameObject root in Engine.Roots) found = Better(found, Find(root, path.Split('/'), 0));
+            return found;
+        }
+
+        static GameObject Find(GameObject go, string[] names, int i)
+        {
+            if (go.name != names[i]) return null;
+            if (i == names.Length - 1) return go;
+            GameObject found = null;
+            foreach (Transform child in go.transform) found = Better(found, Find(child.gameObject, names, i + 1));
+            return found;
+        }
+
+        static GameObject Better(GameObject a, GameObject b)
+        {
+            return a == null || (b != null && b.activeInHierarchy && !a.activeInHierarchy) ? b : a;
         }
 
         /// <summary>NGUI's click: a disabled button takes none; otherwise OnClick goes to the object's components.</summary>

@@ -125,7 +125,7 @@ namespace Game.Tests
                 host.Click(Main + "FirstPayPanel/payButton");
                 host.Wait(1);
                 Assert.Equal(138000, (int)Me(host)["gold"]);
-                Assert.Equal(5, (int)Me(host)["items"]["231003"]);
+                Assert.Equal(15, (int)Me(host)["items"]["231003"]);
                 Assert.DoesNotContain(Main + "FunctionPanel/firstPayTriggerButton", host.Dump(""));
 
                 Globe.gameCore.SendMessage("TaskSubmitController");

@@ -24,19 +24,27 @@ public partial class HttpRequestModel : MonoBehaviour {
 		JsonData json = JsonMapper.ToObject(www.text);
 
 		if(json[0].ToString() == "f899139df5e1059396431415e770c6dd") {
-			MainPlayer.mainPlayer.allPetCard.Clear();
-			for(int i = 0; i < json["pets"].Count; i++) {
-				SetPetCard(json["pets"][i]);
-			}
-			MainPlayer.mainPlayer.petInEmBattle.Clear();
-			MainPlayer.mainPlayer.sectiontestPetInEmBattle.Clear();
-			for(int i = 0; i < json["formation"].Count; i++) {
-				MainPlayer.mainPlayer.petInEmBattle.Add(int.Parse(json["formation"][i]["id"].ToString()),int.Parse(json["formation"][i]["pos"].ToString()));
-				MainPlayer.mainPlayer.sectiontestPetInEmBattle.Add(int.Parse(json["formation"][i]["id"].ToString()),int.Parse(json["formation"][i]["pos"].ToString()));
-			}
+			SetPetsAndFormation(json);
 		}
 
 		gameObject.SendMessage("EmBattlePanelOpenCompleteController",json[0].ToString());
+	}
+
+	/// <summary>
+	/// 所有宠物和编队
+	/// </summary>
+	private void SetPetsAndFormation(JsonData json) {
+		MainPlayer.mainPlayer.allPetCard.Clear();
+		for(int i = 0; i < json["pets"].Count; i++) {
+			SetPetCard(json["pets"][i]);
+		}
+		MainPlayer.mainPlayer.petCount = json["pets"].Count;
+		MainPlayer.mainPlayer.petInEmBattle.Clear();
+		MainPlayer.mainPlayer.sectiontestPetInEmBattle.Clear();
+		for(int i = 0; i < json["formation"].Count; i++) {
+			MainPlayer.mainPlayer.petInEmBattle.Add(int.Parse(json["formation"][i]["id"].ToString()),int.Parse(json["formation"][i]["pos"].ToString()));
+			MainPlayer.mainPlayer.sectiontestPetInEmBattle.Add(int.Parse(json["formation"][i]["id"].ToString()),int.Parse(json["formation"][i]["pos"].ToString()));
+		}
 	}
 	#endregion
 
@@ -99,7 +107,7 @@ public partial class HttpRequestModel : MonoBehaviour {
 	#endregion
 
 	/// <summary>
-	/// 宠物数据 属性取自宠物配置，每升一级增加10%；生命为闯天关剩余的生命 (-1为满)
+	/// 宠物数据 属性取自宠物配置，每升一级、每高一品质增加10%，品质几级就有前几个技能；生命为闯天关剩余的生命 (-1为满)
 	/// </summary>
 	private PetCard SetPetCard(JsonData petJson) {
 		PetCard conf = BaseData.dict_PetConfig[int.Parse(petJson["type"].ToString())];
@@ -114,8 +122,10 @@ public partial class HttpRequestModel : MonoBehaviour {
 		pet.grade = int.Parse(petJson["grade"].ToString());
 		pet.levle = int.Parse(petJson["lv"].ToString());
 		pet.exp = int.Parse(petJson["exp"].ToString());
-		pet.skillList = new System.Collections.Generic.List<int>(conf.skillList);
-		float grow = 1 + (pet.levle - 1) * 0.1f;
+		for(int i = 0; i < conf.skillList.Count && i < pet.quality; i++) {
+			pet.skillList.Add(conf.skillList[i]);
+		}
+		float grow = (1 + (pet.levle - 1) * 0.1f) * (1 + (pet.quality - conf.quality) * 0.1f);
 		pet.maxHP = (int)(conf.maxHP * grow);
 		pet.HP = int.Parse(petJson["st_hp"].ToString()) < 0 ? pet.maxHP : int.Parse(petJson["st_hp"].ToString());
 		pet.initialMaxHp = pet.maxHP;

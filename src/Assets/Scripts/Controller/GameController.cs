@@ -31,6 +31,8 @@ public partial class GameController : MonoBehaviour {
 		{Globe.StringEncryption("113"),"今日购买次数已用完"},
 		{Globe.StringEncryption("114"),"奖励已经领取过了"},
 		{Globe.StringEncryption("115"),"任务尚未完成"},
+		{Globe.StringEncryption("116"),"已达到最高品质"},
+		{Globe.StringEncryption("117"),"材料不足"},
 	};
 
 	void Awake() {
