@@ -140,6 +140,11 @@ namespace GameServer
                     AdventureWon(c, sceneId);
                 }
             }
+            else if (type == PlunderBattle)
+            {
+                JsonObject refused = Plunder(sceneId, win, c, out gold);
+                if (refused != null) return refused;
+            }
             else if (type == SectionTestBattle)
             {
                 if (sceneId != (int)SectionTest(c)["st_mark"]) return Reply(Code(NotWon));
@@ -176,6 +181,7 @@ namespace GameServer
             reply["char"] = MoneyReply(c);
             reply["pets"] = pets;
             reply["tasks"] = TasksReply(c);
+            reply["diggings_count"] = (int)c["diggings_count"];
             return reply;
         }
 

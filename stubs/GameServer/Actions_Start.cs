@@ -17,7 +17,7 @@ namespace GameServer
 
         public const int NameTaken = 101, NameEmpty = 102, NoCoupon = 103, BadSession = 104, NoGold = 105, NoPower = 106, NoCount = 107;
 
-        static readonly string[] DailyKeys = { "signed", "add_gold", "add_power", "diggings_count" };
+        static readonly string[] DailyKeys = { "signed", "add_gold", "add_power" };
 
         partial void RegisterActions()
         {
@@ -105,7 +105,7 @@ namespace GameServer
                 ["is_vip"] = 0, ["pit_rmb"] = 0, ["coupon"] = 100, ["gold"] = 10000, ["power"] = 60, ["tactical"] = 0, ["guide"] = 1, ["open_lv"] = 5,
                 ["first_pay"] = 0, ["spar_appear"] = "0", ["spar_can"] = "0", ["bag_stats"] = 0, ["pet"] = 0, ["task1"] = 0, ["task2"] = 0,
                 ["refresh_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), ["signed"] = 0, ["sign_count"] = 0, ["add_gold"] = 0, ["add_power"] = 0,
-                ["box_free"] = 5, ["reward_count"] = 5, ["diggings_count"] = 0, ["union_id"] = 0, ["coupon_changed"] = 0, ["plunder_news"] = 0,
+                ["box_free"] = 5, ["reward_count"] = 5, ["diggings_count"] = PlunderCount, ["union_id"] = 0, ["coupon_changed"] = 0, ["plunder_news"] = 0,
                 ["mail"] = new JsonArray(), ["pets"] = new JsonObject(), ["formation"] = new JsonObject(), ["items"] = new JsonObject(), ["sku_number"] = f["sku_number"]
             };
             world["chars"][id.ToString()] = c;
@@ -139,6 +139,7 @@ namespace GameServer
             foreach (string key in DailyKeys) c[key] = 0;
             c["box_free"] = 5;
             c["reward_count"] = 5;
+            c["diggings_count"] = PlunderCount + Tables.Int(Tables.Row("gxs_vip_conf", "vip_lv", (int)c["is_vip"]), "add_diggingsnum");
             c.Remove("st_mark");
             c.Remove("st_box");
             foreach (var pet in (JsonObject)c["pets"]) ((JsonObject)pet.Value).Remove("st_hp");

@@ -33,6 +33,7 @@ namespace GameServer
             RegisterShopActions();
             RegisterTaskActions();
             RegisterPetActions();
+            RegisterMineActions();
         }
 
         partial void RegisterActions();
@@ -41,6 +42,7 @@ namespace GameServer
         partial void RegisterShopActions();
         partial void RegisterTaskActions();
         partial void RegisterPetActions();
+        partial void RegisterMineActions();
 
         public static string DefaultWorld { get { return Path.Combine(AppContext.BaseDirectory, "world.json"); } }
 

@@ -66,7 +66,10 @@ public partial class HttpRequestModel : MonoBehaviour {
 			}
 		}
 		int sceneId = MainPlayer.mainPlayer.rewardBattleHeId;
-		if(MainPlayer.mainPlayer.currentBattleType == battleType.Adventure) {
+		if(MainPlayer.mainPlayer.currentBattleType == battleType.BlunderAttack) {
+			sceneId = MainPlayer.mainPlayer.plunderData.char_id;
+		}
+		else if(MainPlayer.mainPlayer.currentBattleType == battleType.Adventure) {
 			sceneId = MainPlayer.mainPlayer.currentSelectSceneId;
 		}
 		else if(MainPlayer.mainPlayer.currentBattleType == battleType.SectionTest) {
@@ -100,6 +103,11 @@ public partial class HttpRequestModel : MonoBehaviour {
 				pet.addExp = int.Parse(json["pets"][i]["add_exp"].ToString());
 			}
 			SetTaskData(json["tasks"]);
+			MainPlayer.mainPlayer.attackOtherDiggingsCount = int.Parse(json["diggings_count"].ToString());
+			if(MainPlayer.mainPlayer.currentBattleType == battleType.BlunderAttack) {
+				MainPlayer.mainPlayer.plunderData.char_id = 0;
+				MainPlayer.mainPlayer.plunderData.canGetGold = 0;
+			}
 		}
 
 		gameObject.SendMessage("BattleResultCompleteController",json[0].ToString());
@@ -110,6 +118,12 @@ public partial class HttpRequestModel : MonoBehaviour {
 	/// 宠物数据 属性取自宠物配置，每升一级、每高一品质增加10%，品质几级就有前几个技能；生命为闯天关剩余的生命 (-1为满)
 	/// </summary>
 	private PetCard SetPetCard(JsonData petJson) {
+		PetCard pet = PetFromJson(petJson);
+		MainPlayer.mainPlayer.allPetCard[pet.id] = pet;
+		return pet;
+	}
+
+	private PetCard PetFromJson(JsonData petJson) {
 		PetCard conf = BaseData.dict_PetConfig[int.Parse(petJson["type"].ToString())];
 		PetCard pet = new PetCard();
 		pet.id = int.Parse(petJson["id"].ToString());
@@ -139,7 +153,6 @@ public partial class HttpRequestModel : MonoBehaviour {
 		pet.toughness = conf.toughness;
 		pet.attackSpeed = conf.attackSpeed;
 		pet.tactical = (int)(conf.tactical * grow);
-		MainPlayer.mainPlayer.allPetCard[pet.id] = pet;
 		return pet;
 	}
 

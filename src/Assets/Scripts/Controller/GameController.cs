@@ -33,6 +33,9 @@ public partial class GameController : MonoBehaviour {
 		{Globe.StringEncryption("115"),"任务尚未完成"},
 		{Globe.StringEncryption("116"),"已达到最高品质"},
 		{Globe.StringEncryption("117"),"材料不足"},
+		{Globe.StringEncryption("118"),"正在挖矿中"},
+		{Globe.StringEncryption("119"),"没有找到正在挖矿的玩家"},
+		{Globe.StringEncryption("120"),"没有可领取的收益"},
 	};
 
 	void Awake() {

@@ -40,6 +40,9 @@ public partial class GameController : MonoBehaviour {
 		if(MainPlayer.mainPlayer.currentBattleType == battleType.Reward) {
 			Globe.RewardPanel.SendMessage("RewardReduce");
 		}
+		else if(MainPlayer.mainPlayer.currentBattleType == battleType.BlunderAttack) {
+			Globe.DiggingsPanel.SendMessage("PlunderIsStart");
+		}
 		Globe.MainPanel.SendMessage("BattlePanelOpen");
 		Globe.FightPanel.SendMessage("BattleMagicStart");
 		Globe.BackGroundAudio.gameObject.SendMessage("ChangeToBattleAudio");

@@ -42,7 +42,7 @@ public class EmBattleView : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// 开始战斗 我方为编队宠物的副本，敌方为场景的怪物组
+	/// 开始战斗 我方为编队宠物的副本，敌方为场景的怪物组或掠夺对象的宠物
 	/// </summary>
 	void FightButtonClick(GameObject sender) {
 		ClearGrid(MainPlayer.mainPlayer.myBattlePetCard);
@@ -69,6 +69,11 @@ public class EmBattleView : MonoBehaviour {
 		}
 		else if(MainPlayer.mainPlayer.currentBattleType == battleType.SectionTest) {
 			SetMonsterGroups(BaseData.dict_Sceneinfo_SectionTestConfig[MainPlayer.mainPlayer.sectionTestMark].monster_groups);
+		}
+		else if(MainPlayer.mainPlayer.currentBattleType == battleType.BlunderAttack) {
+			foreach(PetCard pet in MainPlayer.mainPlayer.plunderPetData) {
+				PlaceCard(MainPlayer.mainPlayer.heBattlePetCard_Group1,BattleCard(pet,pet.standPos));
+			}
 		}
 		Globe.gameCore.SendMessage("WaitForBattleResult");
 	}
