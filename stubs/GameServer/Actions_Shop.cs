@@ -24,7 +24,7 @@ namespace GameServer
             actions["exchange"] = f => Session(f, c => Exchange(f["code"] ?? "", c));
             actions["unionname"] = f => Session(f, c =>
             {
-                JsonNode union = world["unions"] == null ? null : world["unions"][((int)c["union_id"]).ToString()];
+                JsonNode union = world["unions"][((int)c["union_id"]).ToString()];
                 return With(Reply(Ok), "union_name", union == null ? "" : (string)union["name"]);
             });
         }

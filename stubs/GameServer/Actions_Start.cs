@@ -120,7 +120,7 @@ namespace GameServer
             int unread = 0;
             foreach (JsonNode mail in (JsonArray)c["mail"]) if ((int)mail["read"] == 0) unread = 1;
             JsonObject reply = Reply(Ok);
-            reply["union_apply"] = world["union_apply_" + (int)c["union_id"]] != null ? 1 : 0;
+            reply["union_apply"] = (int)c["union_id"] != 0 && ((JsonArray)world["unions"][((int)c["union_id"]).ToString()]["applicants"]).Count > 0 ? 1 : 0;
             reply["email"] = unread;
             reply["coupon"] = (int)c["coupon_changed"];
             reply["diggings"] = (int)c["plunder_news"];

@@ -34,6 +34,7 @@ namespace GameServer
             RegisterTaskActions();
             RegisterPetActions();
             RegisterMineActions();
+            RegisterUnionActions();
         }
 
         partial void RegisterActions();
@@ -43,6 +44,7 @@ namespace GameServer
         partial void RegisterTaskActions();
         partial void RegisterPetActions();
         partial void RegisterMineActions();
+        partial void RegisterUnionActions();
 
         public static string DefaultWorld { get { return Path.Combine(AppContext.BaseDirectory, "world.json"); } }
 

@@ -112,10 +112,24 @@ public class UIInput : MonoBehaviour
 
 public class UIScrollView : MonoBehaviour { }
 
+/// <summary>A choice among items; a new value is reported to eventReceiver's functionName (NGUI's legacy notification).</summary>
 public class UIPopupList : UIWidgetContainer
 {
     public List<string> items = new List<string>();
-    public string value;
+    public GameObject eventReceiver;
+    public string functionName = "OnSelectionChange";
+    string selection;
+
+    public string value
+    {
+        get { return selection; }
+        set
+        {
+            if (selection == value) return;
+            selection = value;
+            if (eventReceiver != null) eventReceiver.SendMessage(functionName, SendMessageOptions.DontRequireReceiver);
+        }
+    }
 }
 
 /// <summary>Plays the tweens of its target, forward or back.</summary>

@@ -110,12 +110,15 @@ namespace Player
             return "";
         }
 
+        /// <summary>An input's text, or a popup list's choice.</summary>
         public string Type(string path, string text)
         {
             GameObject go = Find(path);
             UIInput input = go == null ? null : go.GetComponent<UIInput>();
-            if (input == null) return "no input " + path + "\n";
-            input.value = text;
+            UIPopupList popup = go == null ? null : go.GetComponent<UIPopupList>();
+            if (input != null) input.value = text;
+            else if (popup != null) popup.value = text;
+            else return "no input " + path + "\n";
             Engine.Frame();
             return "";
         }
@@ -151,6 +154,8 @@ namespace Player
             if (bar != null) sb.Append(" value=").Append(bar.value.ToString("0.##", CultureInfo.InvariantCulture));
             UIInput input = go.GetComponent<UIInput>();
             if (input != null) sb.Append(" input=\"").Append(input.value).Append('"');
+            UIPopupList popup = go.GetComponent<UIPopupList>();
+            if (popup != null) sb.Append(" popup=\"").Append(popup.value).Append('"');
             UIButton button = go.GetComponent<UIButton>();
             if (button != null && !button.isEnabled) sb.Append(" disabled");
             AudioSource audio = go.GetComponent<AudioSource>();

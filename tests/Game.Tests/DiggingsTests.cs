@@ -14,11 +14,7 @@ namespace Game.Tests
 
         static Host OpenDiggings(string account, string worldFile = null)
         {
-            Fresh.Statics();
-            anysdk.AnySDKUser.accountId = account;
-            Host host = new Host(1, worldFile);
-            host.Start();
-            host.Wait(2);
+            Host host = StartTests.Start(account, worldFile);
             host.Click(Main + "FunctionPanel/diggingsTriggerButton");
             host.Wait(1);
             return host;

@@ -10,11 +10,11 @@ namespace Game.Tests
         const string Main = "UICamera/MainPanel(Clone)/";
         const string Creat = "UICamera/CreatCharPanel/";
 
-        internal static Host Start(string account)
+        internal static Host Start(string account, string worldFile = null)
         {
             Fresh.Statics();
             anysdk.AnySDKUser.accountId = account;
-            Host host = new Host();
+            Host host = new Host(1, worldFile);
             host.Start();
             host.Wait(2);
             return host;

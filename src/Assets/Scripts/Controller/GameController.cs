@@ -36,6 +36,11 @@ public partial class GameController : MonoBehaviour {
 		{Globe.StringEncryption("118"),"正在挖矿中"},
 		{Globe.StringEncryption("119"),"没有找到正在挖矿的玩家"},
 		{Globe.StringEncryption("120"),"没有可领取的收益"},
+		{Globe.StringEncryption("121"),"公会人数已满"},
+		{Globe.StringEncryption("122"),"没有权限"},
+		{Globe.StringEncryption("123"),"会长不能退出公会"},
+		{Globe.StringEncryption("124"),"公会名不能为空"},
+		{Globe.StringEncryption("125"),"该公会名已被使用"},
 	};
 
 	void Awake() {
