@@ -21,6 +21,7 @@ namespace GameServer
             foreach (string view in new[] { "uniondonateopen", "unionresearch", "uniongoldcount", "unionrecord" }) actions[view] = f => Union(f, Member, (c, u) => null);
             actions["baseowner"] = f => Session(f, c =>
             {
+                foreach (var pair in (JsonObject)world["unions"]) SettleActivity((JsonObject)pair.Value);
                 JsonArray owners = new JsonArray();
                 foreach (XElement row in Tables.Rows("gxs_activity_point_conf"))
                 {
@@ -70,8 +71,11 @@ namespace GameServer
             {
                 JsonObject u = UnionOf(c);
                 if (u == null || Job(c, u) > job) return Reply(Code(NoRight));
-                JsonObject refused = rule(c, u);
-                return refused != null && (string)refused["status"] != Ok ? refused : UnionReply(c);
+                JsonObject result = rule(c, u);
+                if (result != null && (string)result["status"] != Ok) return result;
+                JsonObject reply = UnionReply(c);
+                if (result != null) foreach (var member in result) if (member.Key != "status") reply[member.Key] = member.Value.DeepClone();
+                return reply;
             });
         }
 
@@ -90,6 +94,16 @@ namespace GameServer
                 reply["apply"] = c["apply_union"] == null ? 0 : (int)c["apply_union"];
                 return reply;
             }
+            SettleActivity(u);
+            JsonObject activity = u["activity"] as JsonObject;
+            reply["activity"] = new JsonObject { ["running"] = activity == null ? 0 : 1, ["id"] = activity == null ? 0 : (int)activity["id"], ["joined"] = activity == null ? new JsonArray() : activity["joined"].DeepClone() };
+            reply["report"] = u["report"] == null ? null : u["report"].DeepClone();
+            reply["battle_result"] = u["battle_result"] == null ? null : u["battle_result"].DeepClone();
+            reply["building"] = null;
+            JsonArray others = new JsonArray();
+            foreach (var pair in (JsonObject)world["unions"])
+                if (pair.Value != u) others.Add(new JsonObject { ["id"] = int.Parse(pair.Key), ["name"] = (string)pair.Value["name"], ["icon"] = (string)pair.Value["icon"], ["lv"] = (int)pair.Value["lv"], ["base_id"] = pair.Value["base_id"] == null ? 0 : (int)pair.Value["base_id"] });
+            reply["others"] = others;
             JsonObject me = (JsonObject)u["members"][((int)c["char_id"]).ToString()];
             reply["union"] = new JsonObject
             {

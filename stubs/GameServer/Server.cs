@@ -35,6 +35,7 @@ namespace GameServer
             RegisterPetActions();
             RegisterMineActions();
             RegisterUnionActions();
+            RegisterActivityActions();
         }
 
         partial void RegisterActions();
@@ -45,6 +46,7 @@ namespace GameServer
         partial void RegisterPetActions();
         partial void RegisterMineActions();
         partial void RegisterUnionActions();
+        partial void RegisterActivityActions();
 
         public static string DefaultWorld { get { return Path.Combine(AppContext.BaseDirectory, "world.json"); } }
 

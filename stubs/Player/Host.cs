@@ -169,11 +169,11 @@ namespace Player
 
     public static class Program
     {
-        /// <summary>The optional argument is the account the AnySDK stand-in signs in with.</summary>
+        /// <summary>The optional arguments are the account the AnySDK stand-in signs in with and a world file for the server stand-in.</summary>
         public static void Main(string[] args)
         {
             if (args.Length > 0) anysdk.AnySDKUser.accountId = args[0];
-            Host host = new Host();
+            Host host = new Host(1, args.Length > 1 ? args[1] : null);
             host.Start();
             string line;
             while (!Engine.quitRequested && (line = Console.ReadLine()) != null)

@@ -99,8 +99,55 @@ public partial class HttpRequestModel : MonoBehaviour {
 	}
 	#endregion
 
+	#region UnionActivity
+	private void RequestAllUnionModel() {
+		UnionConnect("requestallunion","RequestAllUnionSucceed");
+	}
+
+	private void SettingAgainstUnionModel(string unionId) {
+		UnionConnect("settingagainst","SettingAgainstUnionSucceed","union",unionId);
+	}
+
+	private void SaveExpeditionMonsterModel(string kind) {
+		int id = kind == "baseWar" ? MainPlayer.mainPlayer.baseWarSelectBase : MainPlayer.mainPlayer.expeditionNeedSaveMonsterId;
+		UnionConnect("saveactivitymonster","SaveExpeditionMonsterCompleteController","kind",kind,"id",id.ToString());
+	}
+
+	private void UnionActivityStartModel() {
+		UnionConnect("activitystart","UnionActivityStartCompleteController","hour",System.DateTime.Now.Hour.ToString());
+	}
+
+	private void ExpeditionGetCharModel() {
+		UnionConnect("expeditionchars","ExpeditionGetCharCompleteController");
+	}
+
+	private void BaseWarGetCharModel() {
+		UnionConnect("basewarchars","BaseWarGetCharCompleteController");
+	}
+
+	private void UnionBattleGetCharModel() {
+		UnionConnect("unionbattlechars","UnionBattleGetCharCompleteController");
+	}
+
+	private void JoinExpeditionModel() {
+		UnionConnect("joinactivity","JoinExpeditionCompleteController");
+	}
+
+	private void ChanelExpeditionModel() {
+		UnionConnect("chanelactivity","ChanelExpeditionCompleteController");
+	}
+
+	private void OpenUnionBuildingModel() {
+		UnionConnect("openbuilding","OpenUnionBuildingCompleteController","type",MainPlayer.mainPlayer.currentRequestUnionBuildingData.buildType_id.ToString());
+	}
+
+	private void DefenderBuildingModel() {
+		UnionConnect("defendbuilding","DefenderBuildingCompleteController","type",MainPlayer.mainPlayer.currentRequestUnionBuildingData.buildType_id.ToString());
+	}
+	#endregion
+
 	/// <summary>
-	/// 公会请求 (参数名、参数值成对)；完成后更新公会数据，message为空时交给ShowAllUnionCompleteController，否则通知我的公会界面的message
+	/// 公会请求 (参数名、参数值成对)；完成后更新公会数据，message为空时交给ShowAllUnionCompleteController，为…Controller时交给它，否则通知我的公会界面的message
 	/// </summary>
 	private void UnionConnect(string action,string message,params string[] fields) {
 
@@ -122,6 +169,9 @@ public partial class HttpRequestModel : MonoBehaviour {
 			}
 			if(message == null) {
 				gameObject.SendMessage("ShowAllUnionCompleteController",json[0].ToString());
+			}
+			else if(message.EndsWith("Controller")) {
+				gameObject.SendMessage(message,json[0].ToString());
 			}
 			else {
 				gameObject.SendMessage("UnionCompleteController",json[0].ToString() + "," + message);
@@ -198,6 +248,76 @@ public partial class HttpRequestModel : MonoBehaviour {
 		MainPlayer.mainPlayer.salaryPointOutPutGold = int.Parse(salary["point"].ToString());
 		MainPlayer.mainPlayer.salaryMyGetGoldGold = int.Parse(salary["mine"].ToString());
 		MainPlayer.mainPlayer.salaryUnionGoldGold = int.Parse(salary["union_gold"].ToString());
+		SetUnionActivityData(json);
+	}
+
+	/// <summary>
+	/// 公会活动数据 进行中的活动和参战成员、其他公会、结束活动的战报和公会战结果、请求的建筑
+	/// </summary>
+	private void SetUnionActivityData(JsonData json) {
+		MainPlayer.mainPlayer.againstUnionName = MainPlayer.mainPlayer.myUnionData.unionBattleUnionName == "0" ? string.Empty : MainPlayer.mainPlayer.myUnionData.unionBattleUnionName;
+		if(json["activity"]["running"].ToString() == "1") {
+			MainPlayer.mainPlayer.isUnionActivityStart = true;
+			MainPlayer.mainPlayer.unionActivityCurrentId = int.Parse(json["activity"]["id"].ToString());
+		}
+		MainPlayer.mainPlayer.joinActivityUnionCharId.Clear();
+		for(int i = 0; i < json["activity"]["joined"].Count; i++) {
+			MainPlayer.mainPlayer.joinActivityUnionCharId.Add(int.Parse(json["activity"]["joined"][i].ToString()));
+		}
+		MainPlayer.mainPlayer.allUnionDict.Clear();
+		MainPlayer.mainPlayer.joinActivityUnionData.Clear();
+		for(int i = 0; i < json["others"].Count; i++) {
+			UnionConf other = new UnionConf();
+			other.union_Id = int.Parse(json["others"][i]["id"].ToString());
+			other.union_Name = json["others"][i]["name"].ToString();
+			other.union_Icon = json["others"][i]["icon"].ToString();
+			other.union_Lv = int.Parse(json["others"][i]["lv"].ToString());
+			other.unionBaseWarBaseId = int.Parse(json["others"][i]["base_id"].ToString());
+			MainPlayer.mainPlayer.allUnionDict.Add(other.union_Id,other);
+			if(other.unionBaseWarBaseId != 0 && other.unionBaseWarBaseId == MainPlayer.mainPlayer.myUnionData.unionBaseWarBaseId) {
+				MainPlayer.mainPlayer.joinActivityUnionData.Add(other);
+			}
+		}
+		BaseData.dict_UnionActivityReport.Clear();
+		JsonData report = json["report"];
+		if(report != null) {
+			UnionActivityReport data = new UnionActivityReport();
+			data.activityId = int.Parse(report["activity_id"].ToString());
+			data.isWin = int.Parse(report["is_win"].ToString());
+			data.unionTactical = int.Parse(report["tactical"].ToString());
+			data.monsterId = int.Parse(report["monster_id"].ToString());
+			data.lastBlood = int.Parse(report["last_blood"].ToString());
+			data.union_Id = int.Parse(report["union_id"].ToString());
+			data.pointId = int.Parse(report["point_id"].ToString());
+			for(int i = 0; i < report["chars"].Count; i++) {
+				CharBaseData joined = new CharBaseData();
+				joined.charName = report["chars"][i]["name"].ToString();
+				joined.charJob = int.Parse(report["chars"][i]["job"].ToString());
+				joined.charSex = int.Parse(report["chars"][i]["sex"].ToString());
+				data.unionCharList.Add(joined);
+			}
+			for(int i = 0; i < report["first"].Count; i++) {
+				data.firstAttack.Add(report["first"][i].ToString());
+				data.loseBlood.Add(report["blood"][i].ToString());
+			}
+			BaseData.dict_UnionActivityReport.Add(data.activityId,data);
+		}
+		MainPlayer.mainPlayer.unionBattleResultList.Clear();
+		JsonData result = json["battle_result"];
+		if(result != null) {
+			MainPlayer.mainPlayer.unionBattleResultId = int.Parse(result["id"].ToString());
+			MainPlayer.mainPlayer.unionBattleResultUnionName = result["union_name"].ToString();
+			MainPlayer.mainPlayer.unionBattleResultCount = int.Parse(result["count"].ToString());
+			for(int i = 0; i < result["points"].Count; i++) {
+				MainPlayer.mainPlayer.unionBattleResultList.Add(result["points"][i].ToString());
+			}
+		}
+		JsonData building = json["building"];
+		if(building != null) {
+			MainPlayer.mainPlayer.currentRequestUnionBuildingData.buildLv = int.Parse(building["lv"].ToString());
+			MainPlayer.mainPlayer.currentRequestUnionBuildingData.unionBuildingDefenderTactical = int.Parse(building["tactical"].ToString());
+			MainPlayer.mainPlayer.isCurrentDefender = int.Parse(building["defender"].ToString());
+		}
 	}
 
 	private CharBaseData UnionChar(JsonData c) {

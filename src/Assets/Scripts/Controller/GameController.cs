@@ -41,6 +41,8 @@ public partial class GameController : MonoBehaviour {
 		{Globe.StringEncryption("123"),"会长不能退出公会"},
 		{Globe.StringEncryption("124"),"公会名不能为空"},
 		{Globe.StringEncryption("125"),"该公会名已被使用"},
+		{Globe.StringEncryption("126"),"活动尚未开启"},
+		{Globe.StringEncryption("127"),"已经参加过了"},
 	};
 
 	void Awake() {
