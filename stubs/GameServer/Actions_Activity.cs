@@ -2,7 +2,6 @@
 // joined by the members, worked out when they end into reports and rewards, and the union buildings' defenders.
 using System;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.Text.Json.Nodes;
 using System.Xml.Linq;
 
@@ -45,18 +44,11 @@ namespace GameServer
             });
         }
 
-        /// <summary>An activity's type at an hour: the world's schedule when it has one, else gxs_activity_conf.</summary>
-        int ActivityType(int hour)
-        {
-            if (world["activity_schedule"] != null) return world["activity_schedule"][hour.ToString()] == null ? 0 : (int)world["activity_schedule"][hour.ToString()];
-            XElement row = Tables.Row("gxs_activity_conf", "uid", hour);
-            return row == null ? 0 : Tables.Int(row, "act_type");
-        }
-
-        /// <summary>Starts the activity of this hour (until minute 50), unless its base or enemy union is not set.</summary>
+        /// <summary>Starts the activity of this hour in gxs_activity_conf (until minute 50), unless its base or enemy union is not set.</summary>
         JsonObject StartActivity(int hour, JsonObject u)
         {
-            int type = ActivityType(hour);
+            XElement row = Tables.Row("gxs_activity_conf", "uid", hour);
+            int type = row == null ? 0 : Tables.Int(row, "act_type");
             if (type == 0 || (type == BaseWar && (u["base_id"] == null || (int)u["base_id"] == 0)) || (type == UnionBattle && ((string)u["battle_union"] ?? "0") == "0")) return Reply(Code(NotOpen));
             if (u["activity"] != null && (int)u["activity"]["id"] == hour) return null;
             long end = new DateTimeOffset(DateTime.Today.AddHours(hour).AddMinutes(50)).ToUnixTimeSeconds();
