@@ -51,7 +51,7 @@ namespace GameServer
             int type = row == null ? 0 : Tables.Int(row, "act_type");
             if (type == 0 || (type == BaseWar && (u["base_id"] == null || (int)u["base_id"] == 0)) || (type == UnionBattle && ((string)u["battle_union"] ?? "0") == "0")) return Reply(Code(NotOpen));
             if (u["activity"] != null && (int)u["activity"]["id"] == hour) return null;
-            long end = new DateTimeOffset(DateTime.Today.AddHours(hour).AddMinutes(50)).ToUnixTimeSeconds();
+            long end = new DateTimeOffset(Clock().Date.AddHours(hour).AddMinutes(50)).ToUnixTimeSeconds();
             u["activity"] = new JsonObject { ["id"] = hour, ["type"] = type, ["end"] = end, ["joined"] = new JsonArray() };
             return null;
         }
@@ -169,7 +169,7 @@ namespace GameServer
                 Grant(who, items);
                 if (who["mail"] == null) who["mail"] = new JsonArray();
                 JsonArray mail = (JsonArray)who["mail"];
-                mail.Add(new JsonObject { ["id"] = mail.Count + 1, ["title"] = win ? "公会活动胜利奖励" : "公会活动参与奖励", ["sender"] = "公会", ["time"] = DateTime.Now.ToString("yyyy-MM-dd"), ["content"] = "金币+" + Tables.Int(drop, "gold") + " 贡献+" + Tables.Int(drop, "donate"), ["read"] = 0 });
+                mail.Add(new JsonObject { ["id"] = mail.Count + 1, ["title"] = win ? "公会活动胜利奖励" : "公会活动参与奖励", ["sender"] = "公会", ["time"] = Clock().ToString("yyyy-MM-dd"), ["content"] = "金币+" + Tables.Int(drop, "gold") + " 贡献+" + Tables.Int(drop, "donate"), ["read"] = 0 });
             }
         }
 

@@ -46,7 +46,7 @@ namespace GameServer
             actions["battle"] = f => Session(f, c => Battle(f, c));
         }
 
-        static long Now() { return DateTimeOffset.Now.ToUnixTimeSeconds(); }
+        static long Now() { return new DateTimeOffset(Clock()).ToUnixTimeSeconds(); }
 
         static int RewardCold(JsonObject c)
         {
@@ -190,7 +190,7 @@ namespace GameServer
             return new JsonObject { ["lv"] = (int)c["lv"], ["exp"] = (int)c["exp"], ["gold"] = (int)c["gold"], ["coupon"] = (int)c["coupon"], ["power"] = (int)c["power"] };
         }
 
-        /// <summary>Adds experience; each level takes the amount of the table's column no{level}.</summary>
+        /// <summary>Adds experience; each level takes the amount of the table's column no{level}, and gives a character 30 stamina.</summary>
         static void AddExp(JsonObject who, int exp, string table)
         {
             XElement row = Tables.Rows(table)[0];
@@ -201,6 +201,7 @@ namespace GameServer
                 exp -= Tables.Int(row, "no" + lv);
                 lv++;
             }
+            if (table == "gxs_charexp_conf") who["power"] = (int)who["power"] + LevelPower * (lv - (int)who["lv"]);
             who["lv"] = lv;
             who["exp"] = exp;
         }

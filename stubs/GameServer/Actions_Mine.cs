@@ -182,7 +182,7 @@ namespace GameServer
             Records().Add(new JsonObject
             {
                 ["record_id"] = Records().Count + 1, ["attack_char"] = (int)c["char_id"], ["attack_name"] = (string)c["char_name"], ["defend_char"] = targetId,
-                ["defend_name"] = (string)target["char_name"], ["attack_result"] = win ? 1 : 0, ["gold"] = gold, ["date"] = DateTime.Now.ToString("yyyy-MM-dd")
+                ["defend_name"] = (string)target["char_name"], ["attack_result"] = win ? 1 : 0, ["gold"] = gold, ["date"] = Clock().ToString("yyyy-MM-dd")
             });
             target["plunder_news"] = 1;
             c.Remove("plunder_target");
@@ -202,7 +202,7 @@ namespace GameServer
                 bool attack = (int)record["attack_char"] == (int)c["char_id"], defend = (int)record["defend_char"] == (int)c["char_id"];
                 if (!attack && !defend) continue;
                 logs.Add(record.DeepClone());
-                if ((string)record["date"] != DateTime.Now.ToString("yyyy-MM-dd")) continue;
+                if ((string)record["date"] != Clock().ToString("yyyy-MM-dd")) continue;
                 bool won = (int)record["attack_result"] == 1;
                 if (attack) { today[won ? 0 : 1]++; today[2] += (int)record["gold"]; }
                 else { today[won ? 4 : 3]++; today[5] += (int)record["gold"]; }

@@ -58,7 +58,7 @@ namespace GameServer
         {
             string key = "shop_" + type;
             JsonObject shop = c[key] as JsonObject;
-            string window = ShopWindow(DateTime.Now).ToString("yyyy-MM-dd HH:mm:ss");
+            string window = ShopWindow(Clock()).ToString("yyyy-MM-dd HH:mm:ss");
             if (shop == null || redraw || (string)shop["window"] != window)
             {
                 List<XElement> rows = new List<XElement>(Tables.Rows("gxs_shop_conf"));
@@ -73,7 +73,7 @@ namespace GameServer
             }
             JsonObject reply = With(Reply(Ok), "goods", shop["goods"].DeepClone());
             reply["bought"] = (string)shop["bought"];
-            reply["refresh_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            reply["refresh_time"] = Clock().ToString("yyyy-MM-dd HH:mm:ss");
             return reply;
         }
 

@@ -16,6 +16,7 @@ namespace GameServer
         }
 
         public const int NameTaken = 101, NameEmpty = 102, NoCoupon = 103, BadSession = 104, NoGold = 105, NoPower = 106, NoCount = 107;
+        public const int MaxPower = 600, LevelPower = 30;
 
         static readonly string[] DailyKeys = { "signed", "add_gold", "add_power" };
 
@@ -43,7 +44,18 @@ namespace GameServer
         {
             JsonObject c = world["chars"][f["char_id"] ?? ""] as JsonObject;
             if (c == null || (string)c["sku_number"] != f["sku_number"]) return Reply(Code(BadSession));
-            return action(c);
+            return action(Stamina(c));
+        }
+
+        /// <summary>Stamina grows by one a minute up to 600 on the server's clock, counted from when it was last stored.</summary>
+        static JsonObject Stamina(JsonObject c)
+        {
+            long now = Now(), since = c["power_at"] == null ? now : (long)c["power_at"];
+            int minutes = (int)((now - since) / 60);
+            if ((int)c["power"] >= MaxPower) since = now;
+            else { c["power"] = Math.Min(MaxPower, (int)c["power"] + minutes); since += minutes * 60L; }
+            c["power_at"] = since;
+            return c;
         }
 
         static JsonObject Set(JsonObject c, string key, JsonNode value)
@@ -83,7 +95,7 @@ namespace GameServer
                 reply["char"] = new JsonObject { ["char_id"] = 0 };
                 return reply;
             }
-            JsonObject c = (JsonObject)world["chars"][charId.ToString()];
+            JsonObject c = Stamina((JsonObject)world["chars"][charId.ToString()]);
             c["sku_number"] = (string)reply["sku_number"];
             reply["char"] = CharReply(c);
             return reply;
@@ -104,7 +116,7 @@ namespace GameServer
                 ["char_id"] = id, ["char_name"] = name, ["job"] = int.Parse(f["job"]), ["sex"] = int.Parse(f["sex"]), ["lv"] = 1, ["exp"] = 0,
                 ["is_vip"] = 0, ["pit_rmb"] = 0, ["coupon"] = 100, ["gold"] = 10000, ["power"] = 60, ["tactical"] = 0, ["guide"] = 1, ["open_lv"] = 5,
                 ["first_pay"] = 0, ["spar_appear"] = "0", ["spar_can"] = "0", ["bag_stats"] = 0, ["pet"] = 0, ["task1"] = 0, ["task2"] = 0,
-                ["refresh_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), ["signed"] = 0, ["sign_count"] = 0, ["add_gold"] = 0, ["add_power"] = 0,
+                ["refresh_time"] = Clock().ToString("yyyy-MM-dd HH:mm:ss"), ["signed"] = 0, ["sign_count"] = 0, ["add_gold"] = 0, ["add_power"] = 0,
                 ["box_free"] = 5, ["reward_count"] = 5, ["diggings_count"] = PlunderCount, ["union_id"] = 0, ["coupon_changed"] = 0, ["plunder_news"] = 0,
                 ["mail"] = new JsonArray(), ["pets"] = new JsonObject(), ["formation"] = new JsonObject(), ["items"] = new JsonObject(), ["sku_number"] = f["sku_number"]
             };
@@ -143,7 +155,7 @@ namespace GameServer
             c.Remove("st_mark");
             c.Remove("st_box");
             foreach (var pet in (JsonObject)c["pets"]) ((JsonObject)pet.Value).Remove("st_hp");
-            c["refresh_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            c["refresh_time"] = Clock().ToString("yyyy-MM-dd HH:mm:ss");
             return With(Reply(Ok), "char", CharReply(c));
         }
     }

@@ -74,7 +74,7 @@ namespace GameServer
             {
                 c["signed"] = 1;
                 c["sign_count"] = (int)c["sign_count"] + 1;
-                c["last_sign"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                c["last_sign"] = Clock().ToString("yyyy-MM-dd HH:mm:ss");
                 XElement day = Tables.Row("gxs_item_sign_conf", "mon_id", (int)c["sign_count"]);
                 if (day != null) items = Grant(c, new Dictionary<int, int> { { Tables.Int(day, "item_id"), Tables.Int(day, "item_num") } });
             }

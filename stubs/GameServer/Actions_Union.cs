@@ -236,7 +236,7 @@ namespace GameServer
         static JsonObject Salary(JsonObject c, JsonObject u)
         {
             int build = Tables.Int(Tables.Row("gxs_union_build_detail_conf", "uid", int.Parse("341007" + (int)u["lv"])), "gold") * 10;
-            bool taken = (string)c["salary_day"] == DateTime.Now.ToString("yyyy-MM-dd");
+            bool taken = (string)c["salary_day"] == Clock().ToString("yyyy-MM-dd");
             return new JsonObject { ["build"] = build, ["attack"] = 0, ["lose"] = 0, ["point"] = 0, ["mine"] = taken ? 0 : build, ["union_gold"] = (int)u["gold"] };
         }
 
@@ -245,7 +245,7 @@ namespace GameServer
             int gold = (int)Salary(c, u)["mine"];
             if (gold == 0) return Reply(Code(Claimed));
             c["gold"] = (int)c["gold"] + gold;
-            c["salary_day"] = DateTime.Now.ToString("yyyy-MM-dd");
+            c["salary_day"] = Clock().ToString("yyyy-MM-dd");
             return null;
         }
 

@@ -22,6 +22,8 @@ namespace GameServer
         public readonly JsonObject world;
         public readonly System.Random random;
         public string Url { get; private set; }
+        /// <summary>The server's clock: the wall clock, unless the host hands it its own.</summary>
+        public static Func<DateTime> Clock = () => DateTime.Now;
 
         public Server(string worldFile, int seed)
         {

@@ -29,6 +29,8 @@ namespace Player
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             server = new GameServer.Server(worldFile ?? GameServer.Server.DefaultWorld, seed);
             server.Start(0);
+            DateTime started = DateTime.Now; int frame = Engine.frameCount;
+            GameServer.Server.Clock = () => started.AddSeconds((Engine.frameCount - frame) * (double)Engine.FrameTime);
             UnityEngine.Random.seed = seed;
             Application.streamingAssetsPath = Path.Combine(Root, "src", "Assets", "StreamingAssets");
             Application.persistentDataPath = Directory.CreateTempSubdirectory("player").FullName;

@@ -14,7 +14,7 @@ namespace UnityEngine
         internal string method;
         internal bool done;
         internal object wait;
-        internal float resumeAt;
+        internal double resumeAt;
         internal int frame;
     }
 
@@ -29,13 +29,13 @@ namespace UnityEngine
         internal static readonly List<GameObject> roots = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Invocation> invocations = new List<Invocation>();
-        static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
+        static readonly List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>>();
         static readonly List<Behaviour> startQueue = new List<Behaviour>();
         internal static readonly List<WWW> pending = new List<WWW>();
         static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
         static int levelToLoad = -1;
 
-        class Invocation { public MonoBehaviour owner; public string method; public float at; public float rate; }
+        class Invocation { public MonoBehaviour owner; public string method; public double at; public float rate; }
 
         public static IList<GameObject> Roots { get { return roots.AsReadOnly(); } }
 
@@ -67,7 +67,7 @@ namespace UnityEngine
                 if (co.done) coroutines.Remove(co);
             }
             Broadcast("LateUpdate");
-            foreach (KeyValuePair<Object, float> d in destroys.ToArray())
+            foreach (KeyValuePair<Object, double> d in destroys.ToArray())
                 if (d.Value <= Time.now + 1e-4f) { destroys.Remove(d); DestroyNow(d.Key); }
             WaitForNetwork();
             if (levelToLoad >= 0) { int level = levelToLoad; levelToLoad = -1; LoadLevelNow(level); }
@@ -153,7 +153,7 @@ namespace UnityEngine
         internal static void Destroy(Object obj, float delay)
         {
             if ((object)obj == null) return;
-            destroys.Add(new KeyValuePair<Object, float>(obj, Time.now + delay));
+            destroys.Add(new KeyValuePair<Object, double>(obj, Time.now + delay));
         }
 
         internal static void DestroyNow(Object obj)

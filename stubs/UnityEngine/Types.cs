@@ -71,11 +71,12 @@ namespace UnityEngine
 
     public class Time
     {
-        internal static float now, delta, realtime;
+        internal static double now, realtime;
+        internal static float delta;
         static float scale = 1;
-        public static float time { get { return now; } }
+        public static float time { get { return (float)now; } }
         public static float deltaTime { get { return delta; } }
-        public static float realtimeSinceStartup { get { return realtime; } }
+        public static float realtimeSinceStartup { get { return (float)realtime; } }
         public static float timeScale { get { return scale; } set { scale = value; } }
     }
 

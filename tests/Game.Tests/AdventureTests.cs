@@ -45,7 +45,7 @@ namespace Game.Tests
                 host.Wait(1);
                 string account = Fight(host);
                 Assert.Contains("goldLabel text=\"[ffffff]+260[-]\"", account);
-                Assert.Equal(114, (int)Me(host)["power"]);
+                Assert.Equal(120 - 6 + 1, (int)Me(host)["power"]);  // a minute of stamina grew during the fight
                 Assert.Equal(1103, (int)Me(host)["adv_node"]);
                 Assert.Contains(Map + "1103\n", host.Dump(""));
             }
@@ -84,6 +84,21 @@ namespace Game.Tests
                 host.Wait(1);
                 Assert.Contains("UICamera/TipsPanel/Label text=\"尚未通关\"", host.Dump(""));
                 Assert.Equal(120, (int)Me(host)["power"]);
+            }
+        }
+
+        [Fact]
+        public void StaminaGrowsOnTheServerOverAWaitAndALevelUpAddsThirty()
+        {
+            using (Host host = OpenScene("1101"))
+            {
+                host.Wait(600);
+                Me(host)["exp"] = 7990;
+                host.Click(Des + "sweepingBattleButton");
+                host.Wait(1);
+                Assert.Equal(41, (int)Me(host)["lv"]);
+                Assert.Equal(120 + 10 - 6 + 30, (int)Me(host)["power"]);
+                Assert.Contains(Main + "MoneyPanel/powerCountLabel text=\"[ffffff]154/600[-]\"", host.Dump(""));
             }
         }
 

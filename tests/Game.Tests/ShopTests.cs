@@ -73,6 +73,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFreeDrawMadeAfterTheCoolDownHasBeenWaitedOutIsFree()
+        {
+            using (Host host = OpenBox(520, 5))
+            {
+                host.Click(Box + "openOnceButton");
+                host.Wait(1);
+                host.Click(Box + "resultPanel/okButton");
+                host.Wait(610);
+                Assert.Contains(Box + "oncePrice text=\"免费\"", host.Dump(""));
+                host.Click(Box + "openOnceButton");
+                host.Wait(1);
+                Assert.Equal(520, (int)Me(host)["coupon"]);
+                Assert.Equal(3, (int)Me(host)["box_free"]);
+            }
+        }
+
+        [Fact]
         public void TheMallListsItsGoodsTheVipPanelItsLevelsAndABuyIsNotPaid()
         {
             using (Host host = StartTests.Start("10001"))
