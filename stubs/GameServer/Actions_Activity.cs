@@ -69,6 +69,7 @@ namespace GameServer
                 }
             if (!join) return Reply(Code(NotOpen));
             joined.Add((int)c["char_id"]);
+            Count(c, TaskUnion, 1);
             return null;
         }
 

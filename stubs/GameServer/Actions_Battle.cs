@@ -164,6 +164,7 @@ namespace GameServer
             if (win) Count(c, TaskWin, 1);
             if (type == AdventureBattle) Count(c, TaskAdventure, 1);
             if (type == RewardBattle) Count(c, TaskReward, 1);
+            if (type == SectionTestBattle) Count(c, TaskSectionTest, 1);
             if (petExp < 0) petExp = exp;
             JsonArray pets = new JsonArray();
             foreach (string id in ids)

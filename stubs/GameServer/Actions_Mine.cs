@@ -88,6 +88,7 @@ namespace GameServer
                 if (Tables.Int(row, "diggings_type") == type && Tables.Int(row, "diggings_size") == size)
                 {
                     c["mine"] = new JsonObject { ["id"] = Tables.Int(row, "diggings_id"), ["start"] = Now(), ["lose"] = 0 };
+                    Count(c, TaskMine, 1);
                     return MineReply(c);
                 }
             return Reply(Code(NotReached));

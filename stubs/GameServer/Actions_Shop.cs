@@ -13,7 +13,8 @@ namespace GameServer
         public const int BadCode = 112, NoCap = 113, Claimed = 114, NotReached = 115;
         public const int BoxOncePrice = 200, BoxTenPrice = 1800, BoxFreeSeconds = 600;
         /// <summary>Task condition types of gxs_task (taskType in the client) that count events.</summary>
-        public const int TaskLevel = 1, TaskPets = 3, TaskWin = 4, TaskAdventure = 5, TaskArena = 6, TaskReward = 7, TaskBox = 8, TaskPay = 9, TaskBuyPower = 10, TaskPlunder = 11;
+        public const int TaskLevel = 1, TaskPets = 3, TaskWin = 4, TaskAdventure = 5, TaskArena = 6, TaskReward = 7, TaskBox = 8, TaskPay = 9, TaskBuyPower = 10, TaskPlunder = 11,
+            TaskSectionTest = 12, TaskMine = 13, TaskUnion = 14;
 
         partial void RegisterShopActions()
         {

@@ -19,6 +19,10 @@ namespace GameServer
         public const int MaxPower = 600, LevelPower = 30;
 
         static readonly string[] DailyKeys = { "signed", "add_gold", "add_power" };
+        /// <summary>task_type of the 活跃 tasks, claimed once a day.</summary>
+        public const int ActiveTask = 2;
+        /// <summary>The counters kept for the day: what the 活跃 tasks and the activity guide's rows count.</summary>
+        static readonly int[] DailyCounts = { TaskAdventure, TaskArena, TaskReward, TaskBox, TaskBuyPower, TaskPlunder, TaskSectionTest, TaskMine, TaskUnion };
 
         partial void RegisterActions()
         {
@@ -149,6 +153,10 @@ namespace GameServer
         JsonObject FunctionRefresh(JsonObject c)
         {
             foreach (string key in DailyKeys) c[key] = 0;
+            if (c["task_counts"] != null) foreach (int type in DailyCounts) ((JsonObject)c["task_counts"]).Remove(type.ToString());
+            JsonArray done = (JsonArray)c["tasks_done"];
+            for (int i = done == null ? -1 : done.Count - 1; i >= 0; i--)
+                if (Tables.Int(Tables.Row("gxs_task", "task_id", (int)done[i]), "task_type") == ActiveTask) done.RemoveAt(i);
             c["box_free"] = 5;
             c["reward_count"] = 5;
             c["diggings_count"] = PlunderCount + Tables.Int(Tables.Row("gxs_vip_conf", "vip_lv", (int)c["is_vip"]), "add_diggingsnum");

@@ -36,7 +36,7 @@ namespace GameServer
             actions["activityguide"] = f => Session(f, c =>
             {
                 JsonArray counts = new JsonArray();
-                foreach (KeyValuePair<int, int> guide in new Dictionary<int, int> { { 1001, TaskAdventure }, { 1002, TaskReward }, { 3001, TaskBox } })
+                foreach (KeyValuePair<int, int> guide in new Dictionary<int, int> { { 1001, TaskAdventure }, { 1002, TaskReward }, { 1003, TaskSectionTest }, { 2001, TaskMine }, { 3001, TaskBox }, { 4001, TaskUnion } })
                     counts.Add(new JsonObject { ["id"] = guide.Key, ["count"] = Progress(c, guide.Value) });
                 return With(Reply(Ok), "counts", counts);
             });
@@ -66,13 +66,14 @@ namespace GameServer
             };
         }
 
-        /// <summary>Signs in once a day: the next day's item of gxs_item_sign_conf.</summary>
+        /// <summary>Signs in once a day: the next day's item of gxs_item_sign_conf; the count starts again in a new month.</summary>
         static JsonObject Sign(JsonObject c)
         {
             JsonArray items = new JsonArray();
             if ((int)c["signed"] == 0)
             {
                 c["signed"] = 1;
+                if (c["last_sign"] != null && DateTime.Parse((string)c["last_sign"]).ToString("yyyy-MM") != Clock().ToString("yyyy-MM")) c["sign_count"] = 0;
                 c["sign_count"] = (int)c["sign_count"] + 1;
                 c["last_sign"] = Clock().ToString("yyyy-MM-dd HH:mm:ss");
                 XElement day = Tables.Row("gxs_item_sign_conf", "mon_id", (int)c["sign_count"]);
@@ -95,7 +96,7 @@ namespace GameServer
                     copy["id"] = int.Parse(row.Key);
                     rows.Add(copy);
                 }
-            return With(Reply(Ok), "rows", rows);
+            return With(With(Reply(Ok), "rows", rows), "tasks", TasksReply(c));
         }
 
         /// <summary>Claims a festival row once when its condition is reached (or buys it for its coupons): its items.</summary>

@@ -24,7 +24,7 @@ namespace Game.Tests
         }
 
         /// <summary>The formation's fight, played to the result screen, then closed.</summary>
-        static string Fight(Host host)
+        internal static string Fight(Host host)
         {
             host.Click("UICamera/EmBattlePanel(Clone)/fightButton");
             host.Wait(60);

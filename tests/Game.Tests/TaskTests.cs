@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text.Json.Nodes;
 using Player;
 using Xunit;
@@ -8,6 +9,7 @@ namespace Game.Tests
     {
         const string Main = "UICamera/MainPanel(Clone)/";
         const string Festival = "UICamera/FestivalActivityPanel(Clone)/contentPanel/";
+        const string Active = "UICamera/AcitvePanel(Clone)/contentPanel/";
 
         static JsonObject Me(Host host) { return (JsonObject)host.server.world["chars"]["10001"]; }
 
@@ -32,6 +34,49 @@ namespace Game.Tests
                 Assert.Contains("UICamera/TipsPanel/Label text=\"奖励已经领取过了\"", host.Dump(""));
                 Assert.Equal(89000, (int)Me(host)["gold"]);
             }
+        }
+
+        [Fact]
+        public void TheActiveListOpenedAfterTheTaskListShowsTheCountOfAFightBetween()
+        {
+            using (Host host = StartTests.Start("10001"))
+            {
+                host.Click(Main + "MoneyPanel/RightFunction/taskTriggerButton");
+                host.Wait(1);
+                host.Click(Main + "MoneyPanel/RightFunction/acitveTriggerButton");
+                host.Wait(1);
+                Assert.Contains(Active + "3111/conditionCount text=\"0/3\"", host.Dump(""));
+                host.Click(Main + "FunctionPanel/adventureTriggerButton");
+                host.Wait(1);
+                host.Click("UICamera/AdventurePanel(Clone)/1102");
+                host.Wait(1);
+                host.Click("UICamera/AdventureDesPanel(Clone)/goButton");
+                host.Wait(1);
+                AdventureTests.Fight(host);
+
+                host.Click(Main + "MoneyPanel/RightFunction/taskTriggerButton");
+                host.Wait(1);
+                host.Click(Main + "MoneyPanel/RightFunction/acitveTriggerButton");
+                host.Wait(1);
+                Assert.Contains(Active + "3111/conditionCount text=\"1/3\"", host.Dump(""));
+            }
+        }
+
+        [Fact]
+        public void AfterTheDailyRefreshAClaimedActiveTaskIsBackAtZero()
+        {
+            string world = Path.GetTempFileName();
+            JsonObject seed = (JsonObject)JsonNode.Parse(File.ReadAllText(GameServer.Server.DefaultWorld));
+            seed["chars"]["10001"]["tasks_done"] = new JsonArray(3111);
+            seed["chars"]["10001"]["task_counts"] = new JsonObject { ["5"] = 3 };
+            File.WriteAllText(world, seed.ToJsonString());
+            using (Host host = StartTests.Start("10001", world))
+            {
+                host.Click(Main + "MoneyPanel/RightFunction/acitveTriggerButton");
+                host.Wait(1);
+                Assert.Contains(Active + "3111/conditionCount text=\"0/3\"", host.Dump(""));
+            }
+            File.Delete(world);
         }
 
         [Fact]

@@ -139,6 +139,7 @@ public partial class HttpRequestModel : MonoBehaviour {
 				}
 				groups[group].Add(id);
 			}
+			SetTaskData(json["tasks"]);
 		}
 
 		gameObject.SendMessage("GetFestivalActivityConfCompleteController",json[0].ToString());

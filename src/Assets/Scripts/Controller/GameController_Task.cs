@@ -24,6 +24,11 @@ public partial class GameController : MonoBehaviour {
 			Globe.MainPanel.SendMessage("AcitveOpenSucceed");
 			Globe.AcitvePanel.SendMessage("TaskListOpen");
 		}
+		// 另一个列表也按新数据刷新
+		GameObject other = MainPlayer.mainPlayer.taskOrAcitve == TaskOrAcitve.task ? Globe.AcitvePanel : Globe.TaskPanel;
+		if(other != null) {
+			other.GetComponent<TaskView>().TaskListOpen();
+		}
 		Globe.MainPanel.SendMessage("RemoveTaskMark");
 		MainPlayer.mainPlayer.ifTaskViewNeedRefresh = false;
 	}

@@ -17,7 +17,7 @@ public class TaskView : MonoBehaviour {
 		gameObject.transform.localEulerAngles = new Vector3(0,0,0);
 	}
 
-	void TaskListOpen() {
+	public void TaskListOpen() {
 		foreach(Transform item in contentPanel) {
 			Destroy(item.gameObject);
 		}
