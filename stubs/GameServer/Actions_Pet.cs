@@ -10,7 +10,7 @@ namespace GameServer
 {
     public partial class Server
     {
-        public const int TopQuality = 116, NoMaterial = 117;
+        public const int TopQuality = 116, NoMaterial = 117, Bought = 128;
         public const int ShopGoods = 4, ShopRefreshPrice = 20, ArenaCount = 5, ArenaOpponents = 3;
 
         partial void RegisterPetActions()
@@ -25,6 +25,7 @@ namespace GameServer
                 c["coupon"] = (int)c["coupon"] - ShopRefreshPrice;
                 return With(ShopReply(int.Parse(f["shop_type"]), c, true), "char", MoneyReply(c));
             });
+            actions["shopbuy"] = f => Session(f, c => ShopBuy(int.Parse(f["shop_type"]), int.Parse(f["pos"]), c));
             actions["arenaopen"] = f => Session(f, ArenaReply);
         }
 
@@ -77,7 +78,24 @@ namespace GameServer
             return reply;
         }
 
-        /// <summary>The arena: the world's ranking, which the character joins at the end; the three ranked just above are the opponents.</summary>
+        /// <summary>Buys the good at a position of the shop once: its price in gold (buy_type 1) or coupons, its item added.</summary>
+        JsonObject ShopBuy(int type, int pos, JsonObject c)
+        {
+            JsonObject shop = (JsonObject)c["shop_" + type];
+            string bought = (string)shop["bought"];
+            if (bought[pos] == '1') return Reply(Code(Bought));
+            XElement row = Tables.Row("gxs_shop_conf", "uid", (int)shop["goods"][pos]);
+            string money = Tables.Int(row, "buy_type") == 1 ? "gold" : "coupon";
+            if ((int)c[money] < Tables.Int(row, "one_price")) return Reply(Code(money == "gold" ? NoGold : NoCoupon));
+            c[money] = (int)c[money] - Tables.Int(row, "one_price");
+            Grant(c, new Dictionary<int, int> { { Tables.Int(row, "item_id"), Tables.Int(row, "number") } });
+            shop["bought"] = bought.Substring(0, pos) + "1" + bought.Substring(pos + 1);
+            JsonObject reply = With(ShopReply(type, c, false), "char", MoneyReply(c));
+            reply["items"] = ItemsReply(c);
+            return reply;
+        }
+
+        /// <summary>The arena: the fights left (5 and the VIP row's bonus), the world's ranking, which the character joins at the end; the three ranked just above are the opponents.</summary>
         JsonObject ArenaReply(JsonObject c)
         {
             JsonArray ranking = (JsonArray)world["arena_ranking"];
@@ -96,7 +114,7 @@ namespace GameServer
                 opponents.Add(new JsonObject { ["rank"] = i + 1, ["name"] = (string)(who["name"] ?? who["char_name"]), ["lv"] = (int)who["lv"], ["job"] = (int)who["job"], ["sex"] = (int)who["sex"], ["tactical"] = (int)who["tactical"] });
             }
             JsonObject reply = With(Reply(Ok), "rank", rank + 1);
-            reply["count"] = ArenaCount - (c["arena_used"] == null ? 0 : (int)c["arena_used"]);
+            reply["count"] = ArenaCount + Tables.Int(Tables.Row("gxs_vip_conf", "vip_lv", (int)c["is_vip"]), "add_arenanum") - (c["arena_used"] == null ? 0 : (int)c["arena_used"]);
             reply["cold"] = 0;
             reply["opponents"] = opponents;
             return reply;

@@ -11,6 +11,8 @@ namespace GameServer
     public partial class Server
     {
         public const int BadCode = 112, NoCap = 113, Claimed = 114, NotReached = 115;
+        /// <summary>首充礼包: claimed once, which login answers in first_pay.</summary>
+        public const int FirstPayTask = 3121;
         public const int BoxOncePrice = 200, BoxTenPrice = 1800, BoxFreeSeconds = 600;
         /// <summary>Task condition types of gxs_task (taskType in the client) that count events.</summary>
         public const int TaskLevel = 1, TaskPets = 3, TaskWin = 4, TaskAdventure = 5, TaskArena = 6, TaskReward = 7, TaskBox = 8, TaskPay = 9, TaskBuyPower = 10, TaskPlunder = 11,
@@ -134,6 +136,7 @@ namespace GameServer
             if (Done(c, "tasks_done", taskId)) return Reply(Code(Claimed));
             if (task == null || Progress(c, Tables.Int(task, "condition_type")) < Tables.Int(task, "condition_count")) return Reply(Code(NotReached));
             ((JsonArray)c["tasks_done"]).Add(taskId);
+            if (taskId == FirstPayTask) c["first_pay"] = 1;
             c["coupon"] = (int)c["coupon"] + Tables.Int(task, "coupon");
             c["gold"] = (int)c["gold"] + Tables.Int(task, "gold");
             c["power"] = (int)c["power"] + Tables.Int(task, "physical");

@@ -99,6 +99,7 @@ namespace Game.Tests
                 Assert.Equal(41, (int)Me(host)["lv"]);
                 Assert.Equal(120 + 10 - 6 + 30, (int)Me(host)["power"]);
                 Assert.Contains(Main + "MoneyPanel/powerCountLabel text=\"[ffffff]154/600[-]\"", host.Dump(""));
+                Assert.Contains(Des + "SweepingbattleAccountPanel/SweepingList0/battleCountLabel text=\"第1战\"", host.Dump(""));
             }
         }
 

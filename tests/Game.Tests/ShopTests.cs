@@ -90,7 +90,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheMallListsItsGoodsTheVipPanelItsLevelsAndABuyIsNotPaid()
+        public void TheMallListsItsGoodsTheVipPanelItsLevelsAndABuyIsNotOpen()
         {
             using (Host host = StartTests.Start("10001"))
             {
@@ -102,7 +102,7 @@ namespace Game.Tests
 
                 host.Click("UICamera/MallPanel(Clone)/mallItemPanel/02");
                 host.Wait(1);
-                Assert.Contains("UICamera/TipsPanel/Label text=\"支付失败！\"", host.Dump(""));
+                Assert.Contains("UICamera/OpereteTipsPanel(Clone)/txtLabel text=\"[ff1e00]充值功能暂未开放[-]\"", host.Dump(""));
                 Assert.Equal(520, (int)Me(host)["coupon"]);
                 Assert.Equal(0, (int)Me(host)["pit_rmb"]);
             }
@@ -130,8 +130,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheFirstPayRewardIsClaimedOnceAfterThePaidSumIsSet()
+        public void TheFirstPayRewardIsClaimedOnceAfterThePaidSumIsSetAndNotOfferedAtTheNextLogin()
         {
+            string world = System.IO.Path.GetTempFileName();
             using (Host host = StartTests.Start("10001"))
             {
                 Me(host)["pit_rmb"] = 6;
@@ -142,14 +143,18 @@ namespace Game.Tests
                 host.Click(Main + "FirstPayPanel/payButton");
                 host.Wait(1);
                 Assert.Equal(138000, (int)Me(host)["gold"]);
-                Assert.Equal(15, (int)Me(host)["items"]["231003"]);
+                Assert.Equal(15, (int)Me(host)["items"]["231004"]);
                 Assert.DoesNotContain(Main + "FunctionPanel/firstPayTriggerButton", host.Dump(""));
 
                 Globe.gameCore.SendMessage("TaskSubmitController");
                 host.Wait(1);
                 Assert.Contains("UICamera/TipsPanel/Label text=\"奖励已经领取过了\"", host.Dump(""));
                 Assert.Equal(138000, (int)Me(host)["gold"]);
+                System.IO.File.WriteAllText(world, host.server.world.ToJsonString());
             }
+            using (Host host = StartTests.Start("10001", world))
+                Assert.DoesNotContain(Main + "FunctionPanel/firstPayTriggerButton", host.Dump(""));
+            System.IO.File.Delete(world);
         }
 
         [Fact]

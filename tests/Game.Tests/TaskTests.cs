@@ -91,12 +91,12 @@ namespace Game.Tests
                 Assert.Contains("UICamera/SignPanel(Clone)/contentPanel/4/Sprite_Mark", screen);
                 Assert.DoesNotContain("UICamera/SignPanel(Clone)/contentPanel/5/Sprite_Mark", screen);
                 Assert.DoesNotContain(Main + "FunctionPanel/signTriggerButton/tishitx(Clone)", screen);
-                Assert.Equal(11, (int)Me(host)["items"]["231003"]);
+                Assert.Equal(11, (int)Me(host)["items"]["231004"]);
 
                 Globe.gameCore.SendMessage("SignOpenController");
                 host.Wait(1);
                 Assert.Equal(4, (int)Me(host)["sign_count"]);
-                Assert.Equal(11, (int)Me(host)["items"]["231003"]);
+                Assert.Equal(11, (int)Me(host)["items"]["231004"]);
             }
         }
 
@@ -129,12 +129,12 @@ namespace Game.Tests
 
                 host.Click(Festival + "101/1101");
                 host.Wait(1);
-                Assert.Equal(13, (int)Me(host)["items"]["231003"]);
+                Assert.Equal(13, (int)Me(host)["items"]["231004"]);
                 Assert.DoesNotContain(Festival + "101", host.Dump(""));
                 Globe.gameCore.SendMessage("FestivalActivitySubmitController");
                 host.Wait(1);
                 Assert.Contains("UICamera/TipsPanel/Label text=\"奖励已经领取过了\"", host.Dump(""));
-                Assert.Equal(13, (int)Me(host)["items"]["231003"]);
+                Assert.Equal(13, (int)Me(host)["items"]["231004"]);
             }
         }
 

@@ -154,6 +154,46 @@ public partial class HttpRequestModel : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// 购买商店货物 (按shop_Type取要买的物品和位置)
+	/// </summary>
+	private void ShopBuyModel() {
+
+		serverUrl = Globe.serverIP + "index.php/home/index/shopbuy";
+		form = new WWWForm();
+
+		int itemId = MainPlayer.mainPlayer.buyItemID;
+		int pos = MainPlayer.mainPlayer.buyItemPos;
+		if(MainPlayer.mainPlayer.shop_Type == ShopType.SparShop) {
+			itemId = MainPlayer.mainPlayer.sparShopBuyItemID;
+			pos = MainPlayer.mainPlayer.sparShopBuyItemPos;
+		}
+		else if(MainPlayer.mainPlayer.shop_Type == ShopType.UnionShop) {
+			itemId = MainPlayer.mainPlayer.unionShopBuyItemID;
+			pos = MainPlayer.mainPlayer.unionShopBuyItemPos;
+		}
+		form.AddField("char_id",MainPlayer.mainPlayer.charID);
+		form.AddField("shop_type",(int)MainPlayer.mainPlayer.shop_Type);
+		form.AddField("item_id",itemId);
+		form.AddField("pos",pos);
+		form.AddField("sku_number",MainPlayer.mainPlayer.loginMark);
+
+		Connect(serverUrl,form,ShopBuyComplete);
+	}
+
+	private void ShopBuyComplete(WWW www,object _obj) {
+
+		JsonData json = JsonMapper.ToObject(www.text);
+
+		if(json[0].ToString() == "f899139df5e1059396431415e770c6dd") {
+			SetShopData(json);
+			SetMoneyData(json["char"]);
+			SetItems(json["items"]);
+		}
+
+		gameObject.SendMessage("ShopOpenCompleteController",json[0].ToString());
+	}
+
+	/// <summary>
 	/// 商店货物、购买标记和刷新时间 (按shop_Type)
 	/// </summary>
 	private void SetShopData(JsonData json) {

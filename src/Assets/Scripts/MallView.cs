@@ -133,7 +133,10 @@ public class MallView : MonoBehaviour
     }
     void BuyMallGoods(GameObject sender)
 	{
-        payForProduct(int.Parse(sender.name.Substring(1)));
+		List<string> arrList = new List<string>();
+        arrList.Add("充值功能暂未开放");
+        arrList.Add("0");//tips提示类型为正常tips
+        Globe.MainPanel.SendMessage("OpereteTips", arrList);
     }
 
     void payForProduct(int _productId)

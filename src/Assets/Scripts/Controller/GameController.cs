@@ -43,6 +43,7 @@ public partial class GameController : MonoBehaviour {
 		{Globe.StringEncryption("125"),"该公会名已被使用"},
 		{Globe.StringEncryption("126"),"活动尚未开启"},
 		{Globe.StringEncryption("127"),"已经参加过了"},
+		{Globe.StringEncryption("128"),"该物品已经购买过了"},
 	};
 
 	void Awake() {

@@ -94,6 +94,13 @@ public partial class GameController : MonoBehaviour {
 		}
 		gameObject.SendMessage("ShopRefreshModel");
 	}
+
+	/// <summary>
+	/// 购买商店货物 成功后重新列出商店
+	/// </summary>
+	void ShopBuyController() {
+		gameObject.SendMessage("ShopBuyModel");
+	}
 	#endregion
 
 	#region 论剑台

@@ -16,6 +16,13 @@ public class BagView : MonoBehaviour {
 		gameObject.transform.localEulerAngles = new Vector3(0,0,0);
 	}
 
+	/// <summary>
+	/// 每次显示时重新列出
+	/// </summary>
+	void OnEnable() {
+		BagListOpen();
+	}
+
 	void BagListOpen() {
 		foreach(Transform item in contentPanel) {
 			Destroy(item.gameObject);

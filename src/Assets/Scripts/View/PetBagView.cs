@@ -24,6 +24,13 @@ public class PetBagView : MonoBehaviour {
 		UIEventListener.Get(qualityUpButton.gameObject).onClick += QualityUpButtonClick;
 	}
 
+	/// <summary>
+	/// 每次显示时重新列出
+	/// </summary>
+	void OnEnable() {
+		PetBagListOpen();
+	}
+
 	void PetBagListOpen() {
 		foreach(Transform item in contentPanel) {
 			Destroy(item.gameObject);

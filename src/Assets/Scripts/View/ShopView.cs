@@ -22,6 +22,9 @@ public class ShopView : MonoBehaviour {
 
 	void Start() {
 		UIEventListener.Get(refreshButton.gameObject).onClick += RefreshButtonClick;
+		for(int i = 0; i < goodsList.Count; i++) {
+			UIEventListener.Get(goodsList[i].gameObject).onClick += GoodsClick;
+		}
 	}
 
 	void ShopListOpen() {
@@ -44,6 +47,28 @@ public class ShopView : MonoBehaviour {
 				soldOutList[i].SetActive(isBuy.Substring(i,1) == "1");
 			}
 		}
+	}
+
+	/// <summary>
+	/// 购买货物 记下所在商店要买的物品和位置
+	/// </summary>
+	void GoodsClick(GameObject sender) {
+		int pos = goodsList.IndexOf(sender.GetComponent<InitEquipItemView>());
+		MainPlayer.mainPlayer.shop_Type = shopType;
+		if(shopType == ShopType.SparShop) {
+			MainPlayer.mainPlayer.sparShopBuyItemID = MainPlayer.mainPlayer.sparShopItemInfo[pos].item_id;
+			MainPlayer.mainPlayer.sparShopBuyItemPos = pos;
+		}
+		else if(shopType == ShopType.UnionShop) {
+			MainPlayer.mainPlayer.unionShopBuyItemID = MainPlayer.mainPlayer.unionShopItemInfo[pos].item_id;
+			MainPlayer.mainPlayer.unionShopBuyItemPos = pos;
+		}
+		else {
+			MainPlayer.mainPlayer.buyItemID = MainPlayer.mainPlayer.shopItemInfo[pos].item_id;
+			MainPlayer.mainPlayer.buyItemPos = pos;
+		}
+		Globe.SetLoadingPanelAtive();
+		Globe.gameCore.SendMessage("ShopBuyController");
 	}
 
 	void RefreshButtonClick(GameObject sender) {

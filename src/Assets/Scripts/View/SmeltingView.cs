@@ -21,6 +21,9 @@ public class SmeltingView : MonoBehaviour {
 			Destroy(item.gameObject);
 		}
 		foreach(KeyValuePair<int,int> item in MainPlayer.mainPlayer.allEquipID) {
+			if(_BaseData.BaseData.dict_ItemData[item.Key].is_refining != 1) {
+				continue;
+			}
 			GameObject o = (GameObject)Instantiate(instanceObj);
 			o.transform.parent = contentPanel;
 			o.transform.localScale = new Vector3(1,1,1);
