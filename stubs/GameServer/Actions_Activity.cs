@@ -99,7 +99,8 @@ namespace GameServer
         /// the base's guard, or the enemy union's building defenders. The two sides hit each
         /// other in turn for a fifth of their power, the members first, until one side's power is spent. The report,
         /// the won base, and the rewards of the boss's (or, in the union battle, the first) gxs_union_drop_conf rows
-        /// follow: gold, donation and the drop's items for each member who joined, with a mail that tells of them.
+        /// follow: gold, donation and the drop's items for each member who joined, with a mail that tells of them. A union
+        /// battle goes into both unions' records, with the gold its members won.
         /// </summary>
         void SettleActivity(JsonObject u)
         {
@@ -160,6 +161,13 @@ namespace GameServer
             Dictionary<int, int> items = new Dictionary<int, int>();
             for (int i = 1; dropItems.Attribute("item" + i + "_id") != null; i++)
                 if (Tables.Int(dropItems, "item" + i + "_id") != 0) items[Tables.Int(dropItems, "item" + i + "_id")] = Tables.Int(dropItems, "item" + i + "_number");
+            if (type == UnionBattle)
+            {
+                int gold = win ? Tables.Int(drop, "gold") * chars.Count : 0;
+                Record(u, true, (string)u["battle_union"], win, gold);
+                foreach (var pair in (JsonObject)world["unions"])
+                    if ((string)pair.Value["name"] == (string)u["battle_union"]) Record((JsonObject)pair.Value, false, (string)u["name"], !win, gold);
+            }
             foreach (JsonNode id in (JsonArray)activity["joined"])
             {
                 JsonObject who = (JsonObject)world["chars"][((int)id).ToString()];

@@ -28,11 +28,14 @@ namespace GameServer
             actions["attackback"] = f => Session(f, c => Search("all", int.Parse(f["target"]), c));
             actions["plunderchar"] = f => Session(f, c =>
             {
+                if (c["plunder_target"] == null) return Reply(Code(NoMiner));
                 JsonObject target = (JsonObject)world["chars"][((int)c["plunder_target"]).ToString()];
+                JsonNode union = world["unions"][((int)target["union_id"]).ToString()];
                 JsonObject reply = With(Reply(Ok), "char", new JsonObject
                 {
                     ["name"] = (string)target["char_name"], ["job"] = (int)target["job"], ["sex"] = (int)target["sex"], ["lv"] = (int)target["lv"],
-                    ["vip"] = (int)target["is_vip"], ["tactical"] = (int)target["tactical"], ["justice"] = target["justice"] == null ? 0 : (int)target["justice"]
+                    ["vip"] = (int)target["is_vip"], ["tactical"] = (int)target["tactical"], ["justice"] = target["justice"] == null ? 0 : (int)target["justice"],
+                    ["union"] = union == null ? null : (string)union["name"]
                 });
                 JsonArray pets = new JsonArray();
                 foreach (var pair in (JsonObject)target["formation"])

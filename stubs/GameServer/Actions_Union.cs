@@ -64,13 +64,14 @@ namespace GameServer
 
         static int Job(JsonObject c, JsonObject u) { return (int)u["members"][((int)c["char_id"]).ToString()]["limit"]; }
 
-        /// <summary>An action of my union for a job at least as high as the one given (1 leader … 4 member); null from the rule means done.</summary>
+        /// <summary>An action of my union for a job at least as high as the one given (1 leader … 4 member), after an ended activity is settled; null from the rule means done.</summary>
         JsonObject Union(NameValueCollection f, int job, Func<JsonObject, JsonObject, JsonObject> rule)
         {
             return Session(f, c =>
             {
                 JsonObject u = UnionOf(c);
                 if (u == null || Job(c, u) > job) return Reply(Code(NoRight));
+                SettleActivity(u);
                 JsonObject result = rule(c, u);
                 if (result != null && (string)result["status"] != Ok) return result;
                 JsonObject reply = UnionReply(c);
@@ -99,6 +100,7 @@ namespace GameServer
             reply["activity"] = new JsonObject { ["running"] = activity == null ? 0 : 1, ["id"] = activity == null ? 0 : (int)activity["id"], ["joined"] = activity == null ? new JsonArray() : activity["joined"].DeepClone() };
             reply["report"] = u["report"] == null ? null : u["report"].DeepClone();
             reply["battle_result"] = u["battle_result"] == null ? null : u["battle_result"].DeepClone();
+            reply["records"] = RecordsReply(u);
             reply["building"] = null;
             JsonArray others = new JsonArray();
             foreach (var pair in (JsonObject)world["unions"])
@@ -232,15 +234,51 @@ namespace GameServer
             return null;
         }
 
-        /// <summary>Today's salary: ten times the gold of the training ground's row for the union's level, once a day.</summary>
-        static JsonObject Salary(JsonObject c, JsonObject u)
+        /// <summary>
+        /// Today's salary, once a day: ten times the gold of the training ground's row for the union's level, the gold of
+        /// today's won union battles less today's lost defences, and ten times the row's battle gold for each base held.
+        /// </summary>
+        JsonObject Salary(JsonObject c, JsonObject u)
         {
-            int build = Tables.Int(Tables.Row("gxs_union_build_detail_conf", "uid", int.Parse("341007" + (int)u["lv"])), "gold") * 10;
-            bool taken = (string)c["salary_day"] == Clock().ToString("yyyy-MM-dd");
-            return new JsonObject { ["build"] = build, ["attack"] = 0, ["lose"] = 0, ["point"] = 0, ["mine"] = taken ? 0 : build, ["union_gold"] = (int)u["gold"] };
+            XElement row = Tables.Row("gxs_union_build_detail_conf", "uid", int.Parse("341007" + (int)u["lv"]));
+            int build = Tables.Int(row, "gold") * 10, attack = 0, lose = 0, point = 0;
+            string today = Clock().ToString("yyyy-MM-dd");
+            foreach (JsonNode record in (JsonArray)RecordsReply(u)["list"])
+                if ((string)record["date"] == today)
+                    if ((int)record["attack"] == 1) attack += (int)record["gold"]; else lose += (int)record["gold"];
+            if (world["base_owners"] != null)
+                foreach (var owner in (JsonObject)world["base_owners"])
+                    if ((string)owner.Value == ((int)c["union_id"]).ToString()) point += Tables.Int(row, "battle") * 10;
+            bool taken = (string)c["salary_day"] == today;
+            return new JsonObject { ["build"] = build, ["attack"] = attack, ["lose"] = lose, ["point"] = point, ["mine"] = taken ? 0 : Math.Max(0, build + attack - lose + point), ["union_gold"] = (int)u["gold"] };
         }
 
-        static JsonObject TakeSalary(JsonObject c, JsonObject u)
+        /// <summary>The union battles in a union's records: the won and lost attacks and defences, the gold won and lost, and each battle.</summary>
+        static JsonObject RecordsReply(JsonObject u)
+        {
+            int[] counts = new int[6];
+            JsonArray list = u["records"] == null ? new JsonArray() : (JsonArray)u["records"].DeepClone();
+            foreach (JsonNode record in list)
+            {
+                int side = (int)record["attack"] == 1 ? 0 : 3;
+                counts[side + ((int)record["result"] == 1 ? 0 : 1)]++;
+                counts[side + 2] += (int)record["gold"];
+            }
+            return new JsonObject
+            {
+                ["attack_win"] = counts[0], ["attack_fail"] = counts[1], ["attack_gold"] = counts[2], ["defend_win"] = counts[3], ["defend_fail"] = counts[4], ["defend_lose"] = counts[5], ["list"] = list
+            };
+        }
+
+        /// <summary>Records a union battle in a union: an attack or a defence, the other union, won or not, and the gold won or lost.</summary>
+        static void Record(JsonObject u, bool attack, string other, bool won, int gold)
+        {
+            if (u["records"] == null) u["records"] = new JsonArray();
+            JsonArray records = (JsonArray)u["records"];
+            records.Add(new JsonObject { ["id"] = records.Count + 1, ["attack"] = attack ? 1 : 0, ["union"] = other, ["result"] = won ? 1 : 0, ["gold"] = gold, ["date"] = Clock().ToString("yyyy-MM-dd") });
+        }
+
+        JsonObject TakeSalary(JsonObject c, JsonObject u)
         {
             int gold = (int)Salary(c, u)["mine"];
             if (gold == 0) return Reply(Code(Claimed));

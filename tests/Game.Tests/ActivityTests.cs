@@ -123,6 +123,45 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASettledUnionBattleIsInBothUnionsRecords()
+        {
+            JsonObject battle = Activity(0, 10004, 10005);
+            battle["id"] = 19;
+            battle["type"] = 3000;
+            using (Host host = StartTests.Start("10004"))
+            {
+                Union(host)["battle_union"] = "凤鸣";
+                Union(host)["activity"] = battle;
+                host.Click(Main + "FunctionPanel/unionTriggerButton");
+                host.Wait(1);
+                host.Click(Mine + "mainUninonActivityRecordButton");
+                host.Wait(1);
+                string records = host.Dump(Mine + "recordPanel");
+                Assert.Contains("recordUnionAttackSucceed text=\"[00ff00]胜[-]1\"", records);
+                Assert.Contains("recordItemPanel/1/unionName text=\"凤鸣\"", records);
+                Assert.Contains("recordItemPanel/1/getGoldCount text=\"10000\"", records);
+                JsonNode defence = host.server.world["unions"]["502"]["records"][0];
+                Assert.Equal(new[] { 0, 0, 10000 }, new[] { (int)defence["attack"], (int)defence["result"], (int)defence["gold"] });
+                Assert.Equal("龙腾", (string)defence["union"]);
+            }
+        }
+
+        [Fact]
+        public void AJoinAfterTheEndIsRefusedAndLeftOutOfTheReport()
+        {
+            using (Host host = OpenUnion(Activity(4102444800, 10005)))
+            {
+                host.Click(Mine + "mainLogItemPanel/0100012/logButton");
+                host.Wait(1);
+                Union(host)["activity"]["end"] = 0L;
+                host.Click(Expedition + "noJoin");
+                host.Wait(1);
+                Assert.Contains(Tips + "\"活动尚未开启\"", host.Dump(""));
+                Assert.Single(Union(host)["report"]["chars"].AsArray());
+            }
+        }
+
+        [Fact]
         public void ABuildingIsDefendedOnceAndASecondTimeRefused()
         {
             using (Host host = OpenUnion())

@@ -69,6 +69,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnAttackWithoutACurrentTargetIsRefused()
+        {
+            using (Host host = OpenDiggings("10001"))
+            {
+                Globe.gameCore.SendMessage("GetPlunderCharDataController");
+                host.Wait(1);
+                Assert.Contains("UICamera/TipsPanel/Label text=\"没有找到正在挖矿的玩家\"", host.Dump(""));
+                Assert.Contains(Main + "MoneyPanel", host.Dump(""));
+            }
+        }
+
+        [Fact]
         public void APlunderWonMovesGoldFromTheTargetsMineAndShowsInItsDefenceLog()
         {
             string world = Path.GetTempFileName();
@@ -84,6 +96,7 @@ namespace Game.Tests
                 host.Click("UICamera/EmBattlePanel(Clone)/fightButton");
                 host.Wait(30);
                 Assert.Contains("UICamera/PlundSuccess(Clone)/getGold text=\"56000\"", host.Dump(""));
+                Assert.Contains("所属公会：龙腾", host.Dump("UICamera/PlundSuccess(Clone)"));
                 Assert.Equal(88000 - 10 + 56000, (int)Char(host, 10001)["gold"]);
                 Assert.Equal(56000, (int)Char(host, 10004)["mine"]["lose"]);
                 Assert.Equal(19, (int)Char(host, 10001)["diggings_count"]);

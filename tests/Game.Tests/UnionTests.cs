@@ -107,6 +107,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DissolvingRemovesTheUnionForItsMembers()
+        {
+            using (Host host = OpenUnion("10004"))
+            {
+                host.Click(Mine + "mainUnionMember");
+                Assert.DoesNotContain(Mine + "mainUnionQuitUnionButton", host.Dump(""));
+                host.Click(Mine + "mainUnionDissolveUnionButton");
+                Assert.Contains("UICamera/TipsPanel/Label text=\"确定解散公会吗？\"", host.Dump(""));
+                host.Click("UICamera/TipsPanel/CancelButton");
+                host.Wait(1);
+                Assert.Null(host.server.world["unions"]["501"]);
+                Assert.Equal(0, (int)Char(host, 10005)["union_id"]);
+                Assert.Contains(Join + "contentPanel/502", host.Dump(""));
+                Assert.DoesNotContain(Join + "contentPanel/501", host.Dump(""));
+                Assert.DoesNotContain(Mine, host.Dump(""));
+            }
+        }
+
+        [Fact]
         public void TheLeaderStaysWhileOthersRemainAndHandingOverTheLeadershipSwapsTheJobs()
         {
             using (Host host = OpenUnion("10004"))

@@ -138,6 +138,9 @@ public partial class HttpRequestModel : MonoBehaviour {
 			target.vip_level = int.Parse(json["char"]["vip"].ToString());
 			target.tactical = int.Parse(json["char"]["tactical"].ToString());
 			target.justice_value = int.Parse(json["char"]["justice"].ToString());
+			if(json["char"]["union"] != null) {
+				target.unionname = json["char"]["union"].ToString();
+			}
 			MainPlayer.mainPlayer.plunderCharBase = target;
 			MainPlayer.mainPlayer.plunderPetData.Clear();
 			for(int i = 0; i < json["pets"].Count; i++) {

@@ -95,7 +95,7 @@ public partial class HttpRequestModel : MonoBehaviour {
 	}
 
 	private void DissolveUnionModel() {
-		UnionConnect("dissolveunion","QuitUnionSucceed");
+		UnionConnect("dissolveunion",null);
 	}
 	#endregion
 
@@ -252,7 +252,7 @@ public partial class HttpRequestModel : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// 公会活动数据 进行中的活动和参战成员、其他公会、结束活动的战报和公会战结果、请求的建筑
+	/// 公会活动数据 进行中的活动和参战成员、其他公会、结束活动的战报和公会战结果、公会战记录、请求的建筑
 	/// </summary>
 	private void SetUnionActivityData(JsonData json) {
 		MainPlayer.mainPlayer.againstUnionName = MainPlayer.mainPlayer.myUnionData.unionBattleUnionName == "0" ? string.Empty : MainPlayer.mainPlayer.myUnionData.unionBattleUnionName;
@@ -311,6 +311,23 @@ public partial class HttpRequestModel : MonoBehaviour {
 			for(int i = 0; i < result["points"].Count; i++) {
 				MainPlayer.mainPlayer.unionBattleResultList.Add(result["points"][i].ToString());
 			}
+		}
+		JsonData records = json["records"];
+		MainPlayer.mainPlayer.unionBattleAttackWinCount = int.Parse(records["attack_win"].ToString());
+		MainPlayer.mainPlayer.unionBattleAttackFailCount = int.Parse(records["attack_fail"].ToString());
+		MainPlayer.mainPlayer.unionBattleAttackGetGold = int.Parse(records["attack_gold"].ToString());
+		MainPlayer.mainPlayer.unionBattleDefenderWinCount = int.Parse(records["defend_win"].ToString());
+		MainPlayer.mainPlayer.unionBattleDefenderFailCount = int.Parse(records["defend_fail"].ToString());
+		MainPlayer.mainPlayer.unionBattleDefenderLoseGold = int.Parse(records["defend_lose"].ToString());
+		MainPlayer.mainPlayer.unionBattleAttackRecord.Clear();
+		MainPlayer.mainPlayer.unionBattleDefenderRecord.Clear();
+		for(int i = 0; i < records["list"].Count; i++) {
+			UnionBattleRecordConf record = new UnionBattleRecordConf();
+			record.id = int.Parse(records["list"][i]["id"].ToString());
+			record.unionName = records["list"][i]["union"].ToString();
+			record.result = int.Parse(records["list"][i]["result"].ToString());
+			record.gold = int.Parse(records["list"][i]["gold"].ToString());
+			(records["list"][i]["attack"].ToString() == "1" ? MainPlayer.mainPlayer.unionBattleAttackRecord : MainPlayer.mainPlayer.unionBattleDefenderRecord).Add(record);
 		}
 		JsonData building = json["building"];
 		if(building != null) {

@@ -57,6 +57,7 @@ public class MyUnionView : MonoBehaviour {
 	public UIButton mainUninonActivityManagerButton;//管理活动开放时间面板
 	public UIButton mainUnionActivityStateButton;//三个活动状态面板
 	public UIButton mainUnionQuitUnionButton;//退出公会
+	public UIButton mainUnionDissolveUnionButton;//解散公会
 	public UIButton mainUnionCheckButton;//审核按钮
 	public UIButton mainUnionInviteButton;//邀请按钮
 	
@@ -166,6 +167,7 @@ public class MyUnionView : MonoBehaviour {
 
 		UIEventListener.Get(deleteUnionMemberButton.gameObject).onClick += DeleteUnionMemberManager;
 		UIEventListener.Get(mainUnionQuitUnionButton.gameObject).onClick += QuitUnionButtonClick;
+		UIEventListener.Get(mainUnionDissolveUnionButton.gameObject).onClick += DissolveUnionButtonClick;
 		UIEventListener.Get(mainUninonActivityManagerButton.gameObject).onClick += ActivityManagerOpen;
 		for(int i = 0;i < acitveManagerSettingButton.Count;i++)
 		{
@@ -675,6 +677,7 @@ public class MyUnionView : MonoBehaviour {
 		mainUninonActivityManagerButton.gameObject.SetActive(true);
 		mainUnionActivityStateButton.gameObject.SetActive(true);
 		mainUnionQuitUnionButton.gameObject.SetActive(false);
+		mainUnionDissolveUnionButton.gameObject.SetActive(false);
 		mainUnionCheckButton.gameObject.SetActive(false);
 		mainUnionInviteButton.gameObject.SetActive(false);
 	}
@@ -703,7 +706,8 @@ public class MyUnionView : MonoBehaviour {
 		{
 			mainUnionCheckButton.isEnabled = false;
 		}
-		mainUnionQuitUnionButton.gameObject.SetActive(true);
+		mainUnionQuitUnionButton.gameObject.SetActive(MainPlayer.mainPlayer.unionJob != 1);
+		mainUnionDissolveUnionButton.gameObject.SetActive(MainPlayer.mainPlayer.unionJob == 1);
 		mainUnionCheckButton.gameObject.SetActive(true);
 		mainUnionInviteButton.gameObject.SetActive(true);
 	}
@@ -715,6 +719,7 @@ public class MyUnionView : MonoBehaviour {
 		mainUninonActivityManagerButton.gameObject.SetActive(true);
 		mainUnionActivityStateButton.gameObject.SetActive(true);
 		mainUnionQuitUnionButton.gameObject.SetActive(false);
+		mainUnionDissolveUnionButton.gameObject.SetActive(false);
 		mainUnionCheckButton.gameObject.SetActive(false);
 		mainUnionInviteButton.gameObject.SetActive(false);
 		if(MainPlayer.mainPlayer.unionJob == 1)
@@ -896,6 +901,8 @@ public class MyUnionView : MonoBehaviour {
 		obj0.transform.localEulerAngles = new Vector3(0f,0f,0f);
 		UIButton img0 = obj0.GetComponent<InitMyUnionItemView>().InitUnionActivityItem(MainPlayer.mainPlayer.unionActivityCurrentId);
 		obj0.name = "0" +  BaseData.dict_UnionActivityTimeConfig[MainPlayer.mainPlayer.unionActivityCurrentId].activityType + BaseData.dict_UnionActivityTimeConfig[MainPlayer.mainPlayer.unionActivityCurrentId].activityId;
+		unionLogItemDict.Remove(obj0.name);
+		unionLogItemNameList.Remove(obj0.name);
 		unionLogItemDict.Add(obj0.name,obj0);
 		unionLogItemNameList.Add(obj0.name);
 		mainLogItemPanel.GetComponent<UIGrid>().repositionNow = true;
@@ -1233,6 +1240,12 @@ public class MyUnionView : MonoBehaviour {
 	{
 		Globe.LoadingPanel.SetActive(true);
 		Globe.gameCore.SendMessage("QuitUnionController");
+	}
+	//解散公会 先在提示界面确认
+	void DissolveUnionButtonClick(GameObject sender)
+	{
+		MainPlayer.mainPlayer.httpConnectType = HttpConnectType.dissolveUnion;
+		Globe.gameCore.SendMessage("DissolveUnionController");
 	}
 	void QuitUnionSucceed()
 	{

@@ -17,6 +17,9 @@ public partial class GameController : MonoBehaviour {
 			return;
 		}
 		if(MainPlayer.mainPlayer.unionId == 0) {
+			if(Globe.MyUnionPanel != null) {
+				Globe.MyUnionPanel.SetActive(false);
+			}
 			Globe.MainPanel.SendMessage("ShowAllUnion");
 			Globe.JoinUnionPanel.SendMessage("JoinUnionListOpen");
 		}
@@ -108,7 +111,14 @@ public partial class GameController : MonoBehaviour {
 		gameObject.SendMessage("QuitUnionModel");
 	}
 
+	/// <summary>
+	/// 解散公会 先确认，确定后(httpConnectType已改回Normal)再请求，完成后回到公会列表
+	/// </summary>
 	void DissolveUnionController() {
+		if(MainPlayer.mainPlayer.httpConnectType == HttpConnectType.dissolveUnion) {
+			ErrorOpereteController("确定解散公会吗？");
+			return;
+		}
 		gameObject.SendMessage("DissolveUnionModel");
 	}
 
