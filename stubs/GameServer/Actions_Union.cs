@@ -191,8 +191,18 @@ namespace GameServer
         {
             ((JsonObject)u["members"]).Remove(((int)c["char_id"]).ToString());
             c["union_id"] = 0;
-            if (((JsonObject)u["members"]).Count == 0)
-                foreach (var pair in new List<KeyValuePair<string, JsonNode>>((JsonObject)world["unions"])) if (pair.Value == u) ((JsonObject)world["unions"]).Remove(pair.Key);
+            if (((JsonObject)u["members"]).Count > 0) return;
+            foreach (var pair in new List<KeyValuePair<string, JsonNode>>((JsonObject)world["unions"]))
+            {
+                if (pair.Value != u) continue;
+                ((JsonObject)world["unions"]).Remove(pair.Key);
+                // the bases it held are free again, and the applications made to it are dropped
+                if (world["base_owners"] != null)
+                    foreach (var owner in new List<KeyValuePair<string, JsonNode>>((JsonObject)world["base_owners"]))
+                        if ((string)owner.Value == pair.Key) ((JsonObject)world["base_owners"]).Remove(owner.Key);
+                foreach (var who in (JsonObject)world["chars"])
+                    if (who.Value["apply_union"] != null && ((int)who.Value["apply_union"]).ToString() == pair.Key) ((JsonObject)who.Value).Remove("apply_union");
+            }
         }
 
         /// <summary>

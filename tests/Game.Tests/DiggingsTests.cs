@@ -97,6 +97,8 @@ namespace Game.Tests
                 host.Wait(30);
                 Assert.Contains("UICamera/PlundSuccess(Clone)/getGold text=\"56000\"", host.Dump(""));
                 Assert.Contains("所属公会：龙腾", host.Dump("UICamera/PlundSuccess(Clone)"));
+                host.Click("UICamera/PlundSuccess(Clone)/closeButton");
+                Assert.DoesNotContain("UICamera/PlundSuccess(Clone)", host.Dump(""));
                 Assert.Equal(88000 - 10 + 56000, (int)Char(host, 10001)["gold"]);
                 Assert.Equal(56000, (int)Char(host, 10004)["mine"]["lose"]);
                 Assert.Equal(19, (int)Char(host, 10001)["diggings_count"]);

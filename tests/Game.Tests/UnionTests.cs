@@ -111,6 +111,7 @@ namespace Game.Tests
         {
             using (Host host = OpenUnion("10004"))
             {
+                host.server.world["base_owners"] = new JsonObject { ["1"] = "501" };
                 host.Click(Mine + "mainUnionMember");
                 Assert.DoesNotContain(Mine + "mainUnionQuitUnionButton", host.Dump(""));
                 host.Click(Mine + "mainUnionDissolveUnionButton");
@@ -122,6 +123,12 @@ namespace Game.Tests
                 Assert.Contains(Join + "contentPanel/502", host.Dump(""));
                 Assert.DoesNotContain(Join + "contentPanel/501", host.Dump(""));
                 Assert.DoesNotContain(Mine, host.Dump(""));
+                Assert.Null(host.server.world["base_owners"]["1"]);
+                Assert.Null(Char(host, 10006)["apply_union"]);
+                host.Click(Join + "closeButton");
+                host.Click(Main + "FunctionPanel/unionTriggerButton");
+                host.Wait(1);
+                Assert.Contains(Join + "contentPanel/502", host.Dump(""));
             }
         }
 
@@ -144,6 +151,8 @@ namespace Game.Tests
                 Assert.Equal(4, (int)Union(host)["members"]["10004"]["limit"]);
                 Assert.Contains(Mine + "mainMemberItemPanel/110005/name text=\"小雪\"", host.Dump(""));
                 Assert.Contains(Mine + "mainMemberItemPanel/410004/name text=\"铁拳\"", host.Dump(""));
+                Assert.Contains(Mine + "mainUnionQuitUnionButton", host.Dump(""));
+                Assert.DoesNotContain(Mine + "mainUnionDissolveUnionButton", host.Dump(""));
             }
         }
     }

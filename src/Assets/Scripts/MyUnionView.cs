@@ -1297,6 +1297,8 @@ public class MyUnionView : MonoBehaviour {
 		{
 			managerItem.SetActive(false);
 			mainUnionQuitUnionButton.isEnabled = true;
+			mainUnionQuitUnionButton.gameObject.SetActive(true);
+			mainUnionDissolveUnionButton.gameObject.SetActive(false);
 			if(unionMemberItem.ContainsKey(MainPlayer.mainPlayer.charID))
 			{
 				unionMemberItem[MainPlayer.mainPlayer.charID].GetComponent<InitMyUnionItemView>().InitMyUnionItem(MainPlayer.mainPlayer.charSex,MainPlayer.mainPlayer.charJob,MainPlayer.mainPlayer.charLevle,MainPlayer.mainPlayer.charName,MainPlayer.mainPlayer.unionJob,MainPlayer.mainPlayer.vip_level,MainPlayer.mainPlayer.myUnionBuild);
