@@ -355,7 +355,7 @@ public class ExpeditionView : MonoBehaviour {
             bossMagic.transform.localScale = new Vector3(390, 360, 360);
 
             t001 = bossMagic.transform.Find("t01/t001").gameObject;//祥云
-            t002 = bossMagic.transform.Find("t01/t001").gameObject;//祥云
+            t002 = bossMagic.transform.Find("t01/t002").gameObject;//祥云
             t03 = bossMagic.transform.Find("t03").gameObject;
             t04 = bossMagic.transform.Find("t04").gameObject;
             t05 = bossMagic.transform.Find("t05").gameObject;//地面阴影
@@ -516,7 +516,7 @@ public class ExpeditionView : MonoBehaviour {
             bossMagic.transform.localScale = new Vector3(390, 360, 360);
 
             t001 = bossMagic.transform.Find("t01/t001").gameObject;//祥云
-            t002 = bossMagic.transform.Find("t01/t001").gameObject;//祥云
+            t002 = bossMagic.transform.Find("t01/t002").gameObject;//祥云
             t03 = bossMagic.transform.Find("t03").gameObject;
             t04 = bossMagic.transform.Find("t04").gameObject;
             t05 = bossMagic.transform.Find("t05").gameObject;//地面阴影

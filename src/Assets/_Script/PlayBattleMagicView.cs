@@ -708,6 +708,7 @@ public class PlayBattleMagicView : MonoBehaviour
 		{
 			Debug.Log(ex.Message);
 		}
+		www.assetBundle.Unload(false);
 		base.StartCoroutine("InitAllPetCard");
 		MainPlayer.viewEndTime = DateTime.Now;
 	}
@@ -1009,7 +1010,7 @@ public class PlayBattleMagicView : MonoBehaviour
 			}
 			else
 			{
-				this.battleAudio.clip = Globe.AllBattleAudio[this.skillSoundName[UnityEngine.Random.Range(0, this.skillSoundName.Count - 1)]];
+				this.battleAudio.clip = Globe.AllBattleAudio[this.skillSoundName[UnityEngine.Random.Range(0, this.skillSoundName.Count)]];
 			}
 			this.battleAudio.Play();
 			this.magicConjure = (GameObject)UnityEngine.Object.Instantiate(Globe.allMagicObject[this.magic_data.ConjureAnimator.Effects[i].FileName], this.allPetCard[this.allBattleInfo[_attackCount].attack_Pos].petCard.transform.parent.position, this.allPetCard[this.allBattleInfo[_attackCount].attack_Pos].petCard.transform.parent.rotation);
@@ -1313,7 +1314,7 @@ public class PlayBattleMagicView : MonoBehaviour
 		}
 		else
 		{
-			this.damageAudio.clip = Globe.AllBattleAudio[this.damageSoundName[UnityEngine.Random.Range(0, this.damageSoundName.Count - 1)]];
+			this.damageAudio.clip = Globe.AllBattleAudio[this.damageSoundName[UnityEngine.Random.Range(0, this.damageSoundName.Count)]];
 		}
 		this.damageAudio.Play();
 		for (int i = 0; i < this.magic_data.DamageAnimator.Effects.Count; i++)
@@ -1468,7 +1469,7 @@ public class PlayBattleMagicView : MonoBehaviour
 		magicDieAway.GetComponent<setTime>().life = 0.3f;
 		magicDieAway.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 		magicDieAway.transform.parent = base.gameObject.transform;
-		if (MainPlayer.mainPlayer.currentBattleType == battleType.Adventure && _standPos > 6 && UnityEngine.Random.value <= 0.5f)
+		if (MainPlayer.mainPlayer.currentBattleType == battleType.Adventure && _standPos > 5 && UnityEngine.Random.value <= 0.5f)
 		{
 			float randomTemp = UnityEngine.Random.value;
 			if (randomTemp < 0.5f)

@@ -366,13 +366,15 @@ public class BaseWarBattleView : MonoBehaviour
 				}
 				
 				//为调整外面公会的位置
-				for(int i = 0;i < MainPlayer.mainPlayer.joinActivityUnionCharId.Count; i ++)
+				int i = 0;
+				foreach(KeyValuePair<int, GameObject> kvp in unionItemDict)
 				{
-					unionItemDict[i].transform.localPosition = ReturnUnionPosition(i + 1 , 0 , 190 , 160 , 190);
+					kvp.Value.transform.localPosition = ReturnUnionPosition(i + 1 , 0 , 190 , 160 , 190);
+					i++;
 				}
 				
 				//刷新公会数量
-				unionCountLabel.text = "[fbff96]剩余公会总数 :[-] " + MainPlayer.mainPlayer.joinActivityUnionData.Count + "/50";
+				unionCountLabel.text = "[fbff96]剩余公会总数 :[-] " + unionItemDict.Count + "/50";
 			}
 			
 			foreach(KeyValuePair<int, GameObject> kvp in charItemDict)
@@ -417,7 +419,7 @@ public class BaseWarBattleView : MonoBehaviour
 			bossMagic.transform.localPosition = new Vector3(-1.92f,0.24f,0);
 			bossMagic.transform.localScale = new Vector3(390,360,360);
 			t001 = bossMagic.transform.Find("t01/t001").gameObject;
-			t002 = bossMagic.transform.Find("t01/t001").gameObject;
+			t002 = bossMagic.transform.Find("t01/t002").gameObject;
 			t03 = bossMagic.transform.Find("t03").gameObject;
 			t04 = bossMagic.transform.Find("t04").gameObject;
 			t05 = bossMagic.transform.Find("t05").gameObject;
@@ -590,7 +592,7 @@ public class BaseWarBattleView : MonoBehaviour
 			bossMagic.transform.localPosition = new Vector3(-1.92f,0.24f,0);
 			bossMagic.transform.localScale = new Vector3(390,360,360);
 			t001 = bossMagic.transform.Find("t01/t001").gameObject;
-			t002 = bossMagic.transform.Find("t01/t001").gameObject;
+			t002 = bossMagic.transform.Find("t01/t002").gameObject;
 			t03 = bossMagic.transform.Find("t03").gameObject;
 			t04 = bossMagic.transform.Find("t04").gameObject;
 			t05 = bossMagic.transform.Find("t05").gameObject;

@@ -192,6 +192,10 @@ public class GetBattleResult : MonoBehaviour
                                     if (petCardLeft[a, c] == defender[f])
                                     {
 
+                                        if (attckInfo.hurt_HP.Count == f)
+                                        {
+                                            attckInfo.hurt_HP.Add(0);
+                                        }
                                         for (int m = 0; m < effectIdList.Count; m++)
                                         {
                                             MwEffectTemplate mwEffect = _BaseConfig.GameData.DictEffectTemplate[effectIdList[m]];
@@ -259,22 +263,18 @@ public class GetBattleResult : MonoBehaviour
                                                 GetBattleResult.mwEffect = mwEffect as MwEffectHeal;
                                                 if (((MwEffectHeal)mwEffect).HealParam.m_AtrtId == 4)
                                                 {
-                                                    attckInfo.hurt_HP.Add((int)(((MwEffectHeal)mwEffect).HealParam.m_BaseHeal * petCardLeft[a, c].initialMaxHp + ((MwEffectHeal)mwEffect).HealParam.m_MagicAttackRevise * petCardLeft[a, c].magicAttack));
+                                                    attckInfo.hurt_HP[f] += (int)(((MwEffectHeal)mwEffect).HealParam.m_BaseHeal * petCardLeft[a, c].initialMaxHp + ((MwEffectHeal)mwEffect).HealParam.m_MagicAttackRevise * petCardLeft[a, c].magicAttack);
                                                     petCardLeft[a, c].HP += (int)(((MwEffectHeal)mwEffect).HealParam.m_BaseHeal * petCardLeft[a, c].initialMaxHp + ((MwEffectHeal)mwEffect).HealParam.m_MagicAttackRevise * petCardLeft[a, c].magicAttack);
                                                 }
                                                 else
                                                 {
-                                                    attckInfo.hurt_HP.Add((int)(((MwEffectHeal)mwEffect).HealParam.m_BaseHeal + ((MwEffectHeal)mwEffect).HealParam.m_MagicAttackRevise * petCardLeft[a, c].magicAttack));
+                                                    attckInfo.hurt_HP[f] += (int)(((MwEffectHeal)mwEffect).HealParam.m_BaseHeal + ((MwEffectHeal)mwEffect).HealParam.m_MagicAttackRevise * petCardLeft[a, c].magicAttack);
                                                     petCardLeft[a, c].HP += (int)(((MwEffectHeal)mwEffect).HealParam.m_BaseHeal + ((MwEffectHeal)mwEffect).HealParam.m_MagicAttackRevise * petCardLeft[a, c].magicAttack);
                                                 }
                                             }
                                         }
 
                                         attckInfo.defender_Pos.Add(defender[f].standPos);
-                                        if (attckInfo.hurt_HP.Count == f)
-                                        {
-                                            attckInfo.hurt_HP.Add(0);
-                                        }
 
                                         attckInfo.isHit.Add(1);
                                         attckInfo.isCrit.Add(0);
@@ -606,6 +606,10 @@ public class GetBattleResult : MonoBehaviour
                                     if (petCardRight[a, c] == defender[f])
                                     {
 
+                                        if (attckInfo.hurt_HP.Count == f)
+                                        {
+                                            attckInfo.hurt_HP.Add(0);
+                                        }
                                         for (int m = 0; m < effectIdList.Count; m++)
                                         {
                                             MwEffectTemplate mwEffect = _BaseConfig.GameData.DictEffectTemplate[effectIdList[m]];
@@ -674,22 +678,18 @@ public class GetBattleResult : MonoBehaviour
                                                 GetBattleResult.mwEffect = mwEffect as MwEffectHeal;
                                                 if (((MwEffectHeal)mwEffect).HealParam.m_AtrtId == 4)
                                                 {
-                                                    attckInfo.hurt_HP.Add((int)(((MwEffectHeal)mwEffect).HealParam.m_BaseHeal * petCardRight[a, c].initialMaxHp + ((MwEffectHeal)mwEffect).HealParam.m_MagicAttackRevise * petCardRight[a, c].magicAttack));
+                                                    attckInfo.hurt_HP[f] += (int)(((MwEffectHeal)mwEffect).HealParam.m_BaseHeal * petCardRight[a, c].initialMaxHp + ((MwEffectHeal)mwEffect).HealParam.m_MagicAttackRevise * petCardRight[a, c].magicAttack);
                                                     petCardRight[a, c].HP += (int)(((MwEffectHeal)mwEffect).HealParam.m_BaseHeal * petCardRight[a, c].initialMaxHp + ((MwEffectHeal)mwEffect).HealParam.m_MagicAttackRevise * petCardRight[a, c].magicAttack);
                                                 }
                                                 else
                                                 {
-                                                    attckInfo.hurt_HP.Add((int)(((MwEffectHeal)mwEffect).HealParam.m_BaseHeal + ((MwEffectHeal)mwEffect).HealParam.m_MagicAttackRevise * petCardRight[a, c].magicAttack));
+                                                    attckInfo.hurt_HP[f] += (int)(((MwEffectHeal)mwEffect).HealParam.m_BaseHeal + ((MwEffectHeal)mwEffect).HealParam.m_MagicAttackRevise * petCardRight[a, c].magicAttack);
                                                     petCardRight[a, c].HP += (int)(((MwEffectHeal)mwEffect).HealParam.m_BaseHeal + ((MwEffectHeal)mwEffect).HealParam.m_MagicAttackRevise * petCardRight[a, c].magicAttack);
                                                 }
                                             }
                                         }
 
                                         attckInfo.defender_Pos.Add(defender[f].standPos);
-                                        if (attckInfo.hurt_HP.Count == f)
-                                        {
-                                            attckInfo.hurt_HP.Add(0);
-                                        }
 
                                         attckInfo.isHit.Add(1);
                                         attckInfo.isCrit.Add(0);
