@@ -16,12 +16,15 @@ namespace Game.Tests
             core.AddComponent<MyResourceManager>();
             Globe.gameCore = core;
 
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             core.SendMessage("LoadConfigAndUIModel");
             Fresh.Frames(5);
+            System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 
             Assert.Equal(10, BaseData.dict_vipPrivilegeConfig.Count);
             Assert.Equal("火狐", BaseData.dict_PetConfig[1001].name);
             Assert.Equal(2, BaseData.dict_PetConfig[1001].skillList.Count);
+            Assert.Equal(0.05f, BaseData.dict_AddPetAttributeConfig[1].add_physicalAttack);
             Assert.Equal(60, BaseData.dict_charUpLevelExp.Count);
             Assert.True(BaseData.dict_TaskConfig.ContainsKey(3121));
             Assert.Equal(3, BaseData.dict_ConsumablesConf[101002].attribute7);

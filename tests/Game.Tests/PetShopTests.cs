@@ -57,7 +57,7 @@ namespace Game.Tests
                 string before = Me(host)["shop_0"]["goods"].ToJsonString();
                 host.Click("UICamera/ShopPanel(Clone)/refreshButton");
                 Assert.Contains("UICamera/TipsPanel/Label text=\"是否花费20点券刷新商店？\"", host.Dump(""));
-                host.Click("UICamera/TipsPanel/CancelButton");
+                host.Click("UICamera/TipsPanel/OkButton");
                 host.Wait(1);
                 Assert.Equal(500, (int)Me(host)["coupon"]);
                 Assert.NotEqual(before, Me(host)["shop_0"]["goods"].ToJsonString());
@@ -67,7 +67,7 @@ namespace Game.Tests
                 Me(host)["coupon"] = 10;
                 string after = Me(host)["shop_0"]["goods"].ToJsonString();
                 host.Click("UICamera/ShopPanel(Clone)/refreshButton");
-                host.Click("UICamera/TipsPanel/CancelButton");
+                host.Click("UICamera/TipsPanel/OkButton");
                 host.Wait(1);
                 Assert.Contains("UICamera/TipsPanel/Label text=\"点券不足\"", host.Dump(""));
                 Assert.Equal(after, Me(host)["shop_0"]["goods"].ToJsonString());

@@ -83,14 +83,16 @@ namespace Game.Tests
                 Me(host)["coupon"] = 5;
                 host.Click(Reward + "accelerate");
                 Assert.Contains("UICamera/TipsPanel/Label text=\"是否花费20点券清除刷新冷却？\"", host.Dump(""));
-                host.Click("UICamera/TipsPanel/CancelButton");
+                host.Click("UICamera/TipsPanel/OkButton");
                 host.Wait(1);
                 Assert.Contains("UICamera/TipsPanel/Label text=\"点券不足\"", host.Dump(""));
                 Assert.Contains(Reward + "refreshButton disabled", host.Dump(""));
+                host.Click("UICamera/TipsPanel/OkButton");
+                Assert.DoesNotContain("LoadingPanel", host.Dump(""));
 
                 Me(host)["coupon"] = 50;
                 host.Click(Reward + "accelerate");
-                host.Click("UICamera/TipsPanel/CancelButton");
+                host.Click("UICamera/TipsPanel/OkButton");
                 host.Wait(1);
                 Assert.Contains(Reward + "refreshButton\n", host.Dump(""));
                 Assert.Contains(Main + "MoneyPanel/couponCountLabel text=\"[ffffff]30[-]\"", host.Dump(""));

@@ -114,7 +114,7 @@ namespace Game.Tests
                 host.Wait(10);
                 Assert.Contains("text=\"登录已失效，请重新登录\"", host.Dump("UICamera/TipsPanel"));
 
-                host.Click("UICamera/TipsPanel/CancelButton");
+                host.Click("UICamera/TipsPanel/OkButton");
                 host.Wait(2);
                 Assert.Contains(Main + "MoneyPanel/headImageInfo/charName text=\"逍遥子\"", host.Dump(""));
                 Assert.Equal(MainPlayer.mainPlayer.loginMark, (string)Char(host, 10001)["sku_number"]);
@@ -143,6 +143,27 @@ namespace Game.Tests
                 host.Wait(1);
                 Assert.Equal(3, (int)Char(host, 20001)["guide"]);
                 Assert.Contains("UICamera/GuidePanel(Clone)/describeLabel text=\"点击宝箱，免费抽取一只宠物\"", host.Dump(""));
+            }
+        }
+
+        [Fact]
+        public void AFailedRequestOrDownloadShowsATipInsteadOfLoadingForEver()
+        {
+            using (Host host = Start("10001"))
+            {
+                host.Stop();
+                host.Click(Main + "FunctionPanel/rewardTriggerButton");
+                host.Wait(1);
+                Assert.Contains("UICamera/TipsPanel/Label text=\"网络连接失败，请重新登录\"", host.Dump(""));
+                Assert.DoesNotContain("LoadingPanel", host.Dump(""));
+            }
+            Fresh.Statics();
+            using (Host host = new Host())
+            {
+                Application.streamingAssetsPath = "missing";
+                host.Start();
+                host.Wait(2);
+                Assert.Contains("UICamera/TipsPanel/Label text=\"资源加载失败，请重新登录\"", host.Dump(""));
             }
         }
 

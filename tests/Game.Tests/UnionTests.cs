@@ -116,7 +116,7 @@ namespace Game.Tests
                 Assert.DoesNotContain(Mine + "mainUnionQuitUnionButton", host.Dump(""));
                 host.Click(Mine + "mainUnionDissolveUnionButton");
                 Assert.Contains("UICamera/TipsPanel/Label text=\"确定解散公会吗？\"", host.Dump(""));
-                host.Click("UICamera/TipsPanel/CancelButton");
+                host.Click("UICamera/TipsPanel/OkButton");
                 host.Wait(1);
                 Assert.Null(host.server.world["unions"]["501"]);
                 Assert.Equal(0, (int)Char(host, 10005)["union_id"]);
@@ -145,7 +145,7 @@ namespace Game.Tests
                 host.Click(Mine + "mainMemberItemPanel/410005");
                 host.Type(Mine + "managerItem/managerItemPopupList", "会长");
                 Assert.Contains("UICamera/TipsPanel/Label text=\"确定将会长转让给小雪吗？\"", host.Dump(""));
-                host.Click("UICamera/TipsPanel/CancelButton");
+                host.Click("UICamera/TipsPanel/OkButton");
                 host.Wait(1);
                 Assert.Equal(1, (int)Union(host)["members"]["10005"]["limit"]);
                 Assert.Equal(4, (int)Union(host)["members"]["10004"]["limit"]);

@@ -39,6 +39,8 @@ public partial class HttpRequestModel : MonoBehaviour {
 
 		if(www.error != null) {
 			Debug.Log(www.error);
+			MainPlayer.mainPlayer.httpConnectType = _BaseData.HttpConnectType.disConnection;
+			gameObject.SendMessage("ErrorOpereteController","网络连接失败，请重新登录");
 		}
 		else {
 			callBackFun(www,null);

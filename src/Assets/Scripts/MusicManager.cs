@@ -70,9 +70,10 @@ public class AudioManager : MonoBehaviour {
 	{
 		iTween.AudioTo(gameObject,0,1,2);
 		yield return new WaitForSeconds(2);
-		Globe.BackGroundAudio.clip = Globe.AllBackGroundAudio[Random.Range(0,Globe.AllBackGroundAudio.Count-1)];
+		Globe.BackGroundAudio.clip = Globe.AllBackGroundAudio[Random.Range(0,Globe.AllBackGroundAudio.Count)];
 		Globe.BackGroundAudio.Play();
 		
+		CancelInvoke("OnTimeChangeAudio");
 		InvokeRepeating("OnTimeChangeAudio",Globe.BackGroundAudio.clip.length,Globe.BackGroundAudio.clip.length);
 
 		if(PlayerPrefs.GetString("IsMute","false") == "false")
@@ -91,7 +92,7 @@ public class AudioManager : MonoBehaviour {
 		{
 			iTween.AudioTo(gameObject,0,1,2);
 			yield return new WaitForSeconds(2);
-			Globe.BackGroundAudio.clip = Globe.AllBackGroundAudio[Random.Range(0,Globe.AllBackGroundAudio.Count-1)];		
+			Globe.BackGroundAudio.clip = Globe.AllBackGroundAudio[Random.Range(0,Globe.AllBackGroundAudio.Count)];		
 			Globe.BackGroundAudio.Play();
 			
 			if(PlayerPrefs.GetString("IsMute","false") == "false")
@@ -188,7 +189,7 @@ public class AudioManager : MonoBehaviour {
 		
 		isInBattle = false;
 		
-		StartCoroutine("ChangeAudioOnTime");
+		StartCoroutine("ChangeAudio");
 	}
 	
 	private void AccountCloseChangeAudioToNormal()
@@ -197,6 +198,6 @@ public class AudioManager : MonoBehaviour {
 		
 		isInBattle = false;
 		
-		StartCoroutine("ChangeAudioOnTime");
+		StartCoroutine("ChangeAudio");
 	}
 }

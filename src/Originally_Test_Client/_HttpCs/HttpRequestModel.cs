@@ -6,6 +6,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using System.Text;
+using System.Globalization;
 
 using System.Xml.Serialization;
 
@@ -129,14 +130,14 @@ public partial class HttpRequestModel : MonoBehaviour
                 }
                 info.property = int.Parse(xl.GetAttribute("pet_property"));
                 info.maxHP = int.Parse(xl.GetAttribute("pet_hpmax"));
-                info.physicalAttack = float.Parse(xl.GetAttribute("pet_physicalattack"));
-                info.physicalDef = float.Parse(xl.GetAttribute("pet_physicaldef"));
-                info.magicAttack = float.Parse(xl.GetAttribute("pet_magicattack"));
-                info.magicDef = float.Parse(xl.GetAttribute("pet_magicdef"));
-                info.hit = float.Parse(xl.GetAttribute("pet_hit"));
-                info.miss = float.Parse(xl.GetAttribute("pet_dodge"));
-                info.crit = float.Parse(xl.GetAttribute("pet_crit"));
-                info.toughness = float.Parse(xl.GetAttribute("pet_toughness"));
+                info.physicalAttack = float.Parse(xl.GetAttribute("pet_physicalattack"), CultureInfo.InvariantCulture);
+                info.physicalDef = float.Parse(xl.GetAttribute("pet_physicaldef"), CultureInfo.InvariantCulture);
+                info.magicAttack = float.Parse(xl.GetAttribute("pet_magicattack"), CultureInfo.InvariantCulture);
+                info.magicDef = float.Parse(xl.GetAttribute("pet_magicdef"), CultureInfo.InvariantCulture);
+                info.hit = float.Parse(xl.GetAttribute("pet_hit"), CultureInfo.InvariantCulture);
+                info.miss = float.Parse(xl.GetAttribute("pet_dodge"), CultureInfo.InvariantCulture);
+                info.crit = float.Parse(xl.GetAttribute("pet_crit"), CultureInfo.InvariantCulture);
+                info.toughness = float.Parse(xl.GetAttribute("pet_toughness"), CultureInfo.InvariantCulture);
                 info.attackSpeed = int.Parse(xl.GetAttribute("pet_attackspeed"));
                 info.tactical = int.Parse(xl.GetAttribute("pet_tactical"));
                 info.addAttributeArray.Add(int.Parse(xl.GetAttribute("add_attribute1")));
@@ -534,17 +535,17 @@ public partial class HttpRequestModel : MonoBehaviour
                 info.pet1_type = int.Parse(xl.GetAttribute("pet2_type"));
                 info.pet2_type = int.Parse(xl.GetAttribute("pet3_type"));
                 info.add_type = int.Parse(xl.GetAttribute("add_type"));
-                info.add_maxHp = float.Parse(xl.GetAttribute("add_hpmax"));
-                info.add_physicalAttack = float.Parse(xl.GetAttribute("add_physicalattack"));
-                info.add_magicAttack = float.Parse(xl.GetAttribute("add_magicattack"));
-                info.add_physicalDef = float.Parse(xl.GetAttribute("add_phsicaldef"));
-                info.add_magicDef = float.Parse(xl.GetAttribute("add_magicdef"));
-                info.add_maxMp = float.Parse(xl.GetAttribute("add_mpmax"));
-                info.add_hit = float.Parse(xl.GetAttribute("add_hit"));
-                info.add_dodge = float.Parse(xl.GetAttribute("add_dodge"));
-                info.add_crit = float.Parse(xl.GetAttribute("add_crit"));
-                info.add_toughness = float.Parse(xl.GetAttribute("add_toughness"));
-                info.add_attackSpeed = float.Parse(xl.GetAttribute("add_attackspeed"));
+                info.add_maxHp = float.Parse(xl.GetAttribute("add_hpmax"), CultureInfo.InvariantCulture);
+                info.add_physicalAttack = float.Parse(xl.GetAttribute("add_physicalattack"), CultureInfo.InvariantCulture);
+                info.add_magicAttack = float.Parse(xl.GetAttribute("add_magicattack"), CultureInfo.InvariantCulture);
+                info.add_physicalDef = float.Parse(xl.GetAttribute("add_phsicaldef"), CultureInfo.InvariantCulture);
+                info.add_magicDef = float.Parse(xl.GetAttribute("add_magicdef"), CultureInfo.InvariantCulture);
+                info.add_maxMp = float.Parse(xl.GetAttribute("add_mpmax"), CultureInfo.InvariantCulture);
+                info.add_hit = float.Parse(xl.GetAttribute("add_hit"), CultureInfo.InvariantCulture);
+                info.add_dodge = float.Parse(xl.GetAttribute("add_dodge"), CultureInfo.InvariantCulture);
+                info.add_crit = float.Parse(xl.GetAttribute("add_crit"), CultureInfo.InvariantCulture);
+                info.add_toughness = float.Parse(xl.GetAttribute("add_toughness"), CultureInfo.InvariantCulture);
+                info.add_attackSpeed = float.Parse(xl.GetAttribute("add_attackspeed"), CultureInfo.InvariantCulture);
                 BaseData.dict_AddPetAttributeConfig.Add(info.add_id, info);
             }
              
@@ -637,9 +638,9 @@ public partial class HttpRequestModel : MonoBehaviour
             {
                 ItemStrongConf info = new ItemStrongConf();
                 info.strong_grade = int.Parse(xl.GetAttribute("strong_grade"));
-                info.strong_prob = float.Parse(xl.GetAttribute("strong_prob"));
-                info.cost_rate = float.Parse(xl.GetAttribute("cost_rate"));
-                info.add_rate = float.Parse(xl.GetAttribute("add_rate"));
+                info.strong_prob = float.Parse(xl.GetAttribute("strong_prob"), CultureInfo.InvariantCulture);
+                info.cost_rate = float.Parse(xl.GetAttribute("cost_rate"), CultureInfo.InvariantCulture);
+                info.add_rate = float.Parse(xl.GetAttribute("add_rate"), CultureInfo.InvariantCulture);
                 BaseData.dict_ietmStrongConfig.Add(info.strong_grade, info);
             }
             
@@ -658,9 +659,9 @@ public partial class HttpRequestModel : MonoBehaviour
                 info.freeGoldCount = int.Parse(xl.GetAttribute("goldfreenum"));
                 info.freePowerCount = int.Parse(xl.GetAttribute("powerfreenum"));
                 info.item_bag = int.Parse(xl.GetAttribute("item_bag"));
-                info.add_arenaCount = int.Parse(xl.GetAttribute("add_rewardnum"));
+                info.add_arenaCount = int.Parse(xl.GetAttribute("add_arenanum"));
                 info.add_diggingsCount = int.Parse(xl.GetAttribute("add_diggingsnum"));
-                info.add_rewardCount = int.Parse(xl.GetAttribute("add_arenanum"));
+                info.add_rewardCount = int.Parse(xl.GetAttribute("add_rewardnum"));
                 info.insurance = int.Parse(xl.GetAttribute("insurance"));
                 BaseData.dict_vipPrivilegeConfig.Add(info.vip_lv, info);
             }

@@ -45,7 +45,7 @@ public class RewardView : MonoBehaviour
     {
         if (rewardCanUseCount != null)
         {
-            rewardCanUseCount.text = MainPlayer.mainPlayer.rewardCurrentCount + "/" + (20 + _BaseData.BaseData.dict_vipPrivilegeConfig[MainPlayer.mainPlayer.vip_level].add_arenaCount);
+            rewardCanUseCount.text = MainPlayer.mainPlayer.rewardCurrentCount + "/" + (20 + _BaseData.BaseData.dict_vipPrivilegeConfig[MainPlayer.mainPlayer.vip_level].add_rewardCount);
         }
     }
 
@@ -122,14 +122,14 @@ public class RewardView : MonoBehaviour
             timeCount.text = "刷新冷却:  - -";
         }
 
-        rewardCanUseCount.text = MainPlayer.mainPlayer.rewardCurrentCount + "/" + (20 + _BaseData.BaseData.dict_vipPrivilegeConfig[MainPlayer.mainPlayer.vip_level].add_arenaCount);
+        rewardCanUseCount.text = MainPlayer.mainPlayer.rewardCurrentCount + "/" + (20 + _BaseData.BaseData.dict_vipPrivilegeConfig[MainPlayer.mainPlayer.vip_level].add_rewardCount);
         MainPlayer.viewEndTime = System.DateTime.Now;
     }
 
     private void RewardReduce()
     {
         MainPlayer.mainPlayer.rewardCurrentCount--;
-        rewardCanUseCount.text = MainPlayer.mainPlayer.rewardCurrentCount + "/" + (20 + _BaseData.BaseData.dict_vipPrivilegeConfig[MainPlayer.mainPlayer.vip_level].add_arenaCount);
+        rewardCanUseCount.text = MainPlayer.mainPlayer.rewardCurrentCount + "/" + (20 + _BaseData.BaseData.dict_vipPrivilegeConfig[MainPlayer.mainPlayer.vip_level].add_rewardCount);
 
     }
 

@@ -47,6 +47,8 @@ public class MyResourceManager : MonoBehaviour {
 
 			if(www.error != null) {
 				Debug.Log(www.error);
+				MainPlayer.mainPlayer.httpConnectType = _BaseData.HttpConnectType.disConnection;
+				gameObject.SendMessage("ErrorOpereteController","资源加载失败，请重新登录");
 			}
 			else {
 				request.onFinish(www,request.customParam);

@@ -37,7 +37,7 @@ public class CreatCharView : MonoBehaviour {
 	static Dictionary<string,int> dq;
 	void RandomNameButtonClick(GameObject sender)
 	{
-		charName.value=_BaseData.BaseData.dict_familyname[UnityEngine.Random.Range(0,_BaseData.BaseData.dict_familyname.Count-1)]+_BaseData.BaseData.dict_lastname[UnityEngine.Random.Range(0,_BaseData.BaseData.dict_lastname.Count-1)];
+		charName.value=_BaseData.BaseData.dict_familyname[UnityEngine.Random.Range(0,_BaseData.BaseData.dict_familyname.Count)]+_BaseData.BaseData.dict_lastname[UnityEngine.Random.Range(0,_BaseData.BaseData.dict_lastname.Count)];
 	}
 	//职业图标被点击
 	void RoleJobChange(GameObject sender)

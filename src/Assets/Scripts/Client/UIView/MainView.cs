@@ -105,8 +105,9 @@ public class MainView : MonoBehaviour
     public static event CloseUnionActivity _closeUnionActivity;
     #endregion
     // 程序暂停回调
-    void OnApplicationPause()
+    void OnApplicationPause(bool pauseStatus)
     {
+        isPause = pauseStatus;
         if (isPause == true)
         {
             Debug.Log("进入暂停");
@@ -123,7 +124,6 @@ public class MainView : MonoBehaviour
                 AnySDKUser.getInstance().callFuncWithParam("pause");
             }
         }
-        isPause = !isPause;
     }
 
     void SetAccount()
@@ -248,8 +248,8 @@ public class MainView : MonoBehaviour
 
 
 
-        UIEventListener.Get(transform.parent.transform.Find("TipsPanel/CancelButton").gameObject).onClick += TipsOKButtonClick;
-        UIEventListener.Get(transform.parent.transform.Find("TipsPanel/OkButton").gameObject).onClick += TipsCancelButtonClick;
+        UIEventListener.Get(transform.parent.transform.Find("TipsPanel/CancelButton").gameObject).onClick += TipsCancelButtonClick;
+        UIEventListener.Get(transform.parent.transform.Find("TipsPanel/OkButton").gameObject).onClick += TipsOKButtonClick;
         UIEventListener.Get(transform.parent.transform.Find("TipsPanel/CloseButton").gameObject).onClick += TipsCancelButtonClick;
         UIEventListener.Get(muteUIToggle.gameObject).onClick += MuteUIToggleClick;
         UIEventListener.Get(MessageMarkButton.gameObject).onClick += MessageMarkButtonClick;
@@ -1789,9 +1789,9 @@ public class MainView : MonoBehaviour
             Globe.gameCore.SendMessage("ShopOpenController");
             Globe.LoadingPanel.SetActive(true);
         }
-        else if (MainPlayer.mainPlayer.lastRefreshTime.Hour > 6 && MainPlayer.mainPlayer.lastRefreshTime.Hour < 12)
+        else if (MainPlayer.mainPlayer.lastRefreshTime.Hour >= 6 && MainPlayer.mainPlayer.lastRefreshTime.Hour < 12)
         {
-            if (DateTime.Now.Hour >= 12)
+            if (DateTime.Now.Hour >= 12 || DateTime.Now.Date > MainPlayer.mainPlayer.lastRefreshTime.Date)
             {
                 Globe.gameCore.SendMessage("ShopOpenController");
                 Globe.LoadingPanel.SetActive(true);
@@ -1801,9 +1801,9 @@ public class MainView : MonoBehaviour
                 Globe.ShopPanel.SetActive(true);
             }
         }
-        else if (MainPlayer.mainPlayer.lastRefreshTime.Hour > 12 && MainPlayer.mainPlayer.lastRefreshTime.Hour < 18)
+        else if (MainPlayer.mainPlayer.lastRefreshTime.Hour >= 12 && MainPlayer.mainPlayer.lastRefreshTime.Hour < 18)
         {
-            if (DateTime.Now.Hour >= 18)
+            if (DateTime.Now.Hour >= 18 || DateTime.Now.Date > MainPlayer.mainPlayer.lastRefreshTime.Date)
             {
                 Globe.gameCore.SendMessage("ShopOpenController");
                 Globe.LoadingPanel.SetActive(true);
@@ -1813,9 +1813,9 @@ public class MainView : MonoBehaviour
                 Globe.ShopPanel.SetActive(true);
             }
         }
-        else if (MainPlayer.mainPlayer.lastRefreshTime.Hour > 18 && MainPlayer.mainPlayer.lastRefreshTime.Hour < 24)
+        else if (MainPlayer.mainPlayer.lastRefreshTime.Hour >= 18 && MainPlayer.mainPlayer.lastRefreshTime.Hour < 24)
         {
-            if (DateTime.Now.Day - MainPlayer.mainPlayer.lastRefreshTime.Day > 0)
+            if (DateTime.Now.Date > MainPlayer.mainPlayer.lastRefreshTime.Date)
             {
                 Globe.gameCore.SendMessage("ShopOpenController");
                 Globe.LoadingPanel.SetActive(true);
@@ -1827,7 +1827,7 @@ public class MainView : MonoBehaviour
         }
         else if (MainPlayer.mainPlayer.lastRefreshTime.Hour < 6)
         {
-            if (DateTime.Now.Hour >= 6)
+            if (DateTime.Now.Hour >= 6 || DateTime.Now.Date > MainPlayer.mainPlayer.lastRefreshTime.Date)
             {
                 Globe.gameCore.SendMessage("ShopOpenController");
                 Globe.LoadingPanel.SetActive(true);
@@ -2212,7 +2212,7 @@ public class MainView : MonoBehaviour
     /// <param name="sender"></param>
     void TipsOKButtonClick(GameObject sender)
     {
-        if (MainPlayer.mainPlayer.httpConnectType != _BaseData.HttpConnectType.None && MainPlayer.mainPlayer.httpConnectType != _BaseData.HttpConnectType.disConnection)
+        if (MainPlayer.mainPlayer.httpConnectType != _BaseData.HttpConnectType.None && MainPlayer.mainPlayer.httpConnectType != _BaseData.HttpConnectType.Normal && MainPlayer.mainPlayer.httpConnectType != _BaseData.HttpConnectType.disConnection)
         {
             Globe.LoadingPanel.SetActive(true);
         }
