@@ -64,6 +64,13 @@ namespace Game.Tests
                 Assert.Contains(Manager + "13/logName text=\"[fffa7c]据点争夺 : [-][00ffff]西方据点[-]\"", dump);
                 Assert.Contains(Manager + "19/logName text=\"[fffa7c]公会战 : [-][00ffff]凤鸣[-]\"", dump);
                 Assert.DoesNotContain("UICamera/ExpeditionSelectBossPanel(Clone)", dump);
+
+                JsonNode other = host.server.world["unions"]["502"].DeepClone();
+                other["name"] = "青龙";
+                host.server.world["unions"]["503"] = other;
+                host.Click(Manager + "3000");
+                host.Wait(1);
+                Assert.Contains(Mine + "unionBattleSettingPanel/503/unionBattleUnionNameList1 text=\"青龙\"", host.Dump(""));
             }
         }
 
@@ -91,6 +98,12 @@ namespace Game.Tests
                 host.Wait(1);
                 Assert.Equal(new[] { 10005 }, Union(host)["activity"]["joined"].AsArray().GetValues<int>());
                 Assert.DoesNotContain("铁拳", host.Dump(Expedition + "charItemPanel"));
+
+                Union(host)["activity"]["end"] = 0L;
+                host.Click(Mine + "closeButton");
+                host.Click(Main + "FunctionPanel/unionTriggerButton");
+                host.Wait(1);
+                Assert.DoesNotContain(Mine + "mainLogItemPanel/0100012/logButton", host.Dump(""));
             }
         }
 

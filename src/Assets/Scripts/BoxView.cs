@@ -61,7 +61,9 @@ public class BoxView : MonoBehaviour {
 	{
 		if (MainPlayer.mainPlayer.boxFreeTimeLimit<=0) {
 			freeCountLabel.text="免费次数："+MainPlayer.mainPlayer.boxFreeCount+"/5";
-			oncePrice.text="免费";
+			if (MainPlayer.mainPlayer.boxFreeCount>0) {
+				oncePrice.text="免费";
+			}
 		}
 	}
 	//角色打开抽卡台

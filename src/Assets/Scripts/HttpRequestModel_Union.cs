@@ -260,6 +260,9 @@ public partial class HttpRequestModel : MonoBehaviour {
 			MainPlayer.mainPlayer.isUnionActivityStart = true;
 			MainPlayer.mainPlayer.unionActivityCurrentId = int.Parse(json["activity"]["id"].ToString());
 		}
+		else {
+			MainPlayer.mainPlayer.isUnionActivityStart = false;
+		}
 		MainPlayer.mainPlayer.joinActivityUnionCharId.Clear();
 		for(int i = 0; i < json["activity"]["joined"].Count; i++) {
 			MainPlayer.mainPlayer.joinActivityUnionCharId.Add(int.Parse(json["activity"]["joined"][i].ToString()));

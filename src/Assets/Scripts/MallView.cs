@@ -141,7 +141,7 @@ public class MallView : MonoBehaviour
 
     void payForProduct(int _productId)
     {
-        MallConf buyMallItem = BaseData.dict_MallConfig[_productId];
+        buyMallItem = BaseData.dict_MallConfig[_productId];
         Dictionary<string, string> info = new Dictionary<string, string>();
         info["Product_Price"] = buyMallItem.need_rmb.ToString();
         info["Product_Id"] = buyMallItem.mall_id.ToString();

@@ -385,6 +385,7 @@ public class MyUnionView : MonoBehaviour {
 			foreach(KeyValuePair<int,UnionConf> pair in MainPlayer.mainPlayer.allUnionDict){
 				unionBattleUnionNameList[i].text = pair.Value.union_Name;
 				unionBttleUnionList[i].name = pair.Value.union_Id.ToString();
+				unionBttleUnionList[i].SetActive(true);
 				i++;
 			}
 			for(int j = MainPlayer.mainPlayer.allUnionDict.Count;j < 15;j ++){
@@ -901,6 +902,10 @@ public class MyUnionView : MonoBehaviour {
 		obj0.transform.localEulerAngles = new Vector3(0f,0f,0f);
 		UIButton img0 = obj0.GetComponent<InitMyUnionItemView>().InitUnionActivityItem(MainPlayer.mainPlayer.unionActivityCurrentId);
 		obj0.name = "0" +  BaseData.dict_UnionActivityTimeConfig[MainPlayer.mainPlayer.unionActivityCurrentId].activityType + BaseData.dict_UnionActivityTimeConfig[MainPlayer.mainPlayer.unionActivityCurrentId].activityId;
+		if(unionLogItemDict.ContainsKey(obj0.name))
+		{
+			Destroy(unionLogItemDict[obj0.name]);
+		}
 		unionLogItemDict.Remove(obj0.name);
 		unionLogItemNameList.Remove(obj0.name);
 		unionLogItemDict.Add(obj0.name,obj0);

@@ -93,6 +93,7 @@ public class RewardView : MonoBehaviour
                     itemName[i].text = "[fb6c03]" + BaseData.dict_SceneInfo_RewardConfig[MainPlayer.mainPlayer.rewardMatchId[i]].scnen_name + "[-]";
                     break;
                 default:   //也就是品质为1的
+                    itemName[i].text = "[ffffff]" + BaseData.dict_SceneInfo_RewardConfig[MainPlayer.mainPlayer.rewardMatchId[i]].scnen_name + "[-]";
                     break;
             }
 

@@ -125,8 +125,8 @@ public class InitMyUnionItemView : MonoBehaviour
 			vipLv.text = _vipLv.ToString();
 		}
 		level.text = _lv.ToString ();
-		level.transform.localPosition = new Vector3 (name.transform.localPosition.x + name.width, level.transform.localPosition.y, 0);
 		name.text = _name;
+		level.transform.localPosition = new Vector3 (name.transform.localPosition.x + name.width, level.transform.localPosition.y, 0);
 
 		switch (_unionJob)
 		{

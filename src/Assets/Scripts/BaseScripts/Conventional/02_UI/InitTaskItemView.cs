@@ -20,6 +20,11 @@ public class InitTaskItemView : MonoBehaviour {
 	
 	public UIButton InitTaskItem(int _taskId){
 		if(rewardType.Count != 0){
+			for (int i = 0; i < rewardType.Count; i++) {
+				rewardSprite[i].gameObject.SetActive(false);
+				rewardLabel[i].gameObject.SetActive(false);
+				equipList[i].SetActive(false);
+			}
 			rewardType.Clear();
 			reward_Count.Clear();
 		}
@@ -90,6 +95,7 @@ public class InitTaskItemView : MonoBehaviour {
 			}
 		}
 
+		conditionCount.gameObject.SetActive(true);
 		switch (_BaseData.BaseData.dict_TaskConfig [_taskId].condition_type) {
 		case (_BaseData.taskType.levelup):
 				conditionCount.text = ((MainPlayer.mainPlayer.charLevle < _BaseData.BaseData.dict_TaskConfig [_taskId].condition_count )? MainPlayer.mainPlayer.charLevle.ToString() : _BaseData.BaseData.dict_TaskConfig [_taskId].condition_count.ToString())  + "/" + _BaseData.BaseData.dict_TaskConfig [_taskId].condition_count;
