@@ -1,7 +1,6 @@
 using UnityEngine;
 using _BaseData;
 using _BaseConfig;
-using NetGame;
 
 public class PetpinzhiUpView : MonoBehaviour {
 
