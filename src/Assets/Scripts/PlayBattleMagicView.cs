@@ -67,8 +67,8 @@ public class PlayBattleMagicView : MonoBehaviour
 	}
 	private void Start()
 	{
-		UIEventListener.Get(this.addSpeedButton.gameObject).onClick += new UIEventListener.VoidDelegate(this.AddSpeedButtonClick);
-		UIEventListener.Get(this.passFightButton.gameObject).onClick += new UIEventListener.VoidDelegate(this.PassFightButtonClick);
+		UIEventListener.Get(this.addSpeedButton.gameObject).onClick += this.AddSpeedButtonClick;
+		UIEventListener.Get(this.passFightButton.gameObject).onClick += this.PassFightButtonClick;
 	}
 	private void PassFightButtonClick(GameObject go)
 	{
@@ -105,10 +105,10 @@ public class PlayBattleMagicView : MonoBehaviour
 		}
 		if (PlayerPrefs.GetInt("speed", 1) == 2 && MainPlayer.mainPlayer.vip_level < 5 && MainPlayer.mainPlayer.charLevle < 30)
 		{
-			List<string> list2 = new List<string>();
-			list2.Add("3倍战斗加速，30级开放，或充值成为VIP5享受此特权");
-			list2.Add("0");
-			Globe.MainPanel.SendMessage("OpereteTips", list2);
+			List<string> list = new List<string>();
+			list.Add("3倍战斗加速，30级开放，或充值成为VIP5享受此特权");
+			list.Add("0");
+			Globe.MainPanel.SendMessage("OpereteTips", list);
 			return;
 		}
 		if (PlayerPrefs.GetInt("speed", 1) < 3)
@@ -119,7 +119,7 @@ public class PlayBattleMagicView : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("speed", 1);
 		}
-		UnityEngine.Time.timeScale = (float)PlayerPrefs.GetInt("speed", 1);
+		UnityEngine.Time.timeScale = PlayerPrefs.GetInt("speed", 1);
 		this.addSpeedButton.normalSprite = "AddSpeed_" + PlayerPrefs.GetInt("speed", 1).ToString();
 		this.addSpeedButton.disabledSprite = "AddSpeed_" + PlayerPrefs.GetInt("speed", 1).ToString();
 		this.addSpeedButton.hoverSprite = "AddSpeed_" + PlayerPrefs.GetInt("speed", 1).ToString();
@@ -225,7 +225,7 @@ public class PlayBattleMagicView : MonoBehaviour
 		{
 			this.passFightButton.gameObject.SetActive(false);
 		}
-		UnityEngine.Time.timeScale = (float)PlayerPrefs.GetInt("speed", 1);
+		UnityEngine.Time.timeScale = PlayerPrefs.GetInt("speed", 1);
 		this.addSpeedButton.normalSprite = "AddSpeed_" + PlayerPrefs.GetInt("speed", 1).ToString();
 		this.addSpeedButton.disabledSprite = "AddSpeed_" + PlayerPrefs.GetInt("speed", 1).ToString();
 		this.addSpeedButton.hoverSprite = "AddSpeed_" + PlayerPrefs.GetInt("speed", 1).ToString();
@@ -299,21 +299,17 @@ public class PlayBattleMagicView : MonoBehaviour
 	}
 	private IEnumerator InitAllPetCard()
 	{
-		using (List<PetCard>.Enumerator enumerator = this.allPetCard.GetEnumerator())
+		foreach (PetCard current in this.allPetCard)
 		{
-			while (enumerator.MoveNext())
+			if (current != null)
 			{
-				PetCard current = enumerator.Current;
-				if (current != null)
-				{
-					GameObject magicBorn = (GameObject)UnityEngine.Object.Instantiate(Globe.allMagicObject["T210002"], this.dummys["dummy" + (current.standPos + 1).ToString()].position, this.dummys["dummy" + (current.standPos + 1).ToString()].rotation);
-					magicBorn.transform.parent = base.gameObject.transform;
-					magicBorn.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-					magicBorn.AddComponent<setTime>();
-					magicBorn.GetComponent<setTime>().life = 0.3f;
-					base.StartCoroutine(this.PlayBornMagic(this.dummys["dummy" + (current.standPos + 1).ToString()], current));
-					yield return new WaitForSeconds(0.1f);
-				}
+				GameObject magicBorn = (GameObject)UnityEngine.Object.Instantiate(Globe.allMagicObject["T210002"], this.dummys["dummy" + (current.standPos + 1).ToString()].position, this.dummys["dummy" + (current.standPos + 1).ToString()].rotation);
+				magicBorn.transform.parent = base.gameObject.transform;
+				magicBorn.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+				magicBorn.AddComponent<setTime>();
+				magicBorn.GetComponent<setTime>().life = 0.3f;
+				base.StartCoroutine(this.PlayBornMagic(this.dummys["dummy" + (current.standPos + 1).ToString()], current));
+				yield return new WaitForSeconds(0.1f);
 			}
 		}
 		Globe.LoadingPanel.SetActive(false);
@@ -344,99 +340,99 @@ public class PlayBattleMagicView : MonoBehaviour
 								{
 									if (sceneKey == "d0789644a3de42ec4d746e94f8769781")
 									{
-										GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220018"]);
-										gameObject.transform.parent = base.gameObject.transform;
-										gameObject.transform.localPosition = new Vector3(0f, 135f, 0f);
-										gameObject.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-										gameObject.transform.localScale = new Vector3(200f, 200f, 200f);
-										this.sceneMagicObj.Add(gameObject);
-										GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220019"]);
-										gameObject2.transform.parent = base.gameObject.transform;
-										gameObject2.transform.localPosition = new Vector3(0f, 135f, 0f);
-										gameObject2.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-										gameObject2.transform.localScale = new Vector3(200f, 200f, 200f);
-										this.sceneMagicObj.Add(gameObject2);
+										GameObject magicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220018"]);
+										magicObj.transform.parent = base.gameObject.transform;
+										magicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+										magicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+										magicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+										this.sceneMagicObj.Add(magicObj);
+										GameObject secondMagicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220019"]);
+										secondMagicObj.transform.parent = base.gameObject.transform;
+										secondMagicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+										secondMagicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+										secondMagicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+										this.sceneMagicObj.Add(secondMagicObj);
 									}
 								}
 								else
 								{
-									GameObject gameObject3 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220021"]);
-									gameObject3.transform.parent = base.gameObject.transform;
-									gameObject3.transform.localPosition = new Vector3(0f, 135f, 0f);
-									gameObject3.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-									gameObject3.transform.localScale = new Vector3(200f, 200f, 200f);
-									this.sceneMagicObj.Add(gameObject3);
-									GameObject gameObject4 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220028"]);
-									gameObject4.transform.parent = base.gameObject.transform;
-									gameObject4.transform.localPosition = new Vector3(0f, 135f, 0f);
-									gameObject4.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-									gameObject4.transform.localScale = new Vector3(200f, 200f, 200f);
-									this.sceneMagicObj.Add(gameObject4);
+									GameObject magicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220021"]);
+									magicObj.transform.parent = base.gameObject.transform;
+									magicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+									magicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+									magicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+									this.sceneMagicObj.Add(magicObj);
+									GameObject secondMagicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220028"]);
+									secondMagicObj.transform.parent = base.gameObject.transform;
+									secondMagicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+									secondMagicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+									secondMagicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+									this.sceneMagicObj.Add(secondMagicObj);
 								}
 							}
 							else
 							{
-								GameObject gameObject5 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220019"]);
-								gameObject5.transform.parent = base.gameObject.transform;
-								gameObject5.transform.localPosition = new Vector3(0f, 135f, 0f);
-								gameObject5.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-								gameObject5.transform.localScale = new Vector3(200f, 200f, 200f);
-								this.sceneMagicObj.Add(gameObject5);
-								GameObject gameObject6 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220023"]);
-								gameObject6.transform.parent = base.gameObject.transform;
-								gameObject6.transform.localPosition = new Vector3(0f, 135f, 0f);
-								gameObject6.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-								gameObject6.transform.localScale = new Vector3(200f, 200f, 200f);
-								this.sceneMagicObj.Add(gameObject6);
+								GameObject magicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220019"]);
+								magicObj.transform.parent = base.gameObject.transform;
+								magicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+								magicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+								magicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+								this.sceneMagicObj.Add(magicObj);
+								GameObject secondMagicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220023"]);
+								secondMagicObj.transform.parent = base.gameObject.transform;
+								secondMagicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+								secondMagicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+								secondMagicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+								this.sceneMagicObj.Add(secondMagicObj);
 							}
 						}
 						else
 						{
-							GameObject gameObject7 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220020"]);
-							gameObject7.transform.parent = base.gameObject.transform;
-							gameObject7.transform.localPosition = new Vector3(0f, 135f, 0f);
-							gameObject7.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-							gameObject7.transform.localScale = new Vector3(200f, 200f, 200f);
-							this.sceneMagicObj.Add(gameObject7);
-							GameObject gameObject8 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220022"]);
-							gameObject8.transform.parent = base.gameObject.transform;
-							gameObject8.transform.localPosition = new Vector3(0f, 135f, 0f);
-							gameObject8.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-							gameObject8.transform.localScale = new Vector3(200f, 200f, 200f);
-							this.sceneMagicObj.Add(gameObject8);
+							GameObject magicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220020"]);
+							magicObj.transform.parent = base.gameObject.transform;
+							magicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+							magicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+							magicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+							this.sceneMagicObj.Add(magicObj);
+							GameObject secondMagicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220022"]);
+							secondMagicObj.transform.parent = base.gameObject.transform;
+							secondMagicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+							secondMagicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+							secondMagicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+							this.sceneMagicObj.Add(secondMagicObj);
 						}
 					}
 					else
 					{
-						GameObject gameObject9 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220026"]);
-						gameObject9.transform.parent = base.gameObject.transform;
-						gameObject9.transform.localPosition = new Vector3(0f, 135f, 0f);
-						gameObject9.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-						gameObject9.transform.localScale = new Vector3(200f, 200f, 200f);
-						this.sceneMagicObj.Add(gameObject9);
+						GameObject magicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220026"]);
+						magicObj.transform.parent = base.gameObject.transform;
+						magicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+						magicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+						magicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+						this.sceneMagicObj.Add(magicObj);
 					}
 				}
 				else
 				{
-					GameObject gameObject10 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220017"]);
-					gameObject10.transform.parent = base.gameObject.transform;
-					gameObject10.transform.localPosition = new Vector3(0f, 135f, 0f);
-					gameObject10.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-					gameObject10.transform.localScale = new Vector3(200f, 200f, 200f);
-					this.sceneMagicObj.Add(gameObject10);
-					GameObject gameObject11 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220018"]);
-					gameObject11.transform.parent = base.gameObject.transform;
-					gameObject11.transform.localPosition = new Vector3(0f, 135f, 0f);
-					gameObject11.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-					gameObject11.transform.localScale = new Vector3(200f, 200f, 200f);
-					this.sceneMagicObj.Add(gameObject11);
+					GameObject magicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220017"]);
+					magicObj.transform.parent = base.gameObject.transform;
+					magicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+					magicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+					magicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+					this.sceneMagicObj.Add(magicObj);
+					GameObject secondMagicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220018"]);
+					secondMagicObj.transform.parent = base.gameObject.transform;
+					secondMagicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+					secondMagicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+					secondMagicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+					this.sceneMagicObj.Add(secondMagicObj);
 				}
 			}
 			this.backGroundTexture.mainTexture = Globe.allBackGroundTexture[this.backGroundName];
 		}
 		else
 		{
-			Globe.gameCore.GetComponent<MyResourceManager>().AddDownRequest(Globe.filePath + this.backGroundName + ".unity3d", new MyResourceManager.DownFinishDelegate(this.BackGroundComplete), null);
+			Globe.gameCore.GetComponent<MyResourceManager>().AddDownRequest(Globe.filePath + this.backGroundName + ".unity3d", this.BackGroundComplete, null);
 		}
 	}
 	private void BackGroundComplete(WWW www, object _obj)
@@ -458,92 +454,92 @@ public class PlayBattleMagicView : MonoBehaviour
 							{
 								if (sceneKey == "d0789644a3de42ec4d746e94f8769781")
 								{
-									GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220018"]);
-									gameObject.transform.parent = base.gameObject.transform;
-									gameObject.transform.localPosition = new Vector3(0f, 135f, 0f);
-									gameObject.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-									gameObject.transform.localScale = new Vector3(200f, 200f, 200f);
-									this.sceneMagicObj.Add(gameObject);
-									GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220019"]);
-									gameObject2.transform.parent = base.gameObject.transform;
-									gameObject2.transform.localPosition = new Vector3(0f, 135f, 0f);
-									gameObject2.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-									gameObject2.transform.localScale = new Vector3(200f, 200f, 200f);
-									this.sceneMagicObj.Add(gameObject2);
+									GameObject magicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220018"]);
+									magicObj.transform.parent = base.gameObject.transform;
+									magicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+									magicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+									magicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+									this.sceneMagicObj.Add(magicObj);
+									GameObject secondMagicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220019"]);
+									secondMagicObj.transform.parent = base.gameObject.transform;
+									secondMagicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+									secondMagicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+									secondMagicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+									this.sceneMagicObj.Add(secondMagicObj);
 								}
 							}
 							else
 							{
-								GameObject gameObject3 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220021"]);
-								gameObject3.transform.parent = base.gameObject.transform;
-								gameObject3.transform.localPosition = new Vector3(0f, 135f, 0f);
-								gameObject3.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-								gameObject3.transform.localScale = new Vector3(200f, 200f, 200f);
-								this.sceneMagicObj.Add(gameObject3);
-								GameObject gameObject4 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220028"]);
-								gameObject4.transform.parent = base.gameObject.transform;
-								gameObject4.transform.localPosition = new Vector3(0f, 135f, 0f);
-								gameObject4.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-								gameObject4.transform.localScale = new Vector3(200f, 200f, 200f);
-								this.sceneMagicObj.Add(gameObject4);
+								GameObject magicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220021"]);
+								magicObj.transform.parent = base.gameObject.transform;
+								magicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+								magicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+								magicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+								this.sceneMagicObj.Add(magicObj);
+								GameObject secondMagicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220028"]);
+								secondMagicObj.transform.parent = base.gameObject.transform;
+								secondMagicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+								secondMagicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+								secondMagicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+								this.sceneMagicObj.Add(secondMagicObj);
 							}
 						}
 						else
 						{
-							GameObject gameObject5 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220019"]);
-							gameObject5.transform.parent = base.gameObject.transform;
-							gameObject5.transform.localPosition = new Vector3(0f, 135f, 0f);
-							gameObject5.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-							gameObject5.transform.localScale = new Vector3(200f, 200f, 200f);
-							this.sceneMagicObj.Add(gameObject5);
-							GameObject gameObject6 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220023"]);
-							gameObject6.transform.parent = base.gameObject.transform;
-							gameObject6.transform.localPosition = new Vector3(0f, 135f, 0f);
-							gameObject6.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-							gameObject6.transform.localScale = new Vector3(200f, 200f, 200f);
-							this.sceneMagicObj.Add(gameObject6);
+							GameObject magicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220019"]);
+							magicObj.transform.parent = base.gameObject.transform;
+							magicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+							magicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+							magicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+							this.sceneMagicObj.Add(magicObj);
+							GameObject secondMagicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220023"]);
+							secondMagicObj.transform.parent = base.gameObject.transform;
+							secondMagicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+							secondMagicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+							secondMagicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+							this.sceneMagicObj.Add(secondMagicObj);
 						}
 					}
 					else
 					{
-						GameObject gameObject7 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220020"]);
-						gameObject7.transform.parent = base.gameObject.transform;
-						gameObject7.transform.localPosition = new Vector3(0f, 135f, 0f);
-						gameObject7.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-						gameObject7.transform.localScale = new Vector3(200f, 200f, 200f);
-						this.sceneMagicObj.Add(gameObject7);
-						GameObject gameObject8 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220022"]);
-						gameObject8.transform.parent = base.gameObject.transform;
-						gameObject8.transform.localPosition = new Vector3(0f, 135f, 0f);
-						gameObject8.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-						gameObject8.transform.localScale = new Vector3(200f, 200f, 200f);
-						this.sceneMagicObj.Add(gameObject8);
+						GameObject magicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220020"]);
+						magicObj.transform.parent = base.gameObject.transform;
+						magicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+						magicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+						magicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+						this.sceneMagicObj.Add(magicObj);
+						GameObject secondMagicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220022"]);
+						secondMagicObj.transform.parent = base.gameObject.transform;
+						secondMagicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+						secondMagicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+						secondMagicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+						this.sceneMagicObj.Add(secondMagicObj);
 					}
 				}
 				else
 				{
-					GameObject gameObject9 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220026"]);
-					gameObject9.transform.parent = base.gameObject.transform;
-					gameObject9.transform.localPosition = new Vector3(0f, 135f, 0f);
-					gameObject9.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-					gameObject9.transform.localScale = new Vector3(200f, 200f, 200f);
-					this.sceneMagicObj.Add(gameObject9);
+					GameObject magicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220026"]);
+					magicObj.transform.parent = base.gameObject.transform;
+					magicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+					magicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+					magicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+					this.sceneMagicObj.Add(magicObj);
 				}
 			}
 			else
 			{
-				GameObject gameObject10 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220017"]);
-				gameObject10.transform.parent = base.gameObject.transform;
-				gameObject10.transform.localPosition = new Vector3(0f, 135f, 0f);
-				gameObject10.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-				gameObject10.transform.localScale = new Vector3(200f, 200f, 200f);
-				this.sceneMagicObj.Add(gameObject10);
-				GameObject gameObject11 = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220018"]);
-				gameObject11.transform.parent = base.gameObject.transform;
-				gameObject11.transform.localPosition = new Vector3(0f, 135f, 0f);
-				gameObject11.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-				gameObject11.transform.localScale = new Vector3(200f, 200f, 200f);
-				this.sceneMagicObj.Add(gameObject11);
+				GameObject magicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220017"]);
+				magicObj.transform.parent = base.gameObject.transform;
+				magicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+				magicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+				magicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+				this.sceneMagicObj.Add(magicObj);
+				GameObject secondMagicObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allSceneMagicObject["T220018"]);
+				secondMagicObj.transform.parent = base.gameObject.transform;
+				secondMagicObj.transform.localPosition = new Vector3(0f, 135f, 0f);
+				secondMagicObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+				secondMagicObj.transform.localScale = new Vector3(200f, 200f, 200f);
+				this.sceneMagicObj.Add(secondMagicObj);
 			}
 		}
 		www.assetBundle.Unload(false);
@@ -553,7 +549,7 @@ public class PlayBattleMagicView : MonoBehaviour
 		this.allBattleInfo = MainPlayer.mainPlayer.allBattleInfo;
 		if (Globe.AllBattleAudio.Count == 0)
 		{
-			Globe.gameCore.GetComponent<MyResourceManager>().AddDownRequest(Globe.filePath + Globe.StringEncryption("AllBattleSound") + ".unity3d", new MyResourceManager.DownFinishDelegate(this.Complete), null);
+			Globe.gameCore.GetComponent<MyResourceManager>().AddDownRequest(Globe.filePath + Globe.StringEncryption("AllBattleSound") + ".unity3d", this.Complete, null);
 		}
 		else
 		{
@@ -587,7 +583,7 @@ public class PlayBattleMagicView : MonoBehaviour
 		www.assetBundle.Unload(false);
 		if (Globe.allMagicObject.Count == 0)
 		{
-			Globe.gameCore.GetComponent<MyResourceManager>().AddDownRequest(Globe.filePath + Globe.StringEncryption("AllSkillMagic") + ".unity3d", new MyResourceManager.DownFinishDelegate(this.LoadSkillMagicComplete), null);
+			Globe.gameCore.GetComponent<MyResourceManager>().AddDownRequest(Globe.filePath + Globe.StringEncryption("AllSkillMagic") + ".unity3d", this.LoadSkillMagicComplete, null);
 		}
 		else
 		{
@@ -885,10 +881,7 @@ public class PlayBattleMagicView : MonoBehaviour
 				dropObj.transform.Find("Sprite").GetComponent<UISprite>().width = 90;
 				dropObj.transform.Find("Sprite").GetComponent<UISprite>().height = 90;
 				dropObj.transform.Find("Sprite").GetComponent<UISprite>().spriteName = "ChestsShut";
-				Vector3 boxPos = dropObj.transform.localPosition;
-				float x = boxPos.x / 2f;
-				Vector3 boxPos2 = dropObj.transform.localPosition;
-				Vector3 vec = new Vector3(x, boxPos2.y + 240f, 0f);
+				Vector3 vec = new Vector3(dropObj.transform.localPosition.x / 2f, dropObj.transform.localPosition.y + 240f, 0f);
 				Vector3 vec2 = new Vector3(UnityEngine.Random.value * 80f, UnityEngine.Random.value * 80f, 0f);
 				iTween.MoveTo(dropObj, iTween.Hash(new object[]
 				{
@@ -916,7 +909,7 @@ public class PlayBattleMagicView : MonoBehaviour
 					"islocal",
 					true
 				}));
-				UIEventListener.Get(dropObj).onClick += new UIEventListener.VoidDelegate(this.DropObjFlyOut);
+				UIEventListener.Get(dropObj).onClick += this.DropObjFlyOut;
 			}
 			for (int i = this.dropGoldCount; i < 4; i++)
 			{
@@ -928,15 +921,12 @@ public class PlayBattleMagicView : MonoBehaviour
 				dropObj.transform.Find("Sprite").GetComponent<UISprite>().width = 68;
 				dropObj.transform.Find("Sprite").GetComponent<UISprite>().height = 68;
 				dropObj.transform.Find("Sprite").GetComponent<UISprite>().spriteName = "GoldCoin";
-				Vector3 goldPos = dropObj.transform.localPosition;
-				float x2 = goldPos.x / 2f;
-				Vector3 goldPos2 = dropObj.transform.localPosition;
-				Vector3 vec3 = new Vector3(x2, goldPos2.y + 240f, 0f);
-				Vector3 vec4 = new Vector3(UnityEngine.Random.value * 80f, UnityEngine.Random.value * 80f, 0f);
+				Vector3 vec = new Vector3(dropObj.transform.localPosition.x / 2f, dropObj.transform.localPosition.y + 240f, 0f);
+				Vector3 vec2 = new Vector3(UnityEngine.Random.value * 80f, UnityEngine.Random.value * 80f, 0f);
 				iTween.MoveTo(dropObj, iTween.Hash(new object[]
 				{
 					"position",
-					vec3,
+					vec,
 					"time",
 					0.2f,
 					"easeType",
@@ -949,7 +939,7 @@ public class PlayBattleMagicView : MonoBehaviour
 				iTween.MoveTo(dropObj, iTween.Hash(new object[]
 				{
 					"position",
-					vec4,
+					vec2,
 					"time",
 					0.2f,
 					"easeType",
@@ -959,7 +949,7 @@ public class PlayBattleMagicView : MonoBehaviour
 					"islocal",
 					true
 				}));
-				UIEventListener.Get(dropObj).onClick += new UIEventListener.VoidDelegate(this.DropObjFlyOut);
+				UIEventListener.Get(dropObj).onClick += this.DropObjFlyOut;
 			}
 		}
 		yield return new WaitForSeconds(1f);
@@ -970,11 +960,11 @@ public class PlayBattleMagicView : MonoBehaviour
 				UnityEngine.Object.Destroy(current.petCard);
 			}
 		}
-		foreach (Transform current2 in base.gameObject.transform)
+		foreach (Transform child in base.gameObject.transform)
 		{
-			if (current2.gameObject.name == "DropBg(Clone)")
+			if (child.gameObject.name == "DropBg(Clone)")
 			{
-				UnityEngine.Object.Destroy(current2.gameObject);
+				UnityEngine.Object.Destroy(child.gameObject);
 			}
 		}
 		if (MainPlayer.mainPlayer.guideStepCount == 1)
@@ -1049,21 +1039,21 @@ public class PlayBattleMagicView : MonoBehaviour
 					"time",
 					0.5f
 				}));
-				GameObject skillNameObj2 = (GameObject)UnityEngine.Object.Instantiate(Globe.allMagicObject[this.skill_data.Icon1.ToString()]);
-				skillNameObj2.transform.parent = Globe.FightPanel.transform;
-				skillNameObj2.transform.localPosition = new Vector3(0f, 0f, 0f);
-				skillNameObj2.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-				skillNameObj2.AddComponent<setTime>();
+				GameObject skillNameObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allMagicObject[this.skill_data.Icon1.ToString()]);
+				skillNameObj.transform.parent = Globe.FightPanel.transform;
+				skillNameObj.transform.localPosition = new Vector3(0f, 0f, 0f);
+				skillNameObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+				skillNameObj.AddComponent<setTime>();
 			}
 			else
 			{
-				GameObject skillNameObj2 = (GameObject)UnityEngine.Object.Instantiate(Globe.allUiObject["SkillNamePanel"]);
-				skillNameObj2.transform.parent = this.allPetCard[this.allBattleInfo[_attackCount].attack_Pos].petCard.transform;
-				skillNameObj2.transform.localPosition = new Vector3(0f, -72f, 0f);
-				skillNameObj2.transform.localScale = new Vector3(1f, 1f, 1f);
-				skillNameObj2.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-				skillNameObj2.GetComponent<TweenPosition>().enabled = true;
-				UISprite spriteTemp = skillNameObj2.transform.Find("SkillNameIcon").GetComponent<UISprite>();
+				GameObject skillNameObj = (GameObject)UnityEngine.Object.Instantiate(Globe.allUiObject["SkillNamePanel"]);
+				skillNameObj.transform.parent = this.allPetCard[this.allBattleInfo[_attackCount].attack_Pos].petCard.transform;
+				skillNameObj.transform.localPosition = new Vector3(0f, -72f, 0f);
+				skillNameObj.transform.localScale = new Vector3(1f, 1f, 1f);
+				skillNameObj.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+				skillNameObj.GetComponent<TweenPosition>().enabled = true;
+				UISprite spriteTemp = skillNameObj.transform.Find("SkillNameIcon").GetComponent<UISprite>();
 				spriteTemp.spriteName = this.skill_data.Icon1.ToString();
 				spriteTemp.width = 207;
 				spriteTemp.height = 65;
@@ -1273,7 +1263,6 @@ public class PlayBattleMagicView : MonoBehaviour
 							{
 								if (this.magic_data.DoomAnimator.Effects[i] is _BaseConfig.MagicEffect_Linearity)
 								{
-									MagicEffect_Linearity magic_linearity = this.magic_data.DoomAnimator.Effects[i] as _BaseConfig.MagicEffect_Linearity;
 									yield return new WaitForSeconds(this.magic_data.DoomAnimator.Effects[i].DelayTime);
 									this.magicFly = (GameObject)UnityEngine.Object.Instantiate(Globe.allMagicObject[this.magic_data.DoomAnimator.Effects[i].FileName], this.allPetCard[this.allBattleInfo[_attackCount].attack_Pos].petCard.transform.parent.position, this.allPetCard[this.allBattleInfo[_attackCount].attack_Pos].petCard.transform.parent.rotation);
 									this.magicFly.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
@@ -1513,7 +1502,7 @@ public class PlayBattleMagicView : MonoBehaviour
 						true
 					}));
 					this.dropBoxCount++;
-					UIEventListener.Get(dropObj).onClick += new UIEventListener.VoidDelegate(this.DropObjFlyOut);
+					UIEventListener.Get(dropObj).onClick += this.DropObjFlyOut;
 				}
 			}
 			else
@@ -1557,7 +1546,7 @@ public class PlayBattleMagicView : MonoBehaviour
 						true
 					}));
 					this.dropGoldCount++;
-					UIEventListener.Get(dropObj).onClick += new UIEventListener.VoidDelegate(this.DropObjFlyOut);
+					UIEventListener.Get(dropObj).onClick += this.DropObjFlyOut;
 				}
 			}
 		}
